@@ -1,0 +1,14 @@
+using Suitcase.DataObjects;
+using System.Windows.Forms;
+using Quavavan.CoreServices;
+
+namespace Suitcase
+{
+	/// <summary>
+	/// Carries no typed payload; raising the event is the whole message.
+	/// </summary>
+	public class AcceptEULAEventArgs : DataObjectEventArgs
+	{
+    } // end ::class -- AcceptEULAEventArgs
+
+} // end ::namespace -- Suitcase

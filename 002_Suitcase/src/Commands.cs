@@ -1,0 +1,11 @@
+namespace Suitcase
+{
+	/// <summary>
+	/// Clipboard commands.
+	/// </summary>
+	public enum Commands
+	{
+		Copy,
+		Paste
+	}
+}

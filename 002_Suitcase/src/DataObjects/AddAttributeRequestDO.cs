@@ -1,0 +1,17 @@
+using Newtonsoft.Json;
+
+namespace Suitcase.DataObjects
+{
+    /// <summary>
+    /// Sends the attribute type as a string.
+    /// </summary>
+    public class AddAttributeRequestDO
+    {
+        [JsonProperty("attributeType")]
+        public string AttributeType { get; set; }
+
+        public AddAttributeRequestDO()
+        {
+        }
+    }
+}

@@ -1,0 +1,127 @@
+using Newtonsoft.Json;
+
+using Suitcase.UICoreInterface;
+
+namespace Suitcase.DataObjects
+{
+  /// <summary>
+  /// Agent error reply, mapped to a localized message.
+  /// </summary>
+  public class ErrorDO
+  {
+    public ErrorDO() {}
+
+    public AgentError AgentError
+    {
+      // Direct cast, so a code with no enum member still yields a value and reaches the default
+      // branch.
+      get { return (AgentError)ErrorCode; }
+    }
+
+    [JsonProperty("error")]     public int ErrorCode { get; set; }
+    [JsonProperty("fatal")]     public bool IsFatal { get; set; }
+    [JsonProperty("taskType")]  public string TaskType { get; set; }
+
+    public string ErrorMessage
+    {
+      get
+      {
+        string errorMessage = string.Empty;
+
+        // Codes sharing a message are grouped. NO_ERROR gives an empty string.
+        switch(AgentError)
+        {
+          case AgentError.DOWNLOAD_LIB_FAILED_BEING_SHARED: 
+            errorMessage = SuitcaseResources.Error_LibraryCannotBeUnsharedSyncing; 
+            break;
+
+          case AgentError.ADD_FONTS_INSUFFICIENT_PERMISSIONS: 
+            errorMessage = SuitcaseResources.Error_FontAddInsufficientPermissions; 
+            break;
+
+          case AgentError.COLLECT_FAILED_ERRORS:
+          case AgentError.COLLECT_FAILED_FATAL: 
+          case AgentError.COLLECT_FAILED_INCOMPLETE: 
+            errorMessage = SuitcaseResources.Error_CollectFontsFailed;
+            break;
+
+          case AgentError.COPY_FONT_RESTRICTED_COPY_PROTECTION:
+            errorMessage = SuitcaseResources.Error_CopyFontsRestricted;
+            break;
+
+          case AgentError.TEAMSYNC_CANNOT_REMOVE_FROM_WORKGROUP:
+            errorMessage = SuitcaseResources.Error_CannotDeleteFromWorkgroup;
+            break;
+
+          case AgentError.COLLECT_NO_MISSING_FONTS_FOUND: 
+            errorMessage = SuitcaseResources.Error_NoMissingFontsFound; 
+            break;
+
+          case AgentError.OFFLINE_CANNOT_COMPLETE_ACTION:
+          case AgentError.OFFLINE_CANNOT_LAUNCH_MANAGE_SUITCASE_BROWSER:
+            errorMessage = OfflineErrorMessage;
+            break;
+
+          case AgentError.RESTORE_ERROR_INVALID_DATABASE:
+          case AgentError.RESTORE_ERROR_DATA_ERROR_FONTDB:
+            errorMessage = SuitcaseResources.RestoreError_InvalidDatabase;
+            break;
+          case AgentError.RESTORE_ERROR_DATABASE_NEWER_THAN_SUITCASE:
+            errorMessage = SuitcaseResources.RestoreError_IncompatibleDatabase;
+            break;
+          case AgentError.ARCHIVE_RESTORE_ERROR_INSUFFICIENT_PERMISSIONS:
+            errorMessage = SuitcaseResources.ArchiveRestoreError_PermissionsIssue;
+            break;
+          case AgentError.OUT_OF_DISK_SPACE:
+            errorMessage = SuitcaseResources.ArchiveRestoreError_OutOfDiskSpace;
+            break;
+
+          case AgentError.NO_ERROR: 
+            // do nothing
+            break;
+
+          default:
+            // Unmapped codes show the generic text plus the numeric code, for example "<text>:
+            // 1234".
+            errorMessage = string.Format("{0}: {1}", SuitcaseResources.Error_UnexpectedError, ErrorCode.ToString()); 
+            break;
+        }
+
+        return errorMessage;
+      }
+    }
+
+    /// <summary>
+    /// Offline message chosen by the task type string, with a generic message for unknown or null
+    /// types.
+    /// </summary>
+    private string OfflineErrorMessage
+    {
+      get
+      {
+        string message = string.Empty;
+
+        switch (this.TaskType)
+        {
+          case "TaskType_FontsAddRemove":
+            message = SuitcaseResources.OfflineError_AddRemoveFonts;
+            break;
+          case "TaskType_Libraries":
+            message = SuitcaseResources.OfflineError_Libraries;
+            break;
+          case "TaskType_Activation":
+            message = SuitcaseResources.OfflineError_Activation;
+            break;
+          case "TaskType_Collect":
+            message = SuitcaseResources.OfflineError_Collect;
+            break;
+          default:
+            message = SuitcaseResources.OfflineError_Generic;
+            break;
+        }
+
+        return message;
+      }
+    }
+  }
+}

@@ -1,0 +1,11 @@
+namespace Suitcase
+{
+    /// <summary>
+    /// Font pane layout.
+    /// </summary>
+    public enum FontViewMode
+    {
+        SplitView,
+        FullView
+    }
+}

@@ -1,0 +1,13 @@
+using System.Windows.Forms;
+using Quavavan.CoreServices;
+
+namespace Suitcase
+{
+	/// <summary>
+	/// Carries no typed payload; raising the event is the whole message.
+	/// </summary>
+	public class ShowEULAEventArgs : DataObjectEventArgs
+	{
+    } // end ::class -- ShowEULAEventArgs
+
+} // end ::namespace -- Suitcase

@@ -1,0 +1,12 @@
+using System.Windows.Forms;
+using Quavavan.CoreServices;
+
+namespace Suitcase
+{
+	/// <summary>
+	/// Carries no typed payload; raising the event is the whole message.
+	/// </summary>
+	public class ShowEnableDocumentTrackingDialogArgs : DataObjectEventArgs
+	{
+	}
+}

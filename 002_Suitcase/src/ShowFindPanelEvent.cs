@@ -1,0 +1,14 @@
+using Suitcase.DataObjects;
+using System.Windows.Forms;
+using Quavavan.CoreServices;
+
+namespace Suitcase
+{
+	/// <summary>
+	/// Raised locally only; no message handler is created for this event.
+	/// </summary>
+	public class ShowFindPanelEvent : AutoBroadcaster<ShowFindPanelEventArgs>
+	{
+    } // end ::class -- ShowFindPanelEvent
+
+} // end ::namespace -- Suitcase
