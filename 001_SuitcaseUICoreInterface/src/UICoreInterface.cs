@@ -148,6 +148,7 @@ namespace Suitcase.UICoreInterface
         kInvalidMessage = 0x01004015,
         kFontAdderDoneProcessing = 0x04004005,
         kFontAdderNothingToProcess = 0x03004005,
+        ADD_FONTS_INSUFFICIENT_PERMISSIONS = 0x01004005,
         kKVTreeMisformedFormatString = 0x0100101B,
         kXMLParseFailed = 0x0100100F,
         kXMLDocNullObject = 0x01001010,
@@ -193,6 +194,9 @@ namespace Suitcase.UICoreInterface
         kNotGrantedPermissionToExportFonts = 0x09004007,
         kPathTooLong = 0x0C004007,
         kTaskStopped = 0x02004007,
+        COLLECT_FAILED_ERRORS = 0x01004007,
+        COLLECT_FAILED_FATAL = 0x05004007,
+        COLLECT_FAILED_INCOMPLETE = 0x07004007,
 
         kDestContainerDoesNotExist = 0x0300400A,
         kFontNotInSourceContainer = 0x0200400A,
@@ -204,12 +208,14 @@ namespace Suitcase.UICoreInterface
         kNoMissingFontsFound = 0x0800400A,
         kInvalidVault = 0x01002008,
         kVaultInUse = 0x02002008,
+        IsStation64VaultDirectory = 0x03002008,
         kAlreadyLoggedIn = 0x02002004,
         kAlreadyOffline = 0x04002004,
         kAlreadyOnline = 0x05002004,
         kNotLoggedIn = 0x01002004,
 
         kOffline = 0x03002004,
+        OFFLINE_CANNOT_LAUNCH_MANAGE_SUITCASE_BROWSER = 0x06002004,
 
         /// <summary>
         /// This is group 0x004009. It differs from kCannotAddSystemFontsToSet (0x09002001) further
@@ -242,6 +248,7 @@ namespace Suitcase.UICoreInterface
         kRestrictedWorkgroup = 0x0700400B,
         kFromRestrictedWorkgroup = 0x0800400B,
         kCannotDeleteFromWorkgroup = 0x0900400B,
+        DOWNLOAD_LIB_FAILED_BEING_SHARED = 0x0A00400B,
 
         kAlreadyExited = 0x06001015,
         kFailedToLaunch = 0x04001015,
@@ -284,6 +291,12 @@ namespace Suitcase.UICoreInterface
         kDatabaseNotSet = 0x01001013,
 
         kSchemaVersionMismatch = 0x02001013,
+        FLPlatformSQLiteVersionNotUsingSchemaVersionInfo = 0x03001013,
+        FLPlatformObsoleteSQLiteVersion = 0x04001013,
+        FLDB_LatestNotGreaterThanSchemaVersion = 0x05001013,
+        FLDB_SchemaVersionLessThanOldestSupported = 0x06001013,
+        FLDB_IncompatiblePlatformURWithPlatformType = 0x07001013,
+        URWIndexerNotFLDBIndexer = 0x08001013,
         kColumnNotFoundInSchemaDef = 0x02001019,
         kNoColumnsAdded = 0x01001019,
         kMissingOperand = 0x01001017,
@@ -332,6 +345,9 @@ namespace Suitcase.UICoreInterface
         kPostscriptMultipleMaster = 6,
         kDoubleByteOCF = 7,
         kDoubleByteCID = 8,
-        kTrueTypeCollection = 9
+        kTrueTypeCollection = 9,
+        TypeKit = 10,
+        WOFF = 11,
+        SVG = 12
     }
 }

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Quavavan.CoreServices;
 using Suitcase.BaseControls;
-using Suitcase.Events;
 using Suitcase.Utils;
 
 namespace Suitcase
@@ -25,7 +24,7 @@ namespace Suitcase
 		{
 			// A click from the menu always activates non-permanently. Other sources let the
 			// keyboard state choose permanent activation.
-			if (method == InvokedBy.MenuItem)
+			if (method == InvokedBy.Mouse)
 				MenuAndToolbarUtils.ActivateFonts(false);
 			else
 				MenuAndToolbarUtils.ActivateFonts(KeyboardUtils.ShouldActivatePermanently());

@@ -417,11 +417,11 @@ namespace Suitcase
 
             // Extensions are tried only when the plain name does not exist and has no dot; the
             // order of the array decides which file wins when several share one base name.
-            if (!File.Exists(string.Format("{0}\\{1}", currentDirectory, fileName)) && !fileName.Contains("."))
+            if (!File.Exists(Path.Combine(currentDirectory, fileName)) && !fileName.Contains("."))
             {
                 foreach(string ext in exts)
                 {
-                    if (File.Exists(string.Format("{0}\\{1}{2}", currentDirectory, fileName, ext)))
+                    if (File.Exists(Path.Combine(currentDirectory, fileName + ext)))
                     {
                         fileName = string.Format("{0}{1}", fileName, ext);
                         break;
@@ -535,7 +535,7 @@ namespace Suitcase
                 // The path is built from currentDirectory and the file name passed in, and it keys
                 // pendingFontNames so the same file is not requested twice while a lookup is still
                 // running.
-                string fullPath = currentDirectory + "\\" + file;
+                string fullPath = currentDirectory + Path.DirectorySeparatorChar + file;
 
                 if (!pendingFontNames.Contains(fullPath))
                 {
@@ -714,7 +714,7 @@ namespace Suitcase
 
                     try
                     {
-                        FileInfo finfo = new FileInfo(currentDirectory + "\\" + fileName);
+                        FileInfo finfo = new FileInfo(currentDirectory + Path.DirectorySeparatorChar + fileName);
                         if ((finfo.Attributes & FileAttributes.Directory) == FileAttributes.Directory)
                         {
                             retval = (IntPtr)1; // Just changed folders, don't want to close dialog.
@@ -861,13 +861,13 @@ namespace Suitcase
                     }
                     else
                     {
-                        FileInfo finfo = new FileInfo(currentDirectory + "\\" + fileName);
+                        FileInfo finfo = new FileInfo(currentDirectory + Path.DirectorySeparatorChar + fileName);
                         // Only font files and folders are returned; anything else is left out, and
                         // items whose attributes cannot be read are skipped by the catch.
                         if (GetFileType(fileName) != FontFileType.None ||
                             (finfo.Attributes & FileAttributes.Directory) != 0)   // Is a directory.
                         {
-                            fileNames.Add(currentDirectory + "\\" + fileName);
+                            fileNames.Add(currentDirectory + Path.DirectorySeparatorChar + fileName);
                         }
                     }
                 }

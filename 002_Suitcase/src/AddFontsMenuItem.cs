@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using Quavavan.CoreServices;
 
 using Suitcase.BaseControls;
-using Suitcase.Events;
 
 
 #endregion

@@ -6,8 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 
 using Suitcase;
-using Suitcase.Data;
-using Suitcase.Win32;
 using Suitcase.Utils;
 
 namespace Suitcase

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Quavavan.UserInterface;
 using Suitcase.BaseControls;
 using Suitcase.DataObjects;
 using Suitcase.Utils;

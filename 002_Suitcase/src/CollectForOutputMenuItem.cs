@@ -31,7 +31,7 @@ namespace Suitcase
             System.Windows.Forms.DialogResult result = CollectForOutputDialog.ShowDialog(Program.TheMainFrame, ref selectedPath);
             if (System.Windows.Forms.DialogResult.OK == result)
             {
-                if (EnablementManager.CollectForOutputTarget.Library == target)
+                if (EnablementManager.CollectForOutputTarget.Fonts == target)
                 {
                     // Library output goes into a named subfolder of the chosen path, while
                     // document output uses the chosen path itself.

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using Quavavan.CoreServices;
 
 using Suitcase.BaseControls;
-using Suitcase.Events;
 
 namespace Suitcase
 {

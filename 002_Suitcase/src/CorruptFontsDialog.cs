@@ -100,13 +100,13 @@ namespace Suitcase
             if (e.Column != sortColumn)
             {
                 sortColumn = e.Column;
-                listViewProblemFonts.Sorting = SortOrder.Ascending;
+                listViewProblemFonts.Sorting = System.Windows.Forms.SortOrder.Ascending;
             }
             // to get a descend order if the current column is selected again
-            else if (listViewProblemFonts.Sorting == SortOrder.Ascending)
-                listViewProblemFonts.Sorting = SortOrder.Descending;
+            else if (listViewProblemFonts.Sorting == System.Windows.Forms.SortOrder.Ascending)
+                listViewProblemFonts.Sorting = System.Windows.Forms.SortOrder.Descending;
             else
-                listViewProblemFonts.Sorting = SortOrder.Ascending;
+                listViewProblemFonts.Sorting = System.Windows.Forms.SortOrder.Ascending;
             listViewProblemFonts.Sort();
 
             // Set the ListViewItemSorter property to a new ListViewItemComparer.
@@ -242,10 +242,10 @@ namespace Suitcase
     class ListViewItemComparer : IComparer
     {
         private int columnIdx;
-        private SortOrder order;
+        private System.Windows.Forms.SortOrder order;
         
         #region Constructors
-        public ListViewItemComparer(int column, SortOrder order)
+        public ListViewItemComparer(int column, System.Windows.Forms.SortOrder order)
         {
             columnIdx = column;
             this.order = order;
@@ -262,7 +262,7 @@ namespace Suitcase
 
             result = String.Compare(((ListViewItem)x).SubItems[columnIdx].Text,
                                            ((ListViewItem)y).SubItems[columnIdx].Text);
-            if (order == SortOrder.Descending)
+            if (order == System.Windows.Forms.SortOrder.Descending)
             {
                 result = -result;
             }

@@ -321,7 +321,7 @@ namespace Suitcase
             bool enableReporting = true;
 
             // Use whether or not metrics reporting is disabled
-            if (UICoreInterface.UICoreManager.Instance.IsMetricsDisabled())
+            if (UICoreManager.Instance.IsMetricsDisabled())
             {
                 enableReporting = false;
             }

@@ -8,16 +8,11 @@ using System.Windows.Forms;
 
 using Quavavan.CoreServices;
 
-using Suitcase.Win32;
+using Win32;
 
 using Suitcase.DataObjects;
 using Suitcase.BaseControls;
-using Suitcase.Interop.Libraries;
-using Suitcase.Utilities;
 
-using Suitcase.Events;
-using Suitcase.Interfaces;
-using Suitcase.Interfaces.Metal;
 
 using System.Linq;
 
@@ -76,9 +71,7 @@ namespace Suitcase
 			// Only these focused views lead anywhere; any other focus makes the click do nothing.
 			switch (lFocusedControl)
 			{
-				case FocusedControlEnum.SetsView:
-				case FocusedControlEnum.LibrariesPaneView:
-				case FocusedControlEnum.FontTreeViewFavorites:
+				case FocusedControlEnum.LibraryPane:
 				case FocusedControlEnum.FontColumnViewPane:
 					int libraryID = GetSelectedLibraryID();
 

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Quavavan.CoreServices;
 
 using Suitcase.BaseControls;
-using Suitcase.Events;
 
 using Suitcase.Utils;
 

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Quavavan.CoreServices;
 
 using Suitcase.BaseControls;
-using Suitcase.Events;
 
 using Suitcase.Utils;
 

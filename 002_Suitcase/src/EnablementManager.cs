@@ -2,7 +2,6 @@ using Quavavan.CoreServices;
 using Newtonsoft.Json.Linq;
 
 using Suitcase.DataObjects;
-using Suitcase.Events;
 using Suitcase.Utils;
 
 using System;
@@ -71,7 +70,9 @@ namespace Suitcase
             ShowDocumentTile,
             ShowDocumentList,
             OpenDocument,
-            SwitchFontList
+            SwitchFontList,
+            ShareLibrary,
+            UnshareLibrary
         }
 
         public enum CollectForOutputTarget
@@ -468,6 +469,12 @@ namespace Suitcase
                     break;
                 case Action.Favorite:
                     enable = EnableFavorite();
+                    break;
+                case Action.ShareLibrary:
+                    enable = EnableShareLibrary();
+                    break;
+                case Action.UnshareLibrary:
+                    enable = EnableUnshareLibrary();
                     break;
                 case Action.Paste:
                     enable = EnablePaste();

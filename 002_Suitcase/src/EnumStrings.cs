@@ -15,16 +15,16 @@ namespace Suitcase
     {
       switch (fontType)
       {
-        case UICoreInterface.FontType.Unknown: return SuitcaseResources.FontType_Unknown;
-        case UICoreInterface.FontType.TrueType: return SuitcaseResources.FontType_TrueType;
-        case UICoreInterface.FontType.PostScript: return SuitcaseResources.FontType_PostScript;
-        case UICoreInterface.FontType.PostScriptOutline: return SuitcaseResources.FontType_PostScriptOutline;
-        case UICoreInterface.FontType.OpenTypeTrueType: return SuitcaseResources.FontType_OpenTypeTrueType;
-        case UICoreInterface.FontType.OpenTypePostScript: return SuitcaseResources.FontType_OpenTypePostScript;
-        case UICoreInterface.FontType.PostScriptMultipleMaster: return SuitcaseResources.FontType_PostScriptMultipleMaster;
-        case UICoreInterface.FontType.TrueTypeCollection: return SuitcaseResources.FontType_TrueTypeCollection;
-        case UICoreInterface.FontType.PSOCF: return SuitcaseResources.FontType_PSOCF;
-        case UICoreInterface.FontType.PSCID: return SuitcaseResources.FontType_PSCID;
+        case UICoreInterface.FontType.kUnknown: return SuitcaseResources.FontType_Unknown;
+        case UICoreInterface.FontType.kTrueType: return SuitcaseResources.FontType_TrueType;
+        case UICoreInterface.FontType.kPostscript: return SuitcaseResources.FontType_PostScript;
+        case UICoreInterface.FontType.kPostscriptOutline: return SuitcaseResources.FontType_PostScriptOutline;
+        case UICoreInterface.FontType.kOpenTypeTrueType: return SuitcaseResources.FontType_OpenTypeTrueType;
+        case UICoreInterface.FontType.kOpenTypePostscript: return SuitcaseResources.FontType_OpenTypePostScript;
+        case UICoreInterface.FontType.kPostscriptMultipleMaster: return SuitcaseResources.FontType_PostScriptMultipleMaster;
+        case UICoreInterface.FontType.kTrueTypeCollection: return SuitcaseResources.FontType_TrueTypeCollection;
+        case UICoreInterface.FontType.kDoubleByteOCF: return SuitcaseResources.FontType_PSOCF;
+        case UICoreInterface.FontType.kDoubleByteCID: return SuitcaseResources.FontType_PSCID;
       }
 
       return SuitcaseResources.FontType_Unknown;

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 
 using Quavavan.CoreServices;
-using UICore;
 using Suitcase.DataObjects;
-using ServerCore;
 
 namespace Suitcase
 {

@@ -1,8 +1,5 @@
 using System.Windows.Forms;
-using Suitcase.Logging;
-using Suitcase.UIModel.Data;
 using Suitcase.Utils;
-using Suitcase.FontModel;
 
 namespace Suitcase
 {

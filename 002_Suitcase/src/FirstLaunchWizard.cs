@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using Suitcase.UIModel.Data;
 
 
 namespace Suitcase

@@ -1,11 +1,8 @@
 using System;
 using System.Windows.Forms;
-using Quavavan.BasicCrypt;
 using Microsoft.Win32;
-using Suitcase.UpdaterProxy;
 using Suitcase.Utils;
 using Suitcase.ViewLayer;
-using Quavavan.iO2Stats;
 
 namespace Suitcase
 {

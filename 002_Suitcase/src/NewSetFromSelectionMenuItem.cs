@@ -1,4 +1,3 @@
-using UICore;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -51,9 +50,7 @@ namespace Suitcase
             // nothing.
             switch (focusArgs.FocusedControl)
             {
-                case FocusedControlEnum.FontListPane:
-                case FocusedControlEnum.FontsPane:
-                case FocusedControlEnum.FontListPane_SearchResultsTable:
+                case FocusedControlEnum.FontPane:
                 case FocusedControlEnum.FontColumnViewPane:
                     {
                         int libraryID = GetSelectedLibraryID();

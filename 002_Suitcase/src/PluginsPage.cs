@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 
 using Suitcase;
-using Suitcase.UIModel.Data;
 using Suitcase.DataObjects;
 using Suitcase.Utils;
 

@@ -10,6 +10,8 @@ namespace Suitcase
         QuickType = 22,
         Waterfall = 23,
         DocumentTile = 24,
-        DocumentList = 25
+        DocumentList = 25,
+        SortedAlpha = 26,
+        SortedInstalled = 27
     }
 }

@@ -4,9 +4,7 @@ using System.Security.Permissions;
 using System.Drawing;
 using System.Text.RegularExpressions;
 using Suitcase.Utils;
-using Suitcase.Printing;
 using Suitcase.DataObjects;
-using Suitcase.UI.Localization;
 
 namespace Suitcase
 {

@@ -178,8 +178,8 @@ namespace Suitcase
             ConfigManager.Instance.PreviewMode = mode;
 
             // Document and Specimen both show document fields; every other mode shows font fields.
-            if (mode == PreviewMode.Document ||
-                mode == PreviewMode.Specimen)
+            if (mode == PreviewMode.DocumentTile ||
+                mode == PreviewMode.DocumentList)
             {
                 SetDocumentPreviewMode();
             }

@@ -45,7 +45,7 @@ namespace Suitcase
                     }
                     break;
                 case FocusedControlEnum.FontPane:
-                    if (ConfigManager.Instance.PreviewConfig == PreviewConfigEnum.List)
+                    if (ConfigManager.Instance.PreviewConfig == PreviewConfigEnum.Documents)
                     {
                         HandleMenuItemClick_Docs();
                     }

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Quavavan.CoreServices;
 using Suitcase.BaseControls;
-using Suitcase.Events;
 
 
 namespace Suitcase

@@ -5,7 +5,6 @@ using System.Globalization;
 using System.Threading;
 using System.Management;
 
-using Suitcase.Data;
 using Suitcase.UICoreInterface;
 
 namespace Suitcase {

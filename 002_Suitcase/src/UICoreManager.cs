@@ -132,6 +132,27 @@ namespace Suitcase
         }
 
         /// <summary>
+        /// Share a library; the core may answer with PromptMoveInPlaceFonts, and the retry then
+        /// moves the library's left-in-place fonts.
+        /// </summary>
+        public void ShareLibrary(int libraryID, bool moveInPlaceFonts)
+        {
+            ShareLibraryRequestDO requestData = new ShareLibraryRequestDO();
+            requestData.LibraryID = libraryID;
+            requestData.MoveInPlaceFonts = moveInPlaceFonts;
+
+            uiCore.SendMessageToUICore("ShareLibrary", JsonConvert.SerializeObject(requestData));
+        }
+
+        public void UnshareLibrary(int libraryID)
+        {
+            SingleIDValueDO requestData = new SingleIDValueDO();
+            requestData.ID = libraryID;
+
+            uiCore.SendMessageToUICore("UnshareLibrary", JsonConvert.SerializeObject(requestData));
+        }
+
+        /// <summary>
         /// Sends Message to the UICore to deactivate System Fonts.
         /// </summary>
         public void DeactivateSystemFonts()
@@ -1030,7 +1051,7 @@ namespace Suitcase
         {
             // This initial value is overwritten on the next line. The general-error fallback
             // actually comes from the default branch of the switch below.
-            AgentError error = AgentError.FELibGeneralError;
+            AgentError error = AgentError.kError;
             error = (AgentError)uiCore.IsValidVault(vaultPath, skipSchemaVersionCheck);
 
             // Only the listed error codes are passed back to the caller. Every other value
@@ -1040,16 +1061,16 @@ namespace Suitcase
                 // default(AgentError) is the enum's zero value. It is passed through unchanged
                 // alongside the listed error codes.
                 case default(AgentError):
-                case AgentError.FELibGeneralError:
+                case AgentError.kError:
 
                 // Old Schema
-                case AgentError.DBSchemaMismatchError:
+                case AgentError.kSchemaVersionMismatch:
                 case AgentError.FLPlatformSQLiteVersionNotUsingSchemaVersionInfo:
                 case AgentError.FLPlatformObsoleteSQLiteVersion:
-                case AgentError.PlatformCantOpenDB:
+                case AgentError.kDatabaseOpenFailed:
 
                 // Schema mismatches both ways (old suitcase running new schema), presumably catches older vault schemas unfound by above checks
-                case AgentError.DBAppSchemaIncompatibleWithNewDB:
+                case AgentError.kIncompatibleDatabase:
                 case AgentError.FLDB_LatestNotGreaterThanSchemaVersion:
                 case AgentError.FLDB_SchemaVersionLessThanOldestSupported:
 
@@ -1058,7 +1079,7 @@ namespace Suitcase
                 case AgentError.URWIndexerNotFLDBIndexer:
                     break;
                 default:
-                    error = AgentError.FELibGeneralError;
+                    error = AgentError.kError;
                     break;
             }
 

@@ -6,7 +6,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 using Quavavan.CoreServices;
-using Suitcase.Data;
 using Suitcase.UICoreInterface;
 
 using System.Windows.Forms;
@@ -103,6 +102,7 @@ namespace Suitcase
             handlers["ShowRemoveDocumentsWarning"] = ShowRemoveDocumentsConfirmationEvent.CreateMessageHandler(dispatcher);
             handlers["ShowEnableDocumentTrackingDialog"] = ShowEnableDocumentTrackingDialog.CreateMessageHandler(dispatcher);            
             handlers["ShowWizard"] = ShowWizardEvent.CreateMessageHandler(dispatcher);
+            handlers["PromptMoveInPlaceFonts"] = PromptMoveInPlaceFontsEvent.CreateMessageHandler(dispatcher);
             handlers["SuppressDialog"] = SetSuppressedDialogStateEvent.CreateMessageHandler(dispatcher);
             handlers["AttributesList"] = SetAdvancedFindFontAttributesEvent.CreateMessageHandler(dispatcher);
             handlers["UpdateDocumentFonts"] = UpdateDocumentFontsEvent.CreateMessageHandler(dispatcher);

@@ -182,7 +182,7 @@ namespace Suitcase
         {
             string errorMessage = string.Empty;
             // An incompatible schema gets its own message whether the vault is new or existing.
-            if (err == AgentError.INCOMPATIBLE_SCHEMA)
+            if (err == AgentError.kIncompatibleDatabase)
             {
                 errorMessage = SuitcaseResources.RestoreError_IncompatibleDatabase;
             }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using UICoreInterface;
 
 namespace Suitcase.BaseControls
 {
@@ -69,6 +68,18 @@ namespace Suitcase.BaseControls
 				CreateButtons(SuitcaseResources.DeleteDocuments, SuitcaseResources.Cancel),
 				Win32.TaskDialogIcon.Warning,
 				"suppressRemoveDocumentsConfirmation");
+		}
+
+		public static bool ConfirmMoveInPlaceFonts()
+		{
+			return ShowConfirmationDialog(
+				SuitcaseResources.ApplicationName,
+				SuitcaseResources.ProgressTitle_MoveFontsToVault,
+				SuitcaseResources.CopyingLeftInPlaceFonts,
+				CreateButtons(SuitcaseResources.Continue, SuitcaseResources.Cancel),
+				Win32.TaskDialogIcon.Information,
+				null
+			);
 		}
 
 		public static bool ConfirmRemoveAllTempFonts()

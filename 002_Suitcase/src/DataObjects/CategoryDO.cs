@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using CoreServices.Utils;
 
 using Suitcase.UICoreInterface;
 using System.Runtime.Serialization;

@@ -45,38 +45,38 @@ namespace Suitcase.DataObjects
             errorMessage = SuitcaseResources.Error_CollectFontsFailed;
             break;
 
-          case AgentError.COPY_FONT_RESTRICTED_COPY_PROTECTION:
+          case AgentError.kNotGrantedPermissionToExportFonts:
             errorMessage = SuitcaseResources.Error_CopyFontsRestricted;
             break;
 
-          case AgentError.TEAMSYNC_CANNOT_REMOVE_FROM_WORKGROUP:
+          case AgentError.kCannotDeleteFromWorkgroup:
             errorMessage = SuitcaseResources.Error_CannotDeleteFromWorkgroup;
             break;
 
-          case AgentError.COLLECT_NO_MISSING_FONTS_FOUND: 
+          case AgentError.kNoMissingFontsFound: 
             errorMessage = SuitcaseResources.Error_NoMissingFontsFound; 
             break;
 
-          case AgentError.OFFLINE_CANNOT_COMPLETE_ACTION:
+          case AgentError.kOffline:
           case AgentError.OFFLINE_CANNOT_LAUNCH_MANAGE_SUITCASE_BROWSER:
             errorMessage = OfflineErrorMessage;
             break;
 
-          case AgentError.RESTORE_ERROR_INVALID_DATABASE:
-          case AgentError.RESTORE_ERROR_DATA_ERROR_FONTDB:
+          case AgentError.kInvalidDatabase:
+          case AgentError.kInvalidArchive:
             errorMessage = SuitcaseResources.RestoreError_InvalidDatabase;
             break;
-          case AgentError.RESTORE_ERROR_DATABASE_NEWER_THAN_SUITCASE:
+          case AgentError.kIncompatibleDatabase:
             errorMessage = SuitcaseResources.RestoreError_IncompatibleDatabase;
             break;
-          case AgentError.ARCHIVE_RESTORE_ERROR_INSUFFICIENT_PERMISSIONS:
+          case AgentError.kPermissionsIssue:
             errorMessage = SuitcaseResources.ArchiveRestoreError_PermissionsIssue;
             break;
-          case AgentError.OUT_OF_DISK_SPACE:
+          case AgentError.kRunningOutOfDiskSpace:
             errorMessage = SuitcaseResources.ArchiveRestoreError_OutOfDiskSpace;
             break;
 
-          case AgentError.NO_ERROR: 
+          case AgentError.kSuccess: 
             // do nothing
             break;
 

@@ -35,8 +35,8 @@ namespace Suitcase.DataObjects
       deserializedObj.DisplayName        = json.ToObject<string>("displayName");
       deserializedObj.PostscriptName     = json.ToObject<string>("postScriptName");
       deserializedObj.Family             = json.ToObject<string>("family");
-      // An absent or unrecognized fontType falls back to FontType.None rather than failing.
-      deserializedObj.FontType           = json.ToEnum<FontType>("fontType", FontType.None);
+      // An absent or unrecognized fontType falls back to FontType.kInvalid rather than failing.
+      deserializedObj.FontType           = json.ToEnum<FontType>("fontType", FontType.kInvalid);
       deserializedObj.FontTypeShortName  = json.ToObject<string>("fontTypeName");
       deserializedObj.FontTypeLongName   = json.ToObject<string>("fontTypeLongName");
       deserializedObj.Foundry            = json.ToObject<string>("foundry");

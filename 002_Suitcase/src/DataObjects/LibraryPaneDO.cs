@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Newtonsoft.Json;
-using CoreServices.Utils;
 
 using Suitcase.UICoreInterface;
 using System.Linq;

@@ -1,4 +1,3 @@
-using SSWT.Framework;
 using Newtonsoft.Json;
 
 namespace Suitcase.DataObjects

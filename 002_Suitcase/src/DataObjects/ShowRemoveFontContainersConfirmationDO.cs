@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Suitcase.UI;
 using Newtonsoft.Json;
 using Suitcase.UICoreInterface;
 

@@ -43,7 +43,7 @@ namespace Suitcase.Dialogs
         }
         private void OnSetVaultLocationCompleted(object sender, SetVaultLocationCompletedEventArgs e)
         {
-            if (e.Data.ResultsErrorCode == (int)UICoreInterface.AgentError.NoError)
+            if (e.Data.ResultsErrorCode == (int)UICoreInterface.AgentError.kSuccess)
             {
                 // Cancel is set before Restart so closing the dialog goes down the same quit path.
                 this.DialogResult = DialogResult.Cancel;                

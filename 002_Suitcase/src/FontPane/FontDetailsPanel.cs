@@ -2,13 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Suitcase;
-using Suitcase.TypeUtilities;
 using Suitcase.DataObjects;
 using Suitcase.BaseControls;
-using FontQuickLook = Suitcase.FontPane.TileView.FontQuickLook;
 using BaseControls = Suitcase.BaseControls;
 using Suitcase.FontPane;
-using XfrmFormats;
 using Suitcase.FontPane.TileView;
 
 namespace Suitcase.FontPane

@@ -46,7 +46,7 @@ namespace Suitcase.FontPane {
          FontPreviewConfigChangeListener = new AutoListener<PreviewConfigChangedEventArgs>(OnPreviewConfigChanged);
          GetSelectedFontsListener = new AutoListener<GetSelectedFontsEventArgs>(OnGetSelectedFonts);
 
-         refreshController = new Utils.ThrottleController(150);
+         refreshController = new Utils.ThrottleController(150, 0);
          refreshController.Callback += new Utils.OperationCallback(RefreshController_Callback);
 
          VScrollbar.Scroll += VScrollbar_Scroll;
@@ -195,11 +195,11 @@ namespace Suitcase.FontPane {
             // A set message wins over both the rows and the empty state text.
             if (String.IsNullOrEmpty(messageText)) {
                if (Fonts.Count > 0) {
-                  IList<IList<TileViewItem>> visibleItems = layoutEngine.GetVisibleItems(VScrollbar.Value, Height);
+                  IList<IList<TileViewItem>> visibleItems = layoutEngine.GetVisibleItems(VScrollbar.Value, Height, null);
                   bool wasVHRequested = false;
                   int clientWidth = CalcClientWidth();
 
-                  DrawRows(e, visibleItems, ref wasVHRequested, clientWidth);
+                  DrawRows(e, visibleItems, ref wasVHRequested, clientWidth, null);
                }
                else {
                   DrawMessageText(e.Graphics, emptyStateMessage);
@@ -529,7 +529,7 @@ namespace Suitcase.FontPane {
             var startRangeItem = firstItemSelected.IsItemAbove(lastItemSelected) ? firstItemSelected : lastItemSelected;
             var endRangeItem = firstItemSelected == startRangeItem ? lastItemSelected : firstItemSelected;
 
-            var allItems = layoutEngine.GetAllItemsByType<TileView.TileViewItem>(selectableOnly: true);
+            var allItems = layoutEngine.GetAllSelectableItems(true);
             bool isSelectionChanged = false;
 
             // Events are suppressed per item so one selection change event fires for the whole
@@ -612,7 +612,7 @@ namespace Suitcase.FontPane {
       }
 
       int CalcVisibleScrollableRowCount() {
-         return layoutEngine.CalcVisibleScrollableRowCount(VScrollbar.Value, Height);
+         return layoutEngine.CalcVisibleScrollableRowCount(VScrollbar.Value, Height, null);
       }
 
       protected override void RecalcScrollbarParams(bool force = false) {
@@ -642,12 +642,12 @@ namespace Suitcase.FontPane {
       }
 
       protected override IList<IList<TileView.TileViewItem>> GetVisibleItems() {
-         return layoutEngine.GetVisibleItems(VScrollbar.Value, Height);
+         return layoutEngine.GetVisibleItems(VScrollbar.Value, Height, null);
       }
 
       protected override TileView.TileViewItem GetVisibleItemAt(Point pt) {
          TileView.TileViewItem visibleItem = null;
-         var visibleItems = layoutEngine.GetVisibleItems(VScrollbar.Value, Height);
+         var visibleItems = layoutEngine.GetVisibleItems(VScrollbar.Value, Height, null);
 
          foreach (var row in visibleItems) {
             foreach (var item in row) {
@@ -769,7 +769,7 @@ namespace Suitcase.FontPane {
          TileView.TileViewItem lastSelected = null;
          TileView.TileViewItem scrollItem = null;
          TileView.TileViewItem firstSelected = null;
-         var items = layoutEngine.GetAllSelectableItems(flattenItems: true);
+         var items = layoutEngine.GetAllSelectableItems(false);
          TileViewBase.ScrollItemBehavior scrollBehavior = TileViewBase.ScrollItemBehavior.DontScroll;
          // Focus is saved and put back so restoring selection does not pull it away from another
          // control.

@@ -44,7 +44,7 @@ namespace Suitcase.FontPane {
       }
 
       private void InitializeComponent() {
-         this.previewTextBox = new Suitcase.FontPane.PreviewTextBox();
+         this.previewTextBox = new Suitcase.PreviewTextBox();
          FocusablePanel focusablePanel1 = new Suitcase.BaseControls.FocusablePanel();
          focusablePanel1.SuspendLayout();
          this.SuspendLayout();

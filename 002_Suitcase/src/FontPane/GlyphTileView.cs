@@ -667,7 +667,7 @@ namespace Suitcase.FontPane
 			this.components = new System.ComponentModel.Container();
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(GlyphTileView));
 			this.contextMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
-			this.copyMenuItem = new Suitcase.FontPane.CopyMenuItem();
+			this.copyMenuItem = new Suitcase.CopyMenuItem();
 			this.contextMenu.SuspendLayout();
 			this.SuspendLayout();
 			// 
@@ -687,7 +687,7 @@ namespace Suitcase.FontPane
 			// 
 			this.copyMenuItem.Name = "copyMenuItem";
 			resources.ApplyResources(this.copyMenuItem, "copyMenuItem");
-			this.copyMenuItem.Tag = Suitcase.FontPane.EnablementManager.Action.Copy;
+			this.copyMenuItem.Tag = Suitcase.EnablementManager.Action.Copy;
 			// 
 			// GlyphTileView
 			// 

@@ -216,7 +216,7 @@ namespace Suitcase.FontPane
         {
             // Copy is acted on only when this pane is visible and holds focus, since the command
             // is broadcast to every listener.
-            if (e.Command == SharedMenuItemCommand.Copy &&
+            if (e.Command == Commands.Copy &&
                 Visible && ContainsFocus)
             {
                 GlyphTileViewItem glyphTileItem = glyphTileView.SelectedGlyph;
@@ -433,15 +433,15 @@ namespace Suitcase.FontPane
 		{
             this.components = new System.ComponentModel.Container();
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(GlyphViewPane));
-			this.tableLayoutPanelBase = new Suitcase.FontPane.DoubleBufferedTableLayoutPanel();
-			this.tableLayoutPanelRight = new Suitcase.FontPane.DoubleBufferedTableLayoutPanel();
-			this.tableLayoutPanelGlyphInfo = new Suitcase.FontPane.DoubleBufferedTableLayoutPanel();
+			this.tableLayoutPanelBase = new Suitcase.DoubleBufferedTableLayoutPanel();
+			this.tableLayoutPanelRight = new Suitcase.DoubleBufferedTableLayoutPanel();
+			this.tableLayoutPanelGlyphInfo = new Suitcase.DoubleBufferedTableLayoutPanel();
 			this.nameLabel = new System.Windows.Forms.Label();
 			this.unicodeLabel = new System.Windows.Forms.Label();
 			this.glyphIDLabel = new System.Windows.Forms.Label();
 			this.keystrokesLabel = new System.Windows.Forms.Label();
 			this.glyphInfoPreview = new Suitcase.FontPane.FontDetails.GlyphView.GlyphInfoPreview();
-			this.tableLayoutPanelLeft = new Suitcase.FontPane.DoubleBufferedTableLayoutPanel();
+			this.tableLayoutPanelLeft = new Suitcase.DoubleBufferedTableLayoutPanel();
 			this.toolstrip = new System.Windows.Forms.ToolStrip();
 			this.textBoxHost = new System.Windows.Forms.SearchTextBoxToolStripItem();
 			this.toolStripCodepointBlocksList = new System.Windows.Forms.ToolStripComboBox();

@@ -190,7 +190,7 @@ namespace Suitcase.FontPane
 		/// </summary>
 		private void InitializeComponent()
 		{
-			this.previewTextBox = new Suitcase.FontPane.PreviewTextBox();
+			this.previewTextBox = new Suitcase.PreviewTextBox();
 			this.tableLayoutPanel1 = new System.Windows.Forms.TableLayoutPanel();
 			Suitcase.BaseControls.FocusablePanel focusablePanelPreviewText = new Suitcase.BaseControls.FocusablePanel();
 			focusablePanelPreviewText.SuspendLayout();

@@ -30,12 +30,12 @@ namespace Suitcase.MainView
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(LoginOverusePanel));
             this.licenseOveruseTitleLabel = new System.Windows.Forms.Label();
-            this.buttonTable = new Suitcase.MainView.DoubleBufferedTableLayoutPanel();
+            this.buttonTable = new Suitcase.DoubleBufferedTableLayoutPanel();
             this.tryAgainButton = new System.Windows.Forms.Button();
             this.logoutOthersButton = new System.Windows.Forms.Button();
             this.cancelButton = new System.Windows.Forms.Button();
             this.descriptionLabel = new System.Windows.Forms.Label();
-            Suitcase.MainView.DoubleBufferedTableLayoutPanel mainTable = new Suitcase.MainView.DoubleBufferedTableLayoutPanel();
+            Suitcase.DoubleBufferedTableLayoutPanel mainTable = new Suitcase.DoubleBufferedTableLayoutPanel();
             mainTable.SuspendLayout();
             this.buttonTable.SuspendLayout();
             this.SuspendLayout();

@@ -30,7 +30,7 @@ namespace Suitcase.MainView
             vaultOptionsGroupBox.Visible = vaultOptionsTable.Visible
                 = addInPlaceRadioButton.Visible = addToVaultRadioButton.Visible = Program.TheMainFrame.HideMenuItemsForMachineLicensing;
 
-            SetVaultLocationCompletedListener = new AutoListener<Suitcase.DataObjects.SetVaultLocationCompletedEventArgs>(OnSetVaultLocationCompleted);
+            SetVaultLocationCompletedListener = new AutoListener<SetVaultLocationCompletedEventArgs>(OnSetVaultLocationCompleted);
         }
 
         // ---------------------------------------------------------------------
@@ -180,7 +180,7 @@ namespace Suitcase.MainView
             else { selectVaultButton.PerformClick(); }
         }
 
-        private void OnSetVaultLocationCompleted(Object sender, Suitcase.DataObjects.SetVaultLocationCompletedEventArgs e)
+        private void OnSetVaultLocationCompleted(Object sender, SetVaultLocationCompletedEventArgs e)
         {
             EnableUserInteraction(true);
             // A result code of 0 means success. The dialog closes as Cancel and the application
@@ -207,7 +207,7 @@ namespace Suitcase.MainView
                 AgentError error = UICoreManager.Instance.IsValidVault(path, false);
                 // A new vault skips the validity result. An existing one is accepted when it is
                 // valid or when it is an IsStation64VaultDirectory.
-                if (newVault || error == AgentError.NoError || (int)error == (int)AgentError.IsStation64VaultDirectory)
+                if (newVault || error == AgentError.kSuccess || (int)error == (int)AgentError.IsStation64VaultDirectory)
                 {
                     vaultPathTextBox.Text = path;
                     UICoreManager.Instance.SetVault(path, newVault, true);

@@ -8,7 +8,7 @@ namespace Suitcase.Utils
 	/// </summary>
 	public static class JTokenUtils
 	{
-		public static T ToObject<T>(JToken json, string propname) where T : class
+		public static T ToObject<T>(this JToken json, string propname) where T : class
 		{
 			T result = null;
 
@@ -20,7 +20,7 @@ namespace Suitcase.Utils
 			return result;
 		}
 
-		public static T ToEnum<T>(JToken json, string propname, T defaultValue)
+		public static T ToEnum<T>(this JToken json, string propname, T defaultValue)
 		{
 			T result = defaultValue;
 
@@ -33,7 +33,7 @@ namespace Suitcase.Utils
 			return result;
 		}
 
-		public static int ToInt(JToken json, string propname)
+		public static int ToInt(this JToken json, string propname)
 		{
 			int result = 0;
 
@@ -45,7 +45,7 @@ namespace Suitcase.Utils
 			return result;
 		}
 
-		public static bool ToBool(JToken json, string propname)
+		public static bool ToBool(this JToken json, string propname)
 		{
 			bool result = false;
 

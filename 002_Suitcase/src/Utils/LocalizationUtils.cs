@@ -82,12 +82,12 @@ namespace Suitcase.Utils
         /// </summary>
         public static string GetProductLangCode()
         {
-            string langCode = Thread.CurrentThread.CurrentUICulture.Name.Substring(0, 2);
+            string langCode = Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName;
 
             HashSet<string> supported = [ "en", "de", "fr", "it", "ja", "es", "pt" ];
             if (!supported.Contains(langCode))
             {
-                langCode = Thread.CurrentThread.CurrentCulture.Name.Substring(0, 2);
+                langCode = Thread.CurrentThread.CurrentCulture.TwoLetterISOLanguageName;
                 if (!supported.Contains(langCode))
                 {
                     langCode = "en";

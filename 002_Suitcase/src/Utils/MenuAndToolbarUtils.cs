@@ -92,9 +92,8 @@ namespace Suitcase.Utils
 		public static void CreateSet(FocusedControlEnum focusedControl)
 		{
 			switch (focusedControl) {
-				case FocusedControlEnum.FontViewPane:
-				case FocusedControlEnum.LibraryControl:
-				case FocusedControlEnum.SetsControl:
+				case FocusedControlEnum.FontPane:
+				case FocusedControlEnum.LibraryPane:
 				case FocusedControlEnum.FontColumnViewPane:
 					int libraryID = 0;
 					var selectedLibraries =

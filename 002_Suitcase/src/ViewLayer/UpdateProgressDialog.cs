@@ -60,7 +60,7 @@ namespace Suitcase.ViewLayer
                 }
                 catch
                 {
-					FatalError(SuitcaseResources.UnknownErrorDownloadingUpdate.StripEscapeCharacters());
+					FatalError(LocalizationUtils.StripEscapeCharacters(SuitcaseResources.UnknownErrorDownloadingUpdate));
                 }
 
                 Text = string.Format(SuitcaseResources.UpdateProgressTitle, SuitcaseResources.ApplicationName);

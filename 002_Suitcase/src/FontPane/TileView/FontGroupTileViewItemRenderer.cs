@@ -2,8 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Suitcase.DataObjects;
-using Suitcase.Translation;
-using System.Logic.CoreTextExt;
 
 namespace Suitcase.FontPane.TileView
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Suitcase.PopupTipBalloon;
 
 namespace Suitcase.FontPane.TileView
 {
@@ -73,7 +72,7 @@ namespace Suitcase.FontPane.TileView
                 {
                     // The base call is made on purpose: it returns the point size used for this
                     // row, which is drawn as the number to the left of the preview line.
-                    int rowSize = base.GetPreviewLineTextSize ( row );                  
+                    int rowSize = GetPreviewLineTextSize ( row );                  
                     Rectangle previewTextRect = GetPreviewLineTextRect ( row );
                     // The size number is centred in the column under the activation and favourites
                     // icons, at the same height as the preview line.

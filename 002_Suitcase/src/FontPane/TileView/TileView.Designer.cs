@@ -18,18 +18,18 @@ namespace Suitcase.FontPane.TileView {
       System.Windows.Forms.ToolStripSeparator toolStripSeparator2;
       this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
       this.contextMenuStrip = new Suitcase.BaseControls.AutoEnabledContextMenu(this.components);
-      this.showFontInfoMenuItem = new Suitcase.FontPane.TileView.ShowFontInfoMenuItem();
-      this.activateMenuItem = new Suitcase.FontPane.TileView.ActivateFontsMenuItem();
-      this.deactivateMenuItem = new Suitcase.FontPane.TileView.DeactivateFontsMenuItem();
-      this.favoriteMenuItem = new Suitcase.FontPane.TileView.FavoriteMenuItem();
-      this.openDocumentMenuItem = new Suitcase.FontPane.TileView.OpenDocumentMenuItem();
-      this.newSetFromSelectionMenuItem = new Suitcase.FontPane.TileView.NewSetFromSelectionMenuItem();
-      this.deleteMenuItem = new Suitcase.FontPane.TileView.DeleteMenuItem();
-      this.locateMissingFontMenuItem = new Suitcase.FontPane.TileView.LocateMissingFontMenuItem();
-      this.revealInExplorerMenuItem = new Suitcase.FontPane.TileView.RevealInExplorerMenuItem();
+      this.showFontInfoMenuItem = new Suitcase.ShowFontInfoMenuItem();
+      this.activateMenuItem = new Suitcase.ActivateFontsMenuItem();
+      this.deactivateMenuItem = new Suitcase.DeactivateFontsMenuItem();
+      this.favoriteMenuItem = new Suitcase.FavoriteMenuItem();
+      this.openDocumentMenuItem = new Suitcase.OpenDocumentMenuItem();
+      this.newSetFromSelectionMenuItem = new Suitcase.NewSetFromSelectionMenuItem();
+      this.deleteMenuItem = new Suitcase.DeleteMenuItem();
+      this.locateMissingFontMenuItem = new Suitcase.LocateMissingFontMenuItem();
+      this.revealInExplorerMenuItem = new Suitcase.RevealInExplorerMenuItem();
       this.updateTrackedDocumentMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-      this.editAttributesMenuItem = new Suitcase.FontPane.TileView.EditAttributesMenuItem();
-      this.collectMenuItem = new Suitcase.FontPane.TileView.CollectForOutputMenuItem();
+      this.editAttributesMenuItem = new Suitcase.EditAttributesMenuItem();
+      this.collectMenuItem = new Suitcase.CollectForOutputMenuItem();
       this.hiddenFocusLabel = new System.Windows.Forms.Label();
       this.toolTip = new System.Windows.Forms.ToolTip(this.components);
       toolStripSeparator3 = new System.Windows.Forms.ToolStripSeparator();
@@ -81,55 +81,55 @@ namespace Suitcase.FontPane.TileView {
       // 
       this.showFontInfoMenuItem.Name = "showFontInfoMenuItem";
       resources.ApplyResources(this.showFontInfoMenuItem, "showFontInfoMenuItem");
-      this.showFontInfoMenuItem.Tag = Suitcase.Enums.EnablementManager.Action.ShowInfoPane;
+      this.showFontInfoMenuItem.Tag = Suitcase.EnablementManager.Action.ShowInfoPane;
       // 
       // activateMenuItem
       // 
       this.activateMenuItem.Name = "activateMenuItem";
       resources.ApplyResources(this.activateMenuItem, "activateMenuItem");
-      this.activateMenuItem.Tag = Suitcase.Enums.EnablementManager.Action.ActivateFonts;
+      this.activateMenuItem.Tag = Suitcase.EnablementManager.Action.ActivateFonts;
       // 
       // deactivateMenuItem
       // 
       this.deactivateMenuItem.Name = "deactivateMenuItem";
       resources.ApplyResources(this.deactivateMenuItem, "deactivateMenuItem");
-      this.deactivateMenuItem.Tag = Suitcase.Enums.EnablementManager.Action.DeactivateFonts;
+      this.deactivateMenuItem.Tag = Suitcase.EnablementManager.Action.DeactivateFonts;
       // 
       // favoriteMenuItem
       // 
       this.favoriteMenuItem.Name = "favoriteMenuItem";
       resources.ApplyResources(this.favoriteMenuItem, "favoriteMenuItem");
-      this.favoriteMenuItem.Tag = Suitcase.Enums.EnablementManager.Action.Favorite;
+      this.favoriteMenuItem.Tag = Suitcase.EnablementManager.Action.Favorite;
       // 
       // openDocumentMenuItem
       // 
       resources.ApplyResources(this.openDocumentMenuItem, "openDocumentMenuItem");
       this.openDocumentMenuItem.Name = "openDocumentMenuItem";
-      this.openDocumentMenuItem.Tag = Suitcase.Enums.EnablementManager.Action.OpenDocument;
+      this.openDocumentMenuItem.Tag = Suitcase.EnablementManager.Action.OpenDocument;
       // 
       // newSetFromSelectionMenuItem
       // 
       this.newSetFromSelectionMenuItem.Name = "newSetFromSelectionMenuItem";
       resources.ApplyResources(this.newSetFromSelectionMenuItem, "newSetFromSelectionMenuItem");
-      this.newSetFromSelectionMenuItem.Tag = Suitcase.Enums.EnablementManager.Action.NewSetFromSelection;
+      this.newSetFromSelectionMenuItem.Tag = Suitcase.EnablementManager.Action.NewSetFromSelection;
       // 
       // deleteMenuItem
       // 
       this.deleteMenuItem.Name = "deleteMenuItem";
       resources.ApplyResources(this.deleteMenuItem, "deleteMenuItem");
-      this.deleteMenuItem.Tag = Suitcase.Enums.EnablementManager.Action.Delete;
+      this.deleteMenuItem.Tag = Suitcase.EnablementManager.Action.Delete;
       // 
       // locateMissingFontMenuItem
       // 
       this.locateMissingFontMenuItem.Name = "locateMissingFontMenuItem";
       resources.ApplyResources(this.locateMissingFontMenuItem, "locateMissingFontMenuItem");
-      this.locateMissingFontMenuItem.Tag = Suitcase.Enums.EnablementManager.Action.LocateMissingFont;
+      this.locateMissingFontMenuItem.Tag = Suitcase.EnablementManager.Action.LocateMissingFont;
       // 
       // revealInExplorerMenuItem
       // 
       this.revealInExplorerMenuItem.Name = "revealInExplorerMenuItem";
       resources.ApplyResources(this.revealInExplorerMenuItem, "revealInExplorerMenuItem");
-      this.revealInExplorerMenuItem.Tag = Suitcase.Enums.EnablementManager.Action.RevealInExplorer;
+      this.revealInExplorerMenuItem.Tag = Suitcase.EnablementManager.Action.RevealInExplorer;
       // 
       // updateTrackedDocumentMenuItem
       // 
@@ -141,13 +141,13 @@ namespace Suitcase.FontPane.TileView {
       // 
       this.editAttributesMenuItem.Name = "editAttributesMenuItem";
       resources.ApplyResources(this.editAttributesMenuItem, "editAttributesMenuItem");
-      this.editAttributesMenuItem.Tag = Suitcase.Enums.EnablementManager.Action.EditAttributes;
+      this.editAttributesMenuItem.Tag = Suitcase.EnablementManager.Action.EditAttributes;
       // 
       // collectMenuItem
       // 
       this.collectMenuItem.Name = "collectMenuItem";
       resources.ApplyResources(this.collectMenuItem, "collectMenuItem");
-      this.collectMenuItem.Tag = Suitcase.Enums.EnablementManager.Action.CollectForOutput;
+      this.collectMenuItem.Tag = Suitcase.EnablementManager.Action.CollectForOutput;
       // 
       // hiddenFocusLabel
       // 

@@ -11,7 +11,6 @@ using Suitcase.Utils;
 using Suitcase.Properties;
 using Suitcase.DataObjects.FontPane;
 using Suitcase.DataObjects;
-using Suitcase.Enums;
 using Win32;
 
 namespace Suitcase.FontPane.TileView
@@ -309,9 +308,9 @@ namespace Suitcase.FontPane.TileView
             size = 52;
             break;
 
-          case PreviewMode.FontSetColumnView:
-          case PreviewMode.FontFamilyColumnView:
-          case PreviewMode.DocumentFullRow:
+          case PreviewMode.ABC123:
+          case PreviewMode.QuickType:
+          case PreviewMode.Waterfall:
             size = previewSize;
             break;
         }
@@ -1097,7 +1096,7 @@ namespace Suitcase.FontPane.TileView
       if(previewMode == PreviewMode.DocumentTile)
       {
         // Modes other than DocumentTile and DocumentList create no document item here.
-        newItem = new TrackedDocumentTileViewItem{ID = doc.ID.ToString(), Document = doc};
+        newItem = new TrackedDocumentTileViewItem(null){ID = doc.ID.ToString(), Document = doc};
       }
       else if(previewMode == PreviewMode.DocumentList)
       {
@@ -2004,7 +2003,7 @@ namespace Suitcase.FontPane.TileView
         fontsToActivate = (from font in fontItems select font.Font.ID).ToList<int>();
         LocateMissingFontsDialog.RunDialog(fontsToActivate);
       }
-      else if ((permanent && mode != ActivationMode.Permanent) || mode == ActivationMode.Off)
+      else if ((permanent && mode != ActivationMode.Permanent) || mode == ActivationMode.Inactive)
       {
         fontsToActivate = (from font in fontItems where font.Font.CanActivate select font.Font.ID).ToList<int>();
         if (fontsToActivate.Count > 0)
@@ -2333,9 +2332,9 @@ namespace Suitcase.FontPane.TileView
       switch(oldMode)
       {
         case PreviewMode.TileView:
-        case PreviewMode.FontSetColumnView:
-        case PreviewMode.FontFamilyColumnView:
-        case PreviewMode.DocumentFullRow:
+        case PreviewMode.ABC123:
+        case PreviewMode.QuickType:
+        case PreviewMode.Waterfall:
           // The font modes can switch among themselves in place. Switching to a document mode
           // cannot.
           inPlaceOK = (newMode != PreviewMode.DocumentList && newMode != PreviewMode.DocumentTile);
@@ -2414,9 +2413,9 @@ namespace Suitcase.FontPane.TileView
       switch (ConfigManager.Instance.PreviewMode)
       {
         case PreviewMode.TileView:
-        case PreviewMode.FontSetColumnView:
-        case PreviewMode.FontFamilyColumnView:
-        case PreviewMode.DocumentFullRow:
+        case PreviewMode.ABC123:
+        case PreviewMode.QuickType:
+        case PreviewMode.Waterfall:
           suspendPainting = true;
 
           RecalcScrollbarParams(true);

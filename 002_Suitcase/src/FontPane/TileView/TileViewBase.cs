@@ -790,7 +790,7 @@ namespace Suitcase.FontPane.TileView
 
         protected void UpdateRenderers()
         {
-            var items = layoutEngine.GetAllItemsByType<TileViewItem>();
+            var items = layoutEngine.GetAllItemsByType<TileViewItem>(false);
             foreach (var item in items)
             {
                 // Renderers are rebuilt for every item and bound to this view, replacing the old
@@ -837,7 +837,7 @@ namespace Suitcase.FontPane.TileView
         protected ISet<TileViewItem> GetSelectedItems()
         {
             var results = new HashSet<TileViewItem>();
-            var selectableItems = layoutEngine.GetAllSelectableItems();
+            var selectableItems = layoutEngine.GetAllSelectableItems(true);
             foreach (var item in selectableItems)
             {
                 if (item.IsSelected)

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Suitcase.DataObjects;
 using System.Drawing.Drawing2D;
-using System.Logic.CoreTextExt;
 
 using Suitcase.Utils;
 

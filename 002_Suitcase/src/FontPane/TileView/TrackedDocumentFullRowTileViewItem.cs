@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
-using System.Logic.CoreTextExt;
 
 using Suitcase.Utils;
 using Suitcase.DataObjects;

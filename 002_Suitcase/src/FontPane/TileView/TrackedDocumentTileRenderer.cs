@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.ComponentModel;
-using System.Logic.CoreTextExt;
 
 using Suitcase.Utils;
 using Suitcase.DataObjects;

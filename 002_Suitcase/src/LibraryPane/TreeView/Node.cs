@@ -12,7 +12,6 @@ namespace Suitcase.LibraryPane.TreeView
 
     using Suitcase.Dialogs;
     using Suitcase.Properties;
-    using Suitcase.UIControls;
 
     using Application = System.Windows.Forms.Application;
 

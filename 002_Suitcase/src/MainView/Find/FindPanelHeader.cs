@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Collections.Generic;
 using System.Linq;
 
-using Suitcase.MainView.Data;
 using Suitcase.DataObjects;
 
 namespace Suitcase.MainView.Find
@@ -25,9 +24,9 @@ namespace Suitcase.MainView.Find
         /// Listeners are created in Init, not the constructor, so the header receives library
         /// events only after Init runs.
         /// </summary>
-        Suitcase.MainView.AutoListener<LibraryPaneSelectionChangedEventArgs> LibraryPaneSelectionEvent;
-        Suitcase.MainView.AutoListener<SetAdvancedFindLibrariesEventArgs> SetLibrariesEvent;
-        Suitcase.MainView.AutoListener<UpdateLibraryPaneEventArgs> UpdateLibrariesEvent;
+        AutoListener<LibraryPaneSelectionChangedEventArgs> LibraryPaneSelectionEvent;
+        AutoListener<SetAdvancedFindLibrariesEventArgs> SetLibrariesEvent;
+        AutoListener<UpdateLibraryPaneEventArgs> UpdateLibrariesEvent;
 
         IList<AdvancedFindLibrariesDO.Library> libraryItems;
         LibraryDropListItem smartSearchSearchIn;
@@ -49,7 +48,7 @@ namespace Suitcase.MainView.Find
 
         public void Init()
         {
-            SetLibrariesEvent = new Suitcase.MainView.AutoListener<SetAdvancedFindLibrariesEventArgs>(OnSetLibraries);
+            SetLibrariesEvent = new AutoListener<SetAdvancedFindLibrariesEventArgs>(OnSetLibraries);
             LibraryPaneSelectionEvent = new AutoListener<LibraryPaneSelectionChangedEventArgs>(OnFontContainerSelectionChanged);
             UpdateLibrariesEvent = new AutoListener<UpdateLibraryPaneEventArgs>(OnUpdateLibraries);
 

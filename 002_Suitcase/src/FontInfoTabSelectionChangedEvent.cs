@@ -1,0 +1,9 @@
+using Quavavan.CoreServices;
+
+namespace Suitcase
+{
+	public class FontInfoTabSelectionChangedEvent : AutoBroadcaster<FontInfoTabSelectionChangedEventArgs>
+	{
+	} // end ::class -- FontInfoTabSelectionChangedEvent
+
+} // end ::namespace -- Suitcase

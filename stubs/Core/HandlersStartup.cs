@@ -1,0 +1,238 @@
+// Stand-in for the background font core: startup, session, view state, prefs and vault messages.
+using System;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace Suitcase.UICoreInterface
+{
+    public partial class UICore
+    {
+        static readonly string[] SuppressionKeys = { "suppressRemoveDocumentsConfirmation", "suppressDeleteAllTempFontsDialog", "suppressDeleteAttributesDialog" };
+
+        void RegisterStartupHandlers()
+        {
+            On("GetPrefs", r => Send("GetPrefs", PrefsJson()));
+            On("UIStartupComplete", r => ContinueStartup());
+            On("AcceptEULA", r => { state.EulaAccepted = true; ContinueStartup(); });
+            On("SetWizardPage", r => state.WizardPage = (int?)r["page"] ?? 0);
+            On("SetGoogleFontsEnabled", r => state.GoogleFontsEnabled = (bool?)r["enabled"] ?? false);
+            On("CloseWizard", r => { state.WizardDone = true; ContinueStartup(); });
+            On("Login", r => LoginRefused());
+            On("ForceLogout", r => LoginRefused());
+            On("Logout", r => Send("ShowLoginView", ShowView(false)));
+
+            On("SetPreviewMode", r =>
+            {
+                state.PreviewMode = (string)r["previewMode"] ?? "tile";
+                Send("UpdatePreviewMode", new JObject { ["previewMode"] = state.PreviewMode });
+            });
+            On("SetFontViewMode", r =>
+            {
+                state.FontViewMode = (string)r["fontViewMode"] ?? "fullView";
+                Send("UpdateFontViewMode", new JObject { ["fontViewMode"] = state.FontViewMode });
+            });
+            On("SetPreviewSize", r =>
+            {
+                state.PreviewSize = (int?)r["previewSize"] ?? state.PreviewSize;
+                Send("UpdatePreviewSize", new JObject { ["previewSize"] = state.PreviewSize });
+            });
+            On("SetPreviewString", r => state.PreviewString = (string)r["previewString"] ?? string.Empty);
+            On("SetIsFamilyView", r => { state.IsFamilyView = (bool?)r["isFamilyView"] ?? false; SendFontPane(); });
+            On("SetFontSort", r =>
+            {
+                state.SortColumn = (string)r["fontSortColumn"] ?? string.Empty;
+                state.SortAscending = (bool?)r["isSortAscending"] ?? true;
+                SendFontPane();
+            });
+            On("SetDocumentSort", r =>
+            {
+                state.DocSortColumn = (string)r["documentSortColumn"] ?? "Name";
+                state.DocSortAscending = (bool?)r["isSortAscending"] ?? true;
+                SendTrackedDocuments();
+            });
+            On("SetShowIncompatibleFonts", r => { state.ShowIncompatible = (bool?)r["showIncompatibleFonts"] ?? false; SendFontPane(); });
+            On("SetListViewSelection", r =>
+                Send("UpdateListViewSelection", new JObject { ["listViewSelectionIDs"] = new JArray(Ints(r["ids"]).Select(i => i.ToString())) }));
+            On("SetFontInfoTabIndex", r => state.FontInfoTab = (string)r["currentInfoTab"] ?? state.FontInfoTab);
+            On("SetDocumentInfoTabIndex", r => state.DocInfoTab = (string)r["currentInfoTab"] ?? state.DocInfoTab);
+
+            On("SetPrefs", SetPrefs);
+            On("SuppressDialog", r =>
+            {
+                var key = (string)r["suppressionKey"];
+                if (!string.IsNullOrEmpty(key) && !state.Suppressed.Contains(key)) state.Suppressed.Add(key);
+            });
+            On("ResetDialogSuppression", r => { state.Suppressed.Clear(); SendSuppression(); });
+            On("ChangeVaultLocation", ChangeVaultLocation);
+            On("ArchiveUpgradeDatabase", r => Archive((string)r["path"], false));
+            On("RestoreArchive", r => Archive((string)r["path"], true));
+        }
+
+        JObject PrefsJson()
+        {
+            var p = (JObject)state.Prefs.DeepClone();
+            p["vaultLocation"] = vaultFolder;
+            p["googleFontsEnabled"] = state.GoogleFontsEnabled;
+            return p;
+        }
+
+        bool DocTracking
+        {
+            get { return (bool?)state.Prefs["documentTrackingEnabled"] ?? false; }
+        }
+
+        JObject ShowView(bool wizard)
+        {
+            return new JObject
+            {
+                ["fontViewMode"] = state.FontViewMode, ["username"] = Environment.UserName,
+                ["googleFontsEnabled"] = state.GoogleFontsEnabled,
+                ["hideMenuItemsForMachineLicensing"] = false, ["hideMenuItemsForExcludingPersonalLibraries"] = false,
+                ["checkForUpdates"] = state.Prefs["checkForUpdates"], ["addInPlace"] = state.Prefs["addInPlace"],
+                ["page"] = state.WizardPage, ["ShowWizard"] = wizard,
+            };
+        }
+
+        void ContinueStartup()
+        {
+            if (!state.EulaAccepted) { Send("ShowEULA", new JObject()); return; }
+            if (!state.WizardDone) { Send("ShowWizard", ShowView(true)); return; }
+            SendSuppression();
+            SendEnablement();
+            Send("ShowMainView", ShowView(false));
+            Send("UpdateFontViewMode", new JObject { ["fontViewMode"] = state.FontViewMode });
+            Send("UpdatePreviewMode", new JObject { ["previewMode"] = state.PreviewMode });
+            Send("UpdatePreviewSize", new JObject { ["previewSize"] = state.PreviewSize });
+            Send("UpdatePreviewString", new JObject { ["previewString"] = state.PreviewString });
+            Send("UpdateFontInfoTab", new JObject { ["currentInfoTab"] = state.FontInfoTab });
+            Send("UpdateDocumentInfoTab", new JObject { ["currentInfoTab"] = state.DocInfoTab });
+            SendAttributesList();
+            SendLibraryPane();
+            SendSelectionContents();
+            SendStatus(string.Empty, 0);
+        }
+
+        void SendSuppression()
+        {
+            var s = new JObject();
+            foreach (var key in SuppressionKeys.Union(state.Suppressed)) s[key] = state.Suppressed.Contains(key);
+            Send("SuppressDialog", new JObject { ["_state"] = s });
+        }
+
+        void SendEnablement()
+        {
+            Send("_state", new JObject { ["_state"] = new JObject { ["documentTrackingEnabled"] = DocTracking, ["deleteFontsEnabledMultiSelect"] = true } });
+        }
+
+        void SendStatus(string key, int percent)
+        {
+            Send("UpdateStatus", new JObject
+            {
+                ["statusItem"] = new JObject { ["statusKey"] = key, ["indeterminate"] = false, ["statusMessage"] = string.Empty, ["percent"] = percent }
+            });
+        }
+
+        void SendError(AgentError error, string taskType)
+        {
+            Send("DisplayError", new JObject { ["error"] = (int)error, ["fatal"] = false, ["taskType"] = taskType });
+        }
+
+        void LoginRefused()
+        {
+            Send("SetLoginError", new JObject
+            {
+                ["error"] = (int)AgentError.kNotSupported, ["fatal"] = false, ["taskType"] = string.Empty,
+                ["errorData"] = new JObject { ["serverUUID"] = string.Empty, ["storedUUID"] = string.Empty, ["Username"] = Environment.UserName }
+            });
+        }
+
+        void SetPrefs(JObject r)
+        {
+            bool tracking = DocTracking;
+            foreach (var p in r.Properties())
+            {
+                if (p.Name.Length == 0 || p.Name == "vaultLocation") continue;
+                if (p.Name == "googleFontsEnabled") state.GoogleFontsEnabled = (bool)p.Value;
+                else state.Prefs[p.Name] = p.Value;
+            }
+            if (tracking != DocTracking)
+            {
+                SendEnablement();
+                if (!DocTracking) state.Selected.RemoveAll(k => k.StartsWith(DocSetPrefix));
+                SendLibraryPane();
+            }
+        }
+
+        void ChangeVaultLocation(JObject r)
+        {
+            var path = (string)r["path"];
+            var error = AgentError.kSuccess;
+            try
+            {
+                Directory.CreateDirectory(path);
+                var existing = ReadVault(path);
+                if ((bool?)r["create"] == true || existing == null)
+                {
+                    var fresh = (bool?)r["create"] == true ? NewState() : state;
+                    fresh.EulaAccepted = state.EulaAccepted;
+                    fresh.WizardDone = state.WizardDone;
+                    fresh.Prefs = state.Prefs;
+                    state = fresh;
+                }
+                else
+                    state = existing;
+                vaultFolder = path;
+                Directory.CreateDirectory(DefaultFolder);
+                File.WriteAllText(PointerFile, path);
+            }
+            catch (Exception)
+            {
+                error = AgentError.kDirectoryNotFound;
+            }
+            Send("ChangeVaultLocationComplete", new JObject { ["error"] = (int)error, ["errorData"] = r });
+        }
+
+        // The archive is a zip holding the vault file.
+        void Archive(string path, bool restore)
+        {
+            var progress = new JObject
+            {
+                ["windowTitle"] = restore ? "VaultRestoreWindowTitle" : "GVaultArchiver_WindowTitle",
+                ["title"] = restore ? "VaultRestoreProgressTitle" : "GVaultArchiver_ProgressTitle",
+                ["message"] = restore ? string.Empty : "GVaultArchiver_CopyingVault",
+                ["indeterminate"] = false, ["minValue"] = 0, ["maxValue"] = 1, ["value"] = 0, ["error"] = 0,
+            };
+            Send("ArchiveUpgradeProgress_Start", progress);
+            var error = AgentError.kSuccess;
+            try
+            {
+                if (restore)
+                {
+                    using (var zip = ZipFile.OpenRead(path))
+                    using (var reader = new StreamReader(zip.GetEntry(VaultFileName).Open()))
+                        state = JsonConvert.DeserializeObject<CoreState>(reader.ReadToEnd());
+                }
+                else
+                {
+                    SaveState();
+                    if (File.Exists(path)) File.Delete(path);
+                    using (var zip = ZipFile.Open(path, ZipArchiveMode.Create))
+                        zip.CreateEntryFromFile(Path.Combine(vaultFolder, VaultFileName), VaultFileName);
+                }
+            }
+            catch (Exception)
+            {
+                error = AgentError.kFileNotFound;
+            }
+            progress["value"] = 1;
+            progress["error"] = (int)error;
+            progress["message"] = restore ? string.Empty : "GVaultArchiver_Compressing";
+            Send("ArchiveUpgradeProgress_Update", progress);
+            Send("ArchiveUpgradeProgress_Stop", progress);
+            if (restore && error == AgentError.kSuccess) Send("ArchiveUpgradeRestartUI", new JObject());
+        }
+    }
+}

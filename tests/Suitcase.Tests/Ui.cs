@@ -1,0 +1,106 @@
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Suitcase.Tests
+{
+    /// <summary>
+    /// The program's UI thread for the tests: a message loop on which UICoreManager is built over
+    /// the core stand-in, with a new vault folder for the whole run.
+    /// </summary>
+    public static class Ui
+    {
+        private static Form pump;
+
+        public static string Vault { get; private set; } = NewFolder();
+
+        public static string NewFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "suitcase-tests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+
+        /// <summary>
+        /// Points the core at a new, empty vault, as choosing a new vault in Preferences does.
+        /// </summary>
+        public static void NewVault()
+        {
+            using (var done = new Events<SetVaultLocationCompletedEventArgs>())
+            {
+                string folder = NewFolder();
+                Run(() => UICoreManager.Instance.SetVault(folder, true, false));
+                done.Next();
+                Vault = folder;
+            }
+        }
+
+        static Ui()
+        {
+            Environment.SetEnvironmentVariable("SUITCASE_VAULT", Vault);
+            // The thread touches no static of this class while its type initializer runs.
+            ManualResetEvent ready = new ManualResetEvent(false);
+            Form form = null;
+            Thread thread = new Thread(() =>
+            {
+                form = new Form();
+                IntPtr handle = form.Handle;
+                ready.Set();
+                Application.Run();
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
+            thread.Start();
+            ready.WaitOne();
+            pump = form;
+            Run(() => { var manager = UICoreManager.Instance; });
+        }
+
+        public static void Run(Action action)
+        {
+            pump.Invoke(action);
+        }
+
+        public static T Run<T>(Func<T> func)
+        {
+            return (T)pump.Invoke(func);
+        }
+
+        /// <summary>
+        /// Listens for one kind of event, as the program does, and hands out what arrives.
+        /// </summary>
+        public sealed class Events<T> : IDisposable
+        {
+            private readonly BlockingCollection<T> received = new BlockingCollection<T>();
+            private readonly AutoListener<T> listener;
+
+            public Events()
+            {
+                listener = Run(() => new AutoListener<T>((sender, args) => received.Add(args)));
+            }
+
+            public T Next(int timeoutMs = 10000)
+            {
+                T args;
+                Assert.True(received.TryTake(out args, timeoutMs), "no " + typeof(T).Name + " arrived");
+                return args;
+            }
+
+            public bool None(int waitMs = 1500)
+            {
+                T args;
+                return !received.TryTake(out args, waitMs);
+            }
+
+            public void Dispose()
+            {
+                listener.Unregister();
+            }
+        }
+    }
+}
