@@ -36,6 +36,8 @@ namespace Suitcase
 
 		public void Init()
 		{
+			Application.ThreadException += threadExceptionHandler.Application_ThreadException;
+			AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
 			UpdateManager.Instance.Init();
 			UpdateManager.Instance.UpdateURLDelegate = GetUpdateURL;
 			Suitcase.BaseControls.SuppressibleConfirmationDialog.Init();
@@ -64,6 +66,7 @@ namespace Suitcase
 
 		public static void HandleFatalException(Exception ex, string description)
 		{
+			CrashReportManager.Instance.LogCrash(ex, true, description);
         }
 
 		void OnShowEULA(object sender, ShowEULAEventArgs e)

@@ -182,7 +182,7 @@ namespace Suitcase
             ToolStripButton button = new ToolStripButton(image);
             button.Name = name;
             button.Tag = action;
-            button.DisplayStyle = ToolStripItemDisplayStyle.Image;
+            button.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
             button.Click += click;
             resources.ApplyResources(button, name);
             return button;
