@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -69,6 +70,44 @@ namespace Suitcase.Tests
         public static T Run<T>(Func<T> func)
         {
             return (T)pump.Invoke(func);
+        }
+
+        /// <summary>
+        /// Starts an action on the UI thread without waiting, for one that opens a modal window.
+        /// </summary>
+        public static void Post(Action action)
+        {
+            pump.BeginInvoke(action);
+        }
+
+        /// <summary>
+        /// Waits for a visible window that holds a control with this text, and runs the answer on
+        /// it on the UI thread.
+        /// </summary>
+        public static void Answer(string text, Action<Form> answer, int timeoutMs = 10000)
+        {
+            System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+            Form window = null;
+            while (window == null && watch.ElapsedMilliseconds < timeoutMs)
+            {
+                Thread.Sleep(50);
+                window = Run(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && Find<Control>(f, text) != null));
+            }
+            Assert.True(window != null, "no window with " + text);
+            Run(() => answer(window));
+        }
+
+        public static T Find<T>(Control parent, string text) where T : Control
+        {
+            foreach (Control child in parent.Controls)
+            {
+                T found = (child is T && child.Text == text) ? (T)child : Find<T>(child, text);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
         }
 
         /// <summary>
