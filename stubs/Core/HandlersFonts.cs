@@ -282,6 +282,9 @@ namespace Suitcase.UICoreInterface
                 pane["documents"] = new JObject { ["title"] = "Tracked Documents", ["localize"] = false, ["children"] = new JArray(DocSets().Select(d => DocSetPrefix + d.Key)) };
                 foreach (var d in DocSets()) pane[DocSetPrefix + d.Key] = DocSetJson(d.Key, d.Value);
             }
+            // Sibling nodes are told apart by type and id, so each category gets its own id.
+            int n = 0;
+            foreach (var c in categories) pane[(string)c]["id"] = ++n;
             pane["categories"] = categories;
             pane["selected"] = new JArray(state.Selected.Where(k => pane[k] != null));
             pane["expanded"] = new JArray(state.Expanded);

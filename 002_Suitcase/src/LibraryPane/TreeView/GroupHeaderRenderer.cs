@@ -34,7 +34,7 @@ namespace Suitcase.LibraryPane.TreeView
 					activateButtonString,
 					e.Node.TreeView.Font,
 					textBounds,
-					Color.FromArgb(0x222222),
+					Color.FromArgb(0x22, 0x22, 0x22),
 					TextFormatFlags.Right |
 					TextFormatFlags.SingleLine |
 					TextFormatFlags.VerticalCenter);
@@ -58,7 +58,7 @@ namespace Suitcase.LibraryPane.TreeView
 				e.Node.Text,
 				this.TextLabelFont,
 				textBounds,
-				Color.FromArgb(0x555555),
+				Color.FromArgb(0x55, 0x55, 0x55),
 				TextFormatFlags.EndEllipsis |
 				TextFormatFlags.SingleLine |
 				TextFormatFlags.VerticalCenter);
