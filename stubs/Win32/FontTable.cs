@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Text;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
@@ -17,6 +18,7 @@ namespace Win32
 	public static partial class PInvoke
 	{
 		private static readonly Dictionary<string, string[]> fontTable = new Dictionary<string, string[]>();
+		private static readonly Dictionary<string, List<Face>> faceTable = new Dictionary<string, List<Face>>();
 		private static bool fontTableChanged;
 		private static readonly InstalledFontCollection installedFonts = new InstalledFontCollection();
 
@@ -40,6 +42,7 @@ namespace Win32
 
 			lock (fontTable) {
 				fontTable[System.IO.Path.GetFullPath(path)] = families;
+				faceTable[System.IO.Path.GetFullPath(path)] = ReadFaces(path);
 				fontTableChanged = true;
 			}
 			return families.Length;
@@ -51,6 +54,7 @@ namespace Win32
 		public static bool RemoveFontResource(string path)
 		{
 			lock (fontTable) {
+				faceTable.Remove(System.IO.Path.GetFullPath(path));
 				if (!fontTable.Remove(System.IO.Path.GetFullPath(path)))
 					return false;
 				fontTableChanged = true;
@@ -69,6 +73,14 @@ namespace Win32
 			string family = null;
 			lock (fontTable) {
 				ApplyFontTable();
+				// A face's PostScript or full name stands for its family and style, as Windows resolves it.
+				foreach (Face face in faceTable.Values.SelectMany(faces => faces)) {
+					if (face.Names.Contains(faceName, StringComparer.OrdinalIgnoreCase)) {
+						style |= face.Style;
+						faceName = face.Family;
+						break;
+					}
+				}
 				foreach (string name in fontTable.Values.SelectMany(names => names)) {
 					bool match = string.Equals(name, faceName, StringComparison.OrdinalIgnoreCase)
 								 || faceName.StartsWith(name + " ", StringComparison.OrdinalIgnoreCase);
@@ -91,6 +103,33 @@ namespace Win32
 			} catch (ArgumentException) {
 				return FontFamily.GenericSansSerif;
 			}
+		}
+
+		/// <summary>
+		/// One face of a registered file: the names it answers to, its family (name ID 1) and style.
+		/// </summary>
+		private class Face
+		{
+			public string[] Names;
+			public string Family;
+			public FontStyle Style;
+		}
+
+		private static List<Face> ReadFaces(string path)
+		{
+			var faces = new List<Face>();
+			try {
+				bool collection = System.IO.Path.GetExtension(path).Equals(".ttc", StringComparison.OrdinalIgnoreCase);
+				foreach (var d in collection ? SixLabors.Fonts.FontDescription.LoadFontCollectionDescriptions(path) : new[] { SixLabors.Fonts.FontDescription.LoadDescription(path) }) {
+					faces.Add(new Face {
+						Names = new[] { d.GetNameById(CultureInfo.InvariantCulture, SixLabors.Fonts.WellKnownIds.KnownNameIds.PostscriptName), d.FontNameInvariantCulture },
+						Family = d.FontFamilyInvariantCulture,
+						Style = (FontStyle)(int)d.Style,
+					});
+				}
+			} catch (Exception) {
+			}
+			return faces;
 		}
 
 		[DllImport("libfontconfig.so.1")]

@@ -267,7 +267,16 @@ namespace Win32
 					using (var backBrush = new SolidBrush(ToColor(dc.BackColor)))
 						g.FillRectangle(backBrush, left, top, width, height);
 				}
-				g.DrawString(s, font, textBrush, r, sf);
+				// GDI cuts off at the rectangle a line that does not fit it, where GDI+ would drop it.
+				g.IntersectClip(r);
+				if (singleLine) {
+					float left = sf.Alignment == StringAlignment.Center ? r.Left + (r.Width - g.MeasureString(s, font, PointF.Empty, sf).Width) / 2 : r.Left;
+					sf.Alignment = StringAlignment.Near;
+					sf.LineAlignment = StringAlignment.Near;
+					g.DrawString(s, font, textBrush, left, top, sf);
+				} else {
+					g.DrawString(s, font, textBrush, new RectangleF(r.Left, r.Top, r.Width, Math.Max(r.Height, size.Height)), sf);
+				}
 				return vcenter ? top - r.Top + height : height;
 			}
 		}
