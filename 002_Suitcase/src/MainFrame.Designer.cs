@@ -95,6 +95,7 @@ namespace Suitcase
             };
             this.mainToolBar = new ToolStrip();
             this.mainToolBar.Name = "mainToolBar";
+            this.mainToolBar.LayoutStyle = ToolStripLayoutStyle.Flow;
             this.mainToolBar.Items.AddRange(new ToolStripItem[] {
                 Button("newLibraryButton", SuitcaseResources.Toolbar_NewLibrary, null, newLibraryMenuItem_Click),
                 Button("newSetButton", SuitcaseResources.Toolbar_NewSet, EnablementManager.Action.CreateSet, (s, e) => createSetMenuItem.OnClick(BaseControls.BaseToolStripMenuItem.InvokedBy.Mouse)),
@@ -113,9 +114,9 @@ namespace Suitcase
             this.mainToolBar.Items.AddRange(this.previewModeButtons);
             this.mainToolBar.Items.AddRange(new ToolStripItem[] {
                 new ToolStripSeparator(),
-                new ToolStripControlHost(this.previewTextBox),
+                Host(new ToolStripControlHost(this.previewTextBox)),
                 this.previewSizeTrackBar,
-                new ToolStripQuickFind() });
+                Host(new ToolStripQuickFind()) });
 
             // status area, shown while the core reports progress
             this.statusStrip = new StatusStrip();
@@ -175,6 +176,16 @@ namespace Suitcase
             item.Click += click;
             resources.ApplyResources(item, name);
             return item;
+        }
+
+        /// <summary>
+        /// A hosted control keeps its own size instead of its preferred one.
+        /// </summary>
+        private ToolStripControlHost Host(ToolStripControlHost host)
+        {
+            host.AutoSize = false;
+            host.Size = host.Control.Size;
+            return host;
         }
 
         private ToolStripButton Button(string name, System.Drawing.Image image, EnablementManager.Action? action, System.EventHandler click)

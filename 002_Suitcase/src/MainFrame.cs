@@ -21,6 +21,7 @@ namespace Suitcase
         private FirstLaunchWizard firstLaunchWizard;
         private AttributesDialog attributesDialog;
         private string username;
+        private bool previewSizeKnown;
 
         private PreviewConfigChangedEvent PreviewConfigChangedEvent = new PreviewConfigChangedEvent();
         private ShowFindPanelEvent ShowFindPanelEvent = new ShowFindPanelEvent();
@@ -59,8 +60,8 @@ namespace Suitcase
             loginOverusePanel.OnCancelButtonClicked += MainApplication.Quit;
             previewSizeTrackBar.TrackBar.SetRange(8, 144);
             previewSizeTrackBar.TrackBar.TickStyle = TickStyle.None;
-            previewSizeTrackBar.TrackBar.ValueChanged += (s, e) => UICoreManager.Instance.SetPreviewSize(previewSizeTrackBar.TrackBar.Value);
-            previewTextBox.TextChanged += (s, e) => UICoreManager.Instance.SetPreviewString(previewTextBox.Text);
+            // Mono moves the slider when it makes its handle; only the user's moves after the core's size count.
+            previewSizeTrackBar.TrackBar.Scroll += (s, e) => { if (previewSizeKnown) UICoreManager.Instance.SetPreviewSize(previewSizeTrackBar.TrackBar.Value); };
 
             RegisterEvents();
         }
@@ -168,6 +169,7 @@ namespace Suitcase
         {
             TrackBar trackBar = previewSizeTrackBar.TrackBar;
             trackBar.Value = Math.Max(trackBar.Minimum, Math.Min(trackBar.Maximum, e.Data.previewSize));
+            previewSizeKnown = true;
             RaisePreviewConfigChanged();
         }
 
