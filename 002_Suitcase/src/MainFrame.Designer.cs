@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Suitcase.FontPane.TileView;
@@ -68,7 +69,9 @@ namespace Suitcase
                 Item("documentTileMenuItem", EnablementManager.Action.ShowDocumentTile, previewModeItem_Click),
                 Item("documentListMenuItem", EnablementManager.Action.ShowDocumentList, previewModeItem_Click),
                 new ToolStripSeparator(),
-                Item("fontListMenuItem", EnablementManager.Action.SwitchFontList, fontListMenuItem_Click));
+                Item("fontListMenuItem", EnablementManager.Action.SwitchFontList, fontListMenuItem_Click),
+                this.familyViewMenuItem = Item("familyViewMenuItem", null, familyViewMenuItem_Click),
+                this.sortMenu = Menu("sortMenu", SortItems()));
             this.toolsMenu = Menu("toolsMenu",
                 Item("archiveVaultMenuItem", null, archiveVaultMenuItem_Click),
                 Item("restoreVaultMenuItem", null, restoreVaultMenuItem_Click));
@@ -179,6 +182,25 @@ namespace Suitcase
         }
 
         /// <summary>
+        /// Unsorted, one item per font sort column, then the two directions.
+        /// </summary>
+        private ToolStripItem[] SortItems()
+        {
+            List<ToolStripItem> items = new List<ToolStripItem>();
+            foreach (SortColumn column in new[] { SortColumn.Unknown, SortColumn.Name, SortColumn.Foundry, SortColumn.Type, SortColumn.Activation,
+                SortColumn.Favorite, SortColumn.DateAdded, SortColumn.Classification, SortColumn.PostscriptName })
+            {
+                ToolStripMenuItem item = Item("sortBy" + column, null, sortColumnMenuItem_Click);
+                item.Tag = column;
+                items.Add(item);
+            }
+            items.Add(new ToolStripSeparator());
+            items.Add(this.sortAscendingMenuItem = Item("sortAscendingMenuItem", null, sortOrderMenuItem_Click));
+            items.Add(this.sortDescendingMenuItem = Item("sortDescendingMenuItem", null, sortOrderMenuItem_Click));
+            return items.ToArray();
+        }
+
+        /// <summary>
         /// A hosted control keeps its own size instead of its preferred one.
         /// </summary>
         private ToolStripControlHost Host(ToolStripControlHost host)
@@ -206,6 +228,10 @@ namespace Suitcase
         private ToolStripMenuItem viewMenu;
         private ToolStripMenuItem toolsMenu;
         private ToolStripMenuItem helpMenu;
+        private ToolStripMenuItem familyViewMenuItem;
+        private ToolStripMenuItem sortMenu;
+        private ToolStripMenuItem sortAscendingMenuItem;
+        private ToolStripMenuItem sortDescendingMenuItem;
         private ToolStripMenuItem addFontsMenuItem;
         private ToolStripMenuItem newLibraryMenuItem;
         private CreateSetMenuItem createSetMenuItem;

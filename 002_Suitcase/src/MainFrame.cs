@@ -150,6 +150,16 @@ namespace Suitcase
         private void OnUpdateFontPane(object sender, UpdateFontPaneEventArgs e)
         {
             ConfigManager.Instance.SortColumn = e.Data.GetSortColumn();
+            familyViewMenuItem.Checked = e.Data.IsFamilyView;
+            foreach (ToolStripItem item in sortMenu.DropDownItems)
+            {
+                if (item.Tag is SortColumn)
+                {
+                    ((ToolStripMenuItem)item).Checked = e.Data.IsSorted ? (SortColumn)item.Tag == e.Data.GetSortColumn() : (SortColumn)item.Tag == SortColumn.Unknown;
+                }
+            }
+            sortAscendingMenuItem.Checked = e.Data.IsSortAscending;
+            sortDescendingMenuItem.Checked = !e.Data.IsSortAscending;
             tileView.SetFonts(e.Data);
             findPanel.SetSmartSearch(e.Data.SelectedSmartSearch);
             findPanel.SetFindQuery(e.Data.AdvancedFindQuery, e.Data.ShowingFind);
@@ -556,6 +566,24 @@ namespace Suitcase
         {
             // The preview mode actions have the values of the modes they show.
             UICoreManager.Instance.SetPreviewMode((PreviewMode)(int)((ToolStripItem)sender).Tag);
+        }
+
+        private void familyViewMenuItem_Click(object sender, EventArgs e)
+        {
+            UICoreManager.Instance.SetFontPaneViewMode(!familyViewMenuItem.Checked);
+        }
+
+        private void sortColumnMenuItem_Click(object sender, EventArgs e)
+        {
+            UICoreManager.Instance.SetSortMode(PreviewConfigEnum.Fonts, (SortColumn)((ToolStripItem)sender).Tag,
+                sortDescendingMenuItem.Checked ? SortOrder.Descending : SortOrder.Ascending);
+        }
+
+        private void sortOrderMenuItem_Click(object sender, EventArgs e)
+        {
+            SortColumn column = ConfigManager.Instance.SortColumn;
+            UICoreManager.Instance.SetSortMode(PreviewConfigEnum.Fonts, column,
+                sender == sortDescendingMenuItem ? SortOrder.Descending : SortOrder.Ascending);
         }
 
         private void fontListMenuItem_Click(object sender, EventArgs e)
