@@ -1,0 +1,403 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Suitcase.DataObjects;
+using Suitcase.DataObjects.FontPane;
+using Xunit;
+
+namespace Suitcase.Tests
+{
+    /// <summary>
+    /// Fonts and their containers: adding, previewing, activating, organizing and finding fonts,
+    /// through UICoreManager and the panes, with the core stand-in behind them.
+    /// </summary>
+    public class FontsTests
+    {
+        private const string DejaVu = "/usr/share/fonts/truetype/dejavu/";
+        private const int Library = 1;
+
+        private static readonly List<int> None = new List<int>();
+
+        /// <summary>
+        /// A new vault whose one library holds the named DejaVu files; answers the fonts shown.
+        /// </summary>
+        private static IList<FontDO> NewVaultWith(params string[] files)
+        {
+            Ui.NewVault();
+            using (var pane = new Ui.Events<UpdateFontPaneEventArgs>())
+            {
+                Ui.Run(() => UICoreManager.Instance.AddFonts(files.Select(f => DejaVu + f).ToList(), new List<int> { Library }, None, false));
+                return pane.Next().Data.Fonts;
+            }
+        }
+
+        private static int Id(IList<FontDO> fonts, string postScriptName)
+        {
+            return fonts.Single(f => f.PostscriptName == postScriptName).ID;
+        }
+
+        #region Browse
+
+        [Fact]
+        public void LibraryPaneShowsEachCategoryWithItsLibraries()
+        {
+            Ui.NewVault();
+            using (var panes = new Ui.Events<UpdateLibraryPaneEventArgs>())
+            {
+                Ui.Run(() => UICoreManager.Instance.CreateLibrary("Second"));
+                LibraryPaneDO data = panes.Next().Data.LibraryPaneData;
+                Ui.Run(() =>
+                {
+                    using (var tree = new LibraryTreeView())
+                    {
+                        tree.Init();
+                        tree.SetData(data);
+                        // Headers of equal type and id would share an index under Mono and loop the tree.
+                        Assert.Equal(new[] { 0, 1, 2 }, tree.Nodes.Cast<TreeNode>().Select(n => n.Index));
+                        Assert.Equal(new[] { "My Fonts", "Second" }, tree.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
+                    }
+                });
+            }
+        }
+
+        [Fact]
+        public void FamilyViewGroupsFacesAndEchoesTheExpansionStamp()
+        {
+            NewVaultWith("DejaVuSans.ttf", "DejaVuSans-Bold.ttf", "DejaVuSerif.ttf");
+            using (var pane = new Ui.Events<UpdateFontPaneEventArgs>())
+            using (var expanded = new Ui.Events<FamilyExpansionsUpdatedEventArgs>())
+            {
+                Ui.Run(() => UICoreManager.Instance.SetFontPaneViewMode(true));
+                IList<FamilyDO> families = pane.Next().Data.FontFamilies;
+                Assert.Equal(new[] { "DejaVu Sans", "DejaVu Serif" }, families.Select(f => f.DisplayName));
+
+                Ui.Run(() => UICoreManager.Instance.SetFamiliesExpanded(new List<string> { families[0].ExpansionKey }, true, "2026-01-02T03:04:05.678Z"));
+                Assert.Contains(families[0].ExpansionKey, expanded.Next().Data.ExpansionKeys);
+            }
+        }
+
+        [Fact]
+        public void SortGroupsFontsUnderHeaders()
+        {
+            IList<FontDO> fonts = NewVaultWith("DejaVuSans.ttf", "DejaVuSerif-Bold.ttf");
+            using (var pane = new Ui.Events<UpdateFontPaneEventArgs>())
+            {
+                Ui.Run(() => UICoreManager.Instance.SetFontsFavorite(new List<int> { Id(fonts, "DejaVuSerif-Bold") }, true));
+                Ui.Run(() => UICoreManager.Instance.SetSortMode(PreviewConfigEnum.Fonts, SortColumn.Favorite, SortOrder.Ascending));
+                FontPaneDO sorted = pane.Next().Data;
+                Assert.True(sorted.IsSorted);
+                Assert.Equal(SortColumn.Favorite, sorted.GetSortColumn());
+                Assert.Equal(2, sorted.SortHeaders.Count);
+            }
+        }
+
+        [Fact]
+        public void PreviewDrawsEachFontInItsOwnFace()
+        {
+            IList<FontDO> fonts = NewVaultWith("DejaVuSans.ttf", "DejaVuSans-Bold.ttf");
+            using (var done = new Ui.Events<PreviewActivationCompleteEventArgs>())
+            {
+                Ui.Run(() => UICoreManager.Instance.PreviewActivate(new HashSet<int>(fonts.Select(f => f.ID))));
+                done.Next();
+                done.Next();
+            }
+            // A tile's preview line is taller than its rectangle; it is cut off, not dropped.
+            int regular = Ui.Run(() => DarkPixels(fonts.Single(f => f.PostscriptName == "DejaVuSans"), new Rectangle(0, 10, 300, 40)));
+            int bold = Ui.Run(() => DarkPixels(fonts.Single(f => f.PostscriptName == "DejaVuSans-Bold"), new Rectangle(0, 10, 300, 40)));
+            Assert.True(regular > 100);
+            Assert.True(bold > regular * 5 / 4);
+        }
+
+        private static int DarkPixels(FontDO font, Rectangle rect)
+        {
+            using (var bitmap = new Bitmap(300, 60))
+            using (var g = Graphics.FromImage(bitmap))
+            using (var preview = new FontPreview(font, 40))
+            {
+                g.Clear(Color.White);
+                preview.DrawText(g, "Aa", rect, Win32.DrawTextFlags.DT_CENTER | Win32.DrawTextFlags.DT_VCENTER | Win32.DrawTextFlags.DT_SINGLELINE,
+                    Color.Black, Color.White, FontPreview.AutoSizeText.None);
+                int dark = 0;
+                for (int x = 0; x < bitmap.Width; x++)
+                    for (int y = 0; y < bitmap.Height; y++)
+                        if (bitmap.GetPixel(x, y).R < 128)
+                            dark++;
+                return dark;
+            }
+        }
+
+        #endregion
+
+        #region Add
+
+        [Fact]
+        public void AddedFontsTakeTheirNamesFromTheirFiles()
+        {
+            FontDO font = NewVaultWith("DejaVuSans-Bold.ttf").Single();
+            Assert.Equal("DejaVu Sans Bold", font.DisplayName);
+            Assert.Equal("DejaVu Sans", font.Family);
+            Assert.Equal(DejaVu + "DejaVuSans-Bold.ttf", font.Path);
+        }
+
+        [Fact]
+        public void FolderIsSearchedAndAFileThatIsNoFontIsReportedCorrupt()
+        {
+            string folder = Ui.NewFolder();
+            File.Copy(DejaVu + "DejaVuSans.ttf", Path.Combine(folder, "a.ttf"));
+            File.WriteAllText(Path.Combine(folder, "b.ttf"), "not a font");
+            Ui.NewVault();
+            using (var pane = new Ui.Events<UpdateFontPaneEventArgs>())
+            using (var corrupt = new Ui.Events<CorruptFontsFoundEventArgs>())
+            {
+                Ui.Run(() => UICoreManager.Instance.AddFonts(new List<string> { folder }, new List<int> { Library }, None, false));
+                Assert.Equal(new[] { Path.Combine(folder, "b.ttf") }, corrupt.Next().Data.Paths);
+                Assert.Equal("DejaVu Sans", pane.Next().Data.Fonts.Single().DisplayName);
+            }
+        }
+
+        #endregion
+
+        #region Activate and favor
+
+        [Fact]
+        public void ActivateTemporarilyThenDeactivate()
+        {
+            int id = NewVaultWith("DejaVuSans.ttf").Single().ID;
+            using (var changes = new Ui.Events<FontPaneDataChangesEventArgs>())
+            {
+                Ui.Run(() => UICoreManager.Instance.ActivateFonts(new List<int> { id }, None, None, None, false, false));
+                FontDataChangesDO active = changes.Next().Data.FontDataChanges.Single();
+                Assert.Equal("activation-temp", active.ActivationIconName);
+                Assert.True(active.CanDeactivate);
+
+                Ui.Run(() => UICoreManager.Instance.DeactivateFonts(new List<int> { id }, None, None, None));
+                Assert.True(changes.Next().Data.FontDataChanges.Single().CanActivate);
+            }
+        }
+
+        [Fact]
+        public void RemoveAllTemporaryFontsLeavesPermanentOnes()
+        {
+            IList<FontDO> fonts = NewVaultWith("DejaVuSans.ttf", "DejaVuSerif.ttf");
+            using (var changes = new Ui.Events<FontPaneDataChangesEventArgs>())
+            {
+                Ui.Run(() => UICoreManager.Instance.ActivateFonts(new List<int> { Id(fonts, "DejaVuSans") }, None, None, None, false, false));
+                Ui.Run(() => UICoreManager.Instance.ActivateFonts(new List<int> { Id(fonts, "DejaVuSerif") }, None, None, None, true, false));
+                changes.Next();
+                changes.Next();
+
+                Ui.Run(() => UICoreManager.Instance.RemoveAllTempFonts());
+                Assert.Equal(Id(fonts, "DejaVuSans"), changes.Next().Data.FontDataChanges.Single().ID);
+            }
+        }
+
+        [Fact]
+        public void ActivatingALibraryActivatesItsFontsAndShowsOnTheLibrary()
+        {
+            NewVaultWith("DejaVuSans.ttf", "DejaVuSerif.ttf");
+            using (var changes = new Ui.Events<FontPaneDataChangesEventArgs>())
+            using (var panes = new Ui.Events<UpdateLibraryPaneEventArgs>())
+            {
+                Ui.Run(() => UICoreManager.Instance.ActivateFonts(None, new List<int> { Library }, None, None, true, false));
+                Assert.Equal(2, changes.Next().Data.FontDataChanges.Count(c => c.CanDeactivate));
+                Assert.True(panes.Next().Data.LibraryPaneData.GetLibraries().Single().CanDeactivate);
+            }
+        }
+
+        [Fact]
+        public void FavoriteIsSetAndCleared()
+        {
+            int id = NewVaultWith("DejaVuSans.ttf").Single().ID;
+            using (var changes = new Ui.Events<FontPaneDataChangesEventArgs>())
+            {
+                Ui.Run(() => UICoreManager.Instance.SetFontsFavorite(new List<int> { id }, true));
+                Assert.True(changes.Next().Data.FontDataChanges.Single().IsFavorite);
+                Ui.Run(() => UICoreManager.Instance.SetFontsFavorite(new List<int> { id }, false));
+                Assert.False(changes.Next().Data.FontDataChanges.Single().IsFavorite);
+            }
+        }
+
+        #endregion
+
+        #region Containers
+
+        [Fact]
+        public void NewSetOpensItsNameForEditingAndAnEmptyNameIsIgnored()
+        {
+            Ui.NewVault();
+            using (var edit = new Ui.Events<InitiateInlineEditLibraryPaneEventArgs>())
+            using (var panes = new Ui.Events<UpdateLibraryPaneEventArgs>())
+            {
+                Ui.Run(() => UICoreManager.Instance.CreateSet(Library, None));
+                panes.Next();
+                SingleEntryValueDO entry = edit.Next().Data;
+                Assert.Equal(SingleEntryValueDO.ContainerType.Set, entry.Type);
+
+                Ui.Run(() => UICoreManager.Instance.RenameSet(entry.ID, "Titles"));
+                Assert.Equal("Titles", panes.Next().Data.LibraryPaneData.GetSets(new List<string> { "s" + entry.ID }).Single().Title);
+
+                Ui.Run(() => UICoreManager.Instance.RenameSet(entry.ID, " "));
+                Assert.Equal("Titles", panes.Next().Data.LibraryPaneData.GetSets(new List<string> { "s" + entry.ID }).Single().Title);
+            }
+        }
+
+        [Fact]
+        public void DeletingASetAsksFirstAndOnlyThenDeletes()
+        {
+            Ui.NewVault();
+            int set;
+            using (var edit = new Ui.Events<InitiateInlineEditLibraryPaneEventArgs>())
+            {
+                Ui.Run(() => UICoreManager.Instance.CreateSet(Library, None));
+                set = edit.Next().Data.ID;
+            }
+            using (var ask = new Ui.Events<ShowRemoveFontContainersConfirmationEventArgs>())
+            using (var panes = new Ui.Events<UpdateLibraryPaneEventArgs>())
+            {
+                Ui.Run(() => UICoreManager.Instance.DeleteFontContainers(None, new List<int> { set }, None, false, false));
+                Assert.Equal(new[] { set }, ask.Next().Data.SetIDs);
+                Assert.True(panes.None(500));
+
+                Ui.Run(() => UICoreManager.Instance.DeleteFontContainers(None, new List<int> { set }, None, false, true));
+                Assert.Empty(panes.Next().Data.LibraryPaneData.GetSets(new List<string> { "s" + set }));
+            }
+        }
+
+        [Fact]
+        public void NewSetFromSelectionThenRemoveFromSetOrWithShiftFromLibrary()
+        {
+            IList<FontDO> fonts = NewVaultWith("DejaVuSans.ttf", "DejaVuSerif.ttf");
+            int sans = Id(fonts, "DejaVuSans");
+            int set;
+            using (var edit = new Ui.Events<InitiateInlineEditLibraryPaneEventArgs>())
+            {
+                Ui.Run(() => UICoreManager.Instance.CreateSet(Library, new List<int> { sans }));
+                set = edit.Next().Data.ID;
+            }
+            using (var panes = new Ui.Events<UpdateLibraryPaneEventArgs>())
+            {
+                Ui.Run(() => UICoreManager.Instance.RemoveFonts(None, new List<int> { set }, None, new List<int> { sans }, false, false, true));
+                LibraryPaneDO pane = panes.Next().Data.LibraryPaneData;
+                Assert.Equal(0, pane.GetSets(new List<string> { "s" + set }).Single().ItemCount);
+                Assert.Equal(2, pane.GetLibraries().Single().ItemCount);
+
+                Ui.Run(() => UICoreManager.Instance.RemoveFonts(new List<int> { Library }, None, None, new List<int> { sans }, true, false, true));
+                Assert.Equal(1, panes.Next().Data.LibraryPaneData.GetLibraries().Single().ItemCount);
+            }
+        }
+
+        [Fact]
+        public void DraggingFontsOntoASetCopiesThemAndMovingASetToAnotherLibraryTakesItsFonts()
+        {
+            IList<FontDO> fonts = NewVaultWith("DejaVuSans.ttf");
+            int set, library;
+            using (var edit = new Ui.Events<InitiateInlineEditLibraryPaneEventArgs>())
+            {
+                Ui.Run(() => UICoreManager.Instance.CreateSet(Library, None));
+                set = edit.Next().Data.ID;
+                Ui.Run(() => UICoreManager.Instance.CreateLibrary("Second"));
+                library = edit.Next().Data.ID;
+            }
+            using (var panes = new Ui.Events<UpdateLibraryPaneEventArgs>())
+            {
+                Ui.Run(() => UICoreManager.Instance.DragDropFontsToContainer(new List<int> { fonts[0].ID }, 0, set, true));
+                Assert.Equal(1, panes.Next().Data.LibraryPaneData.GetSets(new List<string> { "s" + set }).Single().ItemCount);
+
+                Ui.Run(() => UICoreManager.Instance.CopySetsToLibrary(library, new List<int> { set }, false));
+                LibraryPaneDO pane = panes.Next().Data.LibraryPaneData;
+                FontContainerDO second = pane.GetLibraries().Single(l => l.Title == "Second");
+                Assert.Equal(new[] { "s" + set }, second.Children);
+                Assert.Equal(1, second.ItemCount);
+            }
+        }
+
+        #endregion
+
+        #region Find
+
+        [Fact]
+        public void QuickFindSearchesTheChosenField()
+        {
+            NewVaultWith("DejaVuSans.ttf", "DejaVuSans-Bold.ttf");
+            using (var pane = new Ui.Events<UpdateFontPaneEventArgs>())
+            {
+                Ui.Run(() => UICoreManager.Instance.QuickFindFonts("bold", "All"));
+                Assert.Equal("DejaVuSans-Bold", pane.Next().Data.Fonts.Single().PostscriptName);
+                Ui.Run(() => UICoreManager.Instance.QuickFindFonts("bold", "Family"));
+                Assert.Empty(pane.Next().Data.Fonts);
+                Ui.Run(() => UICoreManager.Instance.QuickFindFonts(string.Empty, "All"));
+                Assert.Equal(2, pane.Next().Data.Fonts.Count);
+            }
+        }
+
+        private static AdvancedFindQueryDO Query(string target, string op, string value)
+        {
+            var query = new AdvancedFindQueryDO();
+            query.Criteria = "All";
+            query.QueryTerms.Add(new AdvancedFindQueryDO.QueryTerm { Target = target, Operator = op, Value = value });
+            return query;
+        }
+
+        [Fact]
+        public void AdvancedFindFiltersUntilCleared()
+        {
+            NewVaultWith("DejaVuSans.ttf", "DejaVuSerif.ttf");
+            using (var pane = new Ui.Events<UpdateFontPaneEventArgs>())
+            {
+                Ui.Run(() => UICoreManager.Instance.SetAdvancedFindQuery(Query("family", "Contains", "serif")));
+                FontPaneDO found = pane.Next().Data;
+                Assert.True(found.ShowingFind);
+                Assert.Equal("DejaVuSerif", found.Fonts.Single().PostscriptName);
+
+                Ui.Run(() => UICoreManager.Instance.SetAdvancedFindQuery(null));
+                Assert.Equal(2, pane.Next().Data.Fonts.Count);
+            }
+        }
+
+        [Fact]
+        public void SmartSearchKeepsAndChangesItsCriteria()
+        {
+            NewVaultWith("DejaVuSans.ttf", "DejaVuSerif.ttf");
+            using (var pane = new Ui.Events<UpdateFontPaneEventArgs>())
+            using (var edit = new Ui.Events<InitiateInlineEditLibraryPaneEventArgs>())
+            {
+                Ui.Run(() => UICoreManager.Instance.CreateSmartSearch(Query("postscript-name", "StartsWith", "DejaVuSans")));
+                Assert.Equal(SingleEntryValueDO.ContainerType.SmartSearch, edit.Next().Data.Type);
+                FontPaneDO shown = pane.Next().Data;
+                Assert.Equal("DejaVuSans", shown.Fonts.Single().PostscriptName);
+
+                AdvancedFindQueryDO criteria = shown.SelectedSmartSearch;
+                criteria.QueryTerms[0].Value = "DejaVuSerif";
+                Ui.Run(() => UICoreManager.Instance.SaveSmartSearch(criteria));
+                shown = pane.Next().Data;
+                Assert.Equal("DejaVuSerif", shown.SelectedSmartSearch.QueryTerms.Single().Value);
+                Assert.Equal("DejaVuSerif", shown.Fonts.Single().PostscriptName);
+            }
+        }
+
+        #endregion
+
+        [Fact]
+        public void FontsAndSetsAreThereAfterARestart()
+        {
+            NewVaultWith("DejaVuSans.ttf");
+            using (var edit = new Ui.Events<InitiateInlineEditLibraryPaneEventArgs>())
+            {
+                Ui.Run(() => UICoreManager.Instance.CreateSet(Library, None));
+                edit.Next();
+            }
+            using (var done = new Ui.Events<SetVaultLocationCompletedEventArgs>())
+            using (var panes = new Ui.Events<UpdateLibraryPaneEventArgs>())
+            {
+                Ui.Run(() => UICoreManager.Instance.SetVault(Ui.Vault, false, false));
+                done.Next();
+                Ui.Run(() => UICoreManager.Instance.CreateLibrary("Second"));
+                LibraryPaneDO pane = panes.Next().Data.LibraryPaneData;
+                Assert.Equal(1, pane.GetLibraries().Single(l => l.Title == "My Fonts").ItemCount);
+                Assert.Single(pane.GetLibraries().Single(l => l.Title == "My Fonts").Children);
+            }
+        }
+    }
+}
