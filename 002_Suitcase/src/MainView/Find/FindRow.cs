@@ -699,6 +699,7 @@ namespace Suitcase.MainView.Find
 			{
 				this.tableLayout.Controls.Add(control);
 				this.tableLayout.SetColumn(control, FindRow.kValueColumn);
+				this.tableLayout.SetRow(control, 0);
 				control.Visible = true;
 			}
 
