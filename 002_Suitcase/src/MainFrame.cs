@@ -21,6 +21,7 @@ namespace Suitcase
         private FirstLaunchWizard firstLaunchWizard;
         private AttributesDialog attributesDialog;
         private string username;
+        private bool previewSizeKnown;
 
         private PreviewConfigChangedEvent PreviewConfigChangedEvent = new PreviewConfigChangedEvent();
         private ShowFindPanelEvent ShowFindPanelEvent = new ShowFindPanelEvent();
@@ -59,8 +60,8 @@ namespace Suitcase
             loginOverusePanel.OnCancelButtonClicked += MainApplication.Quit;
             previewSizeTrackBar.TrackBar.SetRange(8, 144);
             previewSizeTrackBar.TrackBar.TickStyle = TickStyle.None;
-            previewSizeTrackBar.TrackBar.ValueChanged += (s, e) => UICoreManager.Instance.SetPreviewSize(previewSizeTrackBar.TrackBar.Value);
-            previewTextBox.TextChanged += (s, e) => UICoreManager.Instance.SetPreviewString(previewTextBox.Text);
+            // Mono moves the slider when it makes its handle; only the user's moves after the core's size count.
+            previewSizeTrackBar.TrackBar.Scroll += (s, e) => { if (previewSizeKnown) UICoreManager.Instance.SetPreviewSize(previewSizeTrackBar.TrackBar.Value); };
 
             RegisterEvents();
         }
@@ -149,6 +150,16 @@ namespace Suitcase
         private void OnUpdateFontPane(object sender, UpdateFontPaneEventArgs e)
         {
             ConfigManager.Instance.SortColumn = e.Data.GetSortColumn();
+            familyViewMenuItem.Checked = e.Data.IsFamilyView;
+            foreach (ToolStripItem item in sortMenu.DropDownItems)
+            {
+                if (item.Tag is SortColumn)
+                {
+                    ((ToolStripMenuItem)item).Checked = e.Data.IsSorted ? (SortColumn)item.Tag == e.Data.GetSortColumn() : (SortColumn)item.Tag == SortColumn.Unknown;
+                }
+            }
+            sortAscendingMenuItem.Checked = e.Data.IsSortAscending;
+            sortDescendingMenuItem.Checked = !e.Data.IsSortAscending;
             tileView.SetFonts(e.Data);
             findPanel.SetSmartSearch(e.Data.SelectedSmartSearch);
             findPanel.SetFindQuery(e.Data.AdvancedFindQuery, e.Data.ShowingFind);
@@ -168,6 +179,7 @@ namespace Suitcase
         {
             TrackBar trackBar = previewSizeTrackBar.TrackBar;
             trackBar.Value = Math.Max(trackBar.Minimum, Math.Min(trackBar.Maximum, e.Data.previewSize));
+            previewSizeKnown = true;
             RaisePreviewConfigChanged();
         }
 
@@ -255,7 +267,7 @@ namespace Suitcase
         {
             mainSplitContainer.Visible = (view == mainSplitContainer);
             loginOverusePanel.Visible = (view == loginOverusePanel);
-            menuStrip.Visible = mainToolBar.Visible = mainSplitContainer.Visible;
+            menuStrip.Visible = mainToolBar.Visible = (view == mainSplitContainer);
             view.Visible = true;
             view.BringToFront();
             Show();
@@ -554,6 +566,24 @@ namespace Suitcase
         {
             // The preview mode actions have the values of the modes they show.
             UICoreManager.Instance.SetPreviewMode((PreviewMode)(int)((ToolStripItem)sender).Tag);
+        }
+
+        private void familyViewMenuItem_Click(object sender, EventArgs e)
+        {
+            UICoreManager.Instance.SetFontPaneViewMode(!familyViewMenuItem.Checked);
+        }
+
+        private void sortColumnMenuItem_Click(object sender, EventArgs e)
+        {
+            UICoreManager.Instance.SetSortMode(PreviewConfigEnum.Fonts, (SortColumn)((ToolStripItem)sender).Tag,
+                sortDescendingMenuItem.Checked ? SortOrder.Descending : SortOrder.Ascending);
+        }
+
+        private void sortOrderMenuItem_Click(object sender, EventArgs e)
+        {
+            SortColumn column = ConfigManager.Instance.SortColumn;
+            UICoreManager.Instance.SetSortMode(PreviewConfigEnum.Fonts, column,
+                sender == sortDescendingMenuItem ? SortOrder.Descending : SortOrder.Ascending);
         }
 
         private void fontListMenuItem_Click(object sender, EventArgs e)
