@@ -109,7 +109,7 @@ namespace Suitcase
                 if (string.IsNullOrEmpty(root))
                     continue;
 
-                var candidate = Path.Combine(root, kExeRelativePath);
+                var candidate = Path.Combine(root, kExeRelativePath.Replace('\\', Path.DirectorySeparatorChar));
                 if (File.Exists(candidate))
                     return candidate;
             }

@@ -40,8 +40,10 @@ namespace Suitcase {
             ApplicationContext context = null;
             InitLocalizedUI();
 
-            Application.EnableVisualStyles();
-            Application.SetCompatibleTextRenderingDefault(false);
+            if (startupType == StartupType.Normal) {
+                Application.EnableVisualStyles();
+                Application.SetCompatibleTextRenderingDefault(false);
+            }
 
             context = new SuitcaseApplicationContext(startupType);
 
