@@ -223,8 +223,17 @@ namespace Suitcase
             instance.LatestPluginVersion = (first != null) ? GetPackagedVersion(first) : null;
         }
 
+        /// <summary>
+        /// A panel is current when the agent would not install or upgrade it, since /list may
+        /// show its version truncated; any other plug-in when its file is not older than the one shipped.
+        /// </summary>
         private bool IsPluginCurrent(HostAppInstance instance)
         {
+            PluginArtifact first = instance.PluginArtifacts.FirstOrDefault();
+            if (instance.IsPluginInstalled && first != null && IsAdobePackage(first))
+            {
+                return !AdobeUPIA.ShouldInstallOrUpgrade(BundleName(first), instance.LatestPluginVersion);
+            }
             return instance.IsPluginInstalled
                 && (string.IsNullOrEmpty(instance.LatestPluginVersion) || string.IsNullOrEmpty(instance.InstalledPluginVersion)
                     || AdobeUPIA.CompareVersionStrings(instance.LatestPluginVersion, instance.InstalledPluginVersion) <= 0);

@@ -64,7 +64,7 @@ namespace Suitcase
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
             this.Name = "PluginsPage";
             this.mainTablePanel.ResumeLayout(false);
-            this.contentsPanel.ResumeLayout(false);
+            this.contentsPanel.ResumeLayout(true);
             this.ResumeLayout(false);
         }
 
