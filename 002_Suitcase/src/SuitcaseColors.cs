@@ -68,7 +68,7 @@ namespace Suitcase
     /// The single-argument FromArgb reads the top byte as alpha, so 0xB8B8B8 has alpha 0 and is
     /// fully transparent.
     /// </summary>
-    public static Color DarkGrayText { get { return Color.FromArgb(0xB8B8B8); } }
+    public static Color DarkGrayText { get { return Color.FromArgb(unchecked((int)0xFFB8B8B8)); } }
     public static Color BlackText { get { return Color.Black; } }
 
   }
