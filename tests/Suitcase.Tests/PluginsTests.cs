@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Windows.Forms;
 using Suitcase.DataObjects;
 using Suitcase.MainView;
@@ -113,26 +114,37 @@ namespace Suitcase.Tests
             PluginInstallManager.Instance.UninstallAllPlugins();
             Ui.Run(() =>
             {
-                if (Suitcase.Program.TheMainFrame == null)
+                // The dialog reads the main frame's licensing state; a bare frame, listening to
+                // nothing, stands in when no main window is open.
+                MainFrame frame = Suitcase.Program.TheMainFrame;
+                if (frame == null)
                 {
-                    Suitcase.Program.TheMainFrame = new MainFrame();
+                    Suitcase.Program.TheMainFrame = (MainFrame)FormatterServices.GetUninitializedObject(typeof(MainFrame));
+                    GC.SuppressFinalize(Suitcase.Program.TheMainFrame);
                 }
-                using (PrefsDialog dialog = new PrefsDialog())
+                try
                 {
-                    dialog.SelectPrefsPane(PrefsDialog.PrefsPane.Plugins);
-                    All<ComboBox>(dialog).Single().SelectedIndex = 4;
-                    Func<string, CheckBox> box = name => All<CheckBox>(dialog).Single(check => (check.Tag as HostAppInstance)?.DisplayName == name);
-                    Assert.False(box("Adobe Photoshop 2024").Enabled);
-                    Assert.DoesNotContain(All<CheckBox>(dialog), check => (check.Tag as HostAppInstance)?.DisplayName == "Adobe Photoshop CS6");
+                    using (PrefsDialog dialog = new PrefsDialog())
+                    {
+                        dialog.SelectPrefsPane(PrefsDialog.PrefsPane.Plugins);
+                        All<ComboBox>(dialog).Single().SelectedIndex = 4;
+                        Func<string, CheckBox> box = name => All<CheckBox>(dialog).Single(check => (check.Tag as HostAppInstance)?.DisplayName == name);
+                        Assert.False(box("Adobe Photoshop 2024").Enabled);
+                        Assert.DoesNotContain(All<CheckBox>(dialog), check => (check.Tag as HostAppInstance)?.DisplayName == "Adobe Photoshop CS6");
 
-                    box("Adobe Photoshop 2025").CheckState = CheckState.Checked;
-                    Assert.True(box("Adobe Photoshop 2025").Checked);
-                    Assert.True(PanelInstalled(Root));
-                    Assert.Contains(All<ListView>(dialog).Single().Items.Cast<ListViewItem>(), item => item.SubItems[1].Text == "Adobe Photoshop 2025" && item.SubItems[2].Text == "2.1.0");
+                        box("Adobe Photoshop 2025").CheckState = CheckState.Checked;
+                        Assert.True(box("Adobe Photoshop 2025").Checked);
+                        Assert.True(PanelInstalled(Root));
+                        Assert.Contains(All<ListView>(dialog).Single().Items.Cast<ListViewItem>(), item => item.SubItems[1].Text == "Adobe Photoshop 2025" && item.SubItems[2].Text == "2.1.0");
 
-                    box("Adobe Photoshop 2025").CheckState = CheckState.Unchecked;
-                    Assert.False(box("Adobe Photoshop 2025").Checked);
-                    Assert.False(PanelInstalled(Root));
+                        box("Adobe Photoshop 2025").CheckState = CheckState.Unchecked;
+                        Assert.False(box("Adobe Photoshop 2025").Checked);
+                        Assert.False(PanelInstalled(Root));
+                    }
+                }
+                finally
+                {
+                    Suitcase.Program.TheMainFrame = frame;
                 }
             });
         }
