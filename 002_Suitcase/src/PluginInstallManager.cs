@@ -129,7 +129,7 @@ namespace Suitcase
 
         /// <summary>
         /// Installs or updates the plug-in of every installed host app whose plug-in is missing or
-        /// older than the one shipped, printing each step.
+        /// older than the one shipped, printing each step and then the list.
         /// </summary>
         public void InstallAllPlugins()
         {
@@ -141,10 +141,11 @@ namespace Suitcase
                 }
             }
             ExitInstallerProcess();
+            ListPlugins();
         }
 
         /// <summary>
-        /// Removes every installed plug-in, obsolete ones included, printing each step.
+        /// Removes every installed plug-in, obsolete ones included, printing each step and then the list.
         /// </summary>
         public void UninstallAllPlugins()
         {
@@ -156,6 +157,7 @@ namespace Suitcase
                 }
             }
             ExitInstallerProcess();
+            ListPlugins();
         }
 
         /// <summary>

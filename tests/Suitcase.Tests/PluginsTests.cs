@@ -95,10 +95,10 @@ namespace Suitcase.Tests
             Assert.Contains("Adobe Photoshop\tAdobe Photoshop 2025\t" + Path.Combine(root, "Program Files", "Adobe", "Adobe Photoshop 2025", "Photoshop.exe") + "\tno plug-in", before);
             Assert.Contains("Adobe Illustrator\tAdobe Illustrator 2025\tnot installed\tno plug-in", before);
 
-            Assert.Equal(new[] { "Installing plug-in for Adobe Photoshop 2025: done", "Installing plug-in for Adobe InDesign 2025: done" },
-                Run(root, "/install").Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries));
+            string installed = Run(root, "/install");
+            Assert.StartsWith("Installing plug-in for Adobe Photoshop 2025: done\nInstalling plug-in for Adobe InDesign 2025: done\nAdobe Photoshop\t", installed);
             Assert.True(PanelInstalled(root));
-            string installed = Run(root, "/list");
+            Assert.Equal(installed.Substring(installed.IndexOf("Adobe Photoshop\t")), Run(root, "/list"));
             Assert.Contains("Photoshop.exe\tplug-in 2.1.0\n", installed);
             Assert.Contains("InDesign.exe\tplug-in 2.1.0\n", installed);
             Assert.Contains("Adobe Photoshop 2024\tnot installed\tno plug-in\n", installed);
