@@ -129,7 +129,7 @@ namespace Suitcase
 
         /// <summary>
         /// Installs or updates the plug-in of every installed host app whose plug-in is missing or
-        /// older than the one shipped, printing each step.
+        /// older than the one shipped, printing each step and then the list.
         /// </summary>
         public void InstallAllPlugins()
         {
@@ -141,10 +141,11 @@ namespace Suitcase
                 }
             }
             ExitInstallerProcess();
+            ListPlugins();
         }
 
         /// <summary>
-        /// Removes every installed plug-in, obsolete ones included, printing each step.
+        /// Removes every installed plug-in, obsolete ones included, printing each step and then the list.
         /// </summary>
         public void UninstallAllPlugins()
         {
@@ -156,6 +157,7 @@ namespace Suitcase
                 }
             }
             ExitInstallerProcess();
+            ListPlugins();
         }
 
         /// <summary>
@@ -223,8 +225,17 @@ namespace Suitcase
             instance.LatestPluginVersion = (first != null) ? GetPackagedVersion(first) : null;
         }
 
+        /// <summary>
+        /// A panel is current when the agent would not install or upgrade it, since /list may
+        /// show its version truncated; any other plug-in when its file is not older than the one shipped.
+        /// </summary>
         private bool IsPluginCurrent(HostAppInstance instance)
         {
+            PluginArtifact first = instance.PluginArtifacts.FirstOrDefault();
+            if (instance.IsPluginInstalled && first != null && IsAdobePackage(first))
+            {
+                return !AdobeUPIA.ShouldInstallOrUpgrade(BundleName(first), instance.LatestPluginVersion);
+            }
             return instance.IsPluginInstalled
                 && (string.IsNullOrEmpty(instance.LatestPluginVersion) || string.IsNullOrEmpty(instance.InstalledPluginVersion)
                     || AdobeUPIA.CompareVersionStrings(instance.LatestPluginVersion, instance.InstalledPluginVersion) <= 0);
