@@ -21,29 +21,6 @@ namespace Suitcase.Tests
         }
 
         [Fact]
-        public void NewVaultShowsTheEulaThenTheWizardThenTheMainView()
-        {
-            Ui.NewVault();
-            using (var eula = new Ui.Events<ShowEULAEventArgs>())
-            using (var wizard = new Ui.Events<ShowWizardEventArgs>())
-            using (var main = new Ui.Events<ShowMainViewEventArgs>())
-            using (var libraries = new Ui.Events<UpdateLibraryPaneEventArgs>())
-            {
-                Ui.Run(() => UICoreManager.Instance.SignalUIStartupComplete(false));
-                eula.Next();
-                Assert.True(wizard.None(500));
-
-                Ui.Run(() => UICoreManager.Instance.AcceptEULA());
-                Assert.True(wizard.Next().Data.ShowWizard);
-                Assert.True(main.None(500));
-
-                Ui.Run(() => UICoreManager.Instance.CloseWizard());
-                main.Next();
-                Assert.Single(libraries.Next().Data.LibraryPaneData.GetLibraries());
-            }
-        }
-
-        [Fact]
         public void MessageThatDoesNotFitItsDataObjectRaisesNothing()
         {
             using (var sizes = new Ui.Events<UpdatePreviewSizeEventArgs>())

@@ -15,7 +15,6 @@ namespace Suitcase.Tests
     /// </summary>
     public sealed class RunningProgram : MarshalByRefObject, IDisposable
     {
-        private AppDomain domain;
         private RunningProgram inDomain;
         private Form anchor;
 
@@ -25,7 +24,7 @@ namespace Suitcase.Tests
             AppDomain domain = AppDomain.CreateDomain("program-" + Guid.NewGuid().ToString("N"), null, AppDomain.CurrentDomain.SetupInformation);
             RunningProgram program = (RunningProgram)domain.CreateInstanceAndUnwrap(typeof(RunningProgram).Assembly.FullName, typeof(RunningProgram).FullName);
             program.StartInDomain();
-            return new RunningProgram { domain = domain, inDomain = program };
+            return new RunningProgram { inDomain = program };
         }
 
         public void StartInDomain()
@@ -114,12 +113,20 @@ namespace Suitcase.Tests
             Until(() => OnUi(() => LibraryPane().Visible && Program.TheMainFrame.Visible ? LibraryPane().Nodes.Count.ToString() : "0"), count => count != "0");
         }
 
+        /// <summary>
+        /// Quits the program as its Quit command does, so that its UI thread ends; the domain
+        /// itself stays to the end of the run, as unloading it waits on finalizers Mono does not
+        /// finish.
+        /// </summary>
         public void Dispose()
         {
-            if (domain != null)
+            if (inDomain != null)
             {
-                AppDomain.Unload(domain);
-                domain = null;
+                inDomain.Dispose();
+            }
+            else
+            {
+                anchor.Invoke(new MethodInvoker(MainApplication.Quit));
             }
         }
     }
