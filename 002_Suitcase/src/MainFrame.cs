@@ -255,7 +255,7 @@ namespace Suitcase
         {
             mainSplitContainer.Visible = (view == mainSplitContainer);
             loginOverusePanel.Visible = (view == loginOverusePanel);
-            menuStrip.Visible = mainToolBar.Visible = mainSplitContainer.Visible;
+            menuStrip.Visible = mainToolBar.Visible = (view == mainSplitContainer);
             view.Visible = true;
             view.BringToFront();
             Show();

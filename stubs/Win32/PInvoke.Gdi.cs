@@ -351,6 +351,8 @@ namespace Win32
 		{
 			var format = new StringFormat(StringFormat.GenericTypographic);
 			format.FormatFlags |= StringFormatFlags.MeasureTrailingSpaces | StringFormatFlags.NoWrap;
+			// GDI draws a line that does not fit the rectangle's height, clipped.
+			format.FormatFlags &= ~StringFormatFlags.LineLimit;
 			format.HotkeyPrefix = HotkeyPrefix.None;
 			return format;
 		}
