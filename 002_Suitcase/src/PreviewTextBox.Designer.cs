@@ -156,7 +156,7 @@ namespace Suitcase
             suppressEvents = false;
         }
 
-        private static string PreviewString { get; set; }
+        private static string PreviewString { get; set; } = string.Empty;
 
         #endregion
 

@@ -56,7 +56,11 @@ namespace Suitcase.UICoreInterface
             On("SetShowIncompatibleFonts", r => { state.ShowIncompatible = (bool?)r["showIncompatibleFonts"] ?? false; SendFontPane(); });
             On("SetListViewSelection", r =>
                 Send("UpdateListViewSelection", new JObject { ["listViewSelectionIDs"] = new JArray(Ints(r["ids"]).Select(i => i.ToString())) }));
-            On("SetFontInfoTabIndex", r => state.FontInfoTab = (string)r["currentInfoTab"] ?? state.FontInfoTab);
+            On("SetFontInfoTabIndex", r =>
+            {
+                state.FontInfoTab = (string)r["currentInfoTab"] ?? state.FontInfoTab;
+                Send("UpdateFontInfoTab", new JObject { ["currentInfoTab"] = state.FontInfoTab });
+            });
             On("SetDocumentInfoTabIndex", r => state.DocInfoTab = (string)r["currentInfoTab"] ?? state.DocInfoTab);
 
             On("SetPrefs", SetPrefs);

@@ -47,6 +47,7 @@ namespace Suitcase.FontPane
 			refreshThrottleController.Callback += new OperationCallback(RefreshThrottleController_Callback);
 
 			InitPreviewList();
+			this.fontPreviewList.SetPreviewText(this.previewTextBox.Text);
 		}
 
 		/// <summary>
