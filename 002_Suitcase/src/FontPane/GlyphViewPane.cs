@@ -198,7 +198,7 @@ namespace Suitcase.FontPane
         {
             // Claims focus for the glyph tile whenever this pane or either of its main children
             // has it, so shared commands route here.
-            if (Focused || glyphTileView.Focused || glyphInfoPreview.Focused)
+            if (ContainsFocus)
             {
                 e.FocusedControl = FocusedControlEnum.GlyphTile;
             }
