@@ -173,6 +173,25 @@ namespace Suitcase
 			e.CancelEdit = true;
 		}
 
+		/// <summary>
+		/// A click on a selected row starts the edit box here: Mono starts its label edit inside the
+		/// mouse-down and pumps messages while ending it, which can run the mouse-up first and fail.
+		/// </summary>
+		protected override void OnMouseDown(MouseEventArgs e)
+		{
+			ListViewItem item = GetItemAt(e.X, e.Y);
+			if (LabelEdit && e.Button == MouseButtons.Left && e.Clicks == 1 && item != null && item.Selected)
+			{
+				LabelEdit = false;
+				BeginInvoke(new Action(() =>
+				{
+					LabelEdit = true;
+					BeginSubItemEdit(item, 0);
+				}));
+			}
+			base.OnMouseDown(e);
+		}
+
 		private void BeginSubItemEdit(ListViewItem item, int col)
 		{
 			EndSubItemEdit(false);

@@ -309,18 +309,23 @@ namespace Suitcase
 
         private void OnGetAttributes(object sender, GetAttributesEventArgs e)
         {
-            // An open dialog is refreshed; otherwise the answer opens it.
+            // An open dialog is refreshed; otherwise the answer opens it once the core's call has
+            // returned, since the core answers the dialog's requests while it is open.
             if (attributesDialog != null)
             {
                 attributesDialog.SetData(e.Data);
                 return;
             }
-            using (attributesDialog = new AttributesDialog())
+            attributesDialog = new AttributesDialog();
+            attributesDialog.SetData(e.Data);
+            BeginInvoke((MethodInvoker)(() =>
             {
-                attributesDialog.SetData(e.Data);
-                attributesDialog.ShowDialog(this);
-            }
-            attributesDialog = null;
+                using (attributesDialog)
+                {
+                    attributesDialog.ShowDialog(this);
+                }
+                attributesDialog = null;
+            }));
         }
 
         private void OnCollectDocumentResponse(object sender, CollectDocumentResponseEventArgs e)

@@ -67,7 +67,8 @@ namespace Suitcase.UICoreInterface
 
             On("GetAttributes", r =>
             {
-                attributeTargets = Resolve(r).Select(f => f.Id).ToList();
+                // Selected fonts are the target; the selected containers only when no font is.
+                attributeTargets = (Ints(r["ids"]).Count > 0 ? Resolve(new JObject { ["ids"] = r["ids"] }) : Resolve(r)).Select(f => f.Id).ToList();
                 SendAttributes();
             });
             On("AssignAttribute", r => ChangeAttribute(r, true));
