@@ -1,0 +1,182 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Suitcase.DataObjects;
+using Xunit;
+
+namespace Suitcase.Tests
+{
+    /// <summary>
+    /// Edit Attributes: the attributes dialog over the selected fonts, and the attribute lists of
+    /// the find rows, which follow every change.
+    /// </summary>
+    public class AttributesTests
+    {
+        private static GetAttributesResponseDO Attributes(Ui.Events<GetAttributesEventArgs> answers, FontDO font)
+        {
+            Ui.Run(() => UICoreManager.Instance.GetAttributes(new List<int> { font.ID }, new List<int>(), new List<int>(), new List<int>()));
+            return answers.Next().Data;
+        }
+
+        /// <summary>
+        /// A new tag named by the inline rename that follows AddAttribute.
+        /// </summary>
+        private static int AddTag(Ui.Events<GetAttributesEventArgs> answers, string name)
+        {
+            using (var rename = new Ui.Events<RenameAttributeEventArgs>())
+            {
+                Ui.Run(() => UICoreManager.Instance.AddAttribute("tags"));
+                answers.Next();
+                int id = rename.Next().Data.AttributeID;
+                Ui.Run(() => UICoreManager.Instance.RenameAttribute(id, "tags", name));
+                answers.Next();
+                return id;
+            }
+        }
+
+        private static AttributesListView List(Control parent, string type)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                AttributesListView list = child as AttributesListView ?? List(child, type);
+                if (list != null && (string)list.Tag == type)
+                {
+                    return list;
+                }
+            }
+            return null;
+        }
+
+        [Fact]
+        public void DialogListsTheAttributesOfTheSelectedFonts()
+        {
+            Dictionary<string, FontDO> fonts;
+            int library;
+            using (var libraries = new Ui.Events<UpdateLibraryPaneEventArgs>())
+            {
+                fonts = InfoTests.NewVaultWithFonts();
+                library = libraries.Next().Data.LibraryPaneData.GetLibraries()[0].ID;
+            }
+            using (var answers = new Ui.Events<GetAttributesEventArgs>())
+            {
+                // The menu item sends the selected fonts with the selected library; the fonts win.
+                Ui.Run(() => UICoreManager.Instance.GetAttributes(new List<int> { fonts["DejaVuSans"].ID }, new List<int> { library }, new List<int>(), new List<int>()));
+                GetAttributesResponseDO data = answers.Next().Data;
+                Assert.Equal(1, data.NumFontIDs);
+                Assert.Equal("all", data.Foundries.Single(f => f.name == "DejaVu fonts team").state);
+
+                // A refresh while the dialog is open rebuilds its lists.
+                AttributesDialog dialog = Ui.Run(() => new AttributesDialog());
+                try
+                {
+                    Ui.Run(() => { dialog.Show(); dialog.SetData(data); dialog.SetData(data); });
+                    AttributesListView foundries = Ui.Run(() => List(dialog, "foundries"));
+                    Assert.Equal(data.Foundries.Select(f => f.name), Ui.Run(() => foundries.Items.Cast<ListViewItem>().Select(i => i.Text).ToList()));
+                    int row = data.Foundries.IndexOf(data.Foundries.Single(f => f.name == "DejaVu fonts team"));
+                    Assert.Equal(CheckState.Checked, Ui.Run(() => ((CheckBox)foundries.GetEmbeddedControl(1, row)).CheckState));
+                }
+                finally
+                {
+                    Ui.Run(() => dialog.Dispose());
+                }
+            }
+        }
+
+        [Fact]
+        public void AssignedAndRemovedAttributesFollowInTheFindRows()
+        {
+            Dictionary<string, FontDO> fonts = InfoTests.NewVaultWithFonts();
+            FontDO font = fonts["DejaVuSerif"];
+            using (var answers = new Ui.Events<GetAttributesEventArgs>())
+            using (var findRows = new Ui.Events<SetAdvancedFindFontAttributesEventArgs>())
+            {
+                GetAttributesResponseDO data = Attributes(answers, font);
+                int tag = AddTag(answers, "Body");
+                Assert.Contains("Body", findRows.Next().Data.Tags);
+
+                Ui.Run(() => UICoreManager.Instance.AddAttributeToFonts(tag, "tags"));
+                Assert.Equal("all", answers.Next().Data.Tags.Single(t => t.id == tag).state);
+                Ui.Run(() => UICoreManager.Instance.RemoveAttributeFromFonts(tag, "tags"));
+                Assert.Equal("none", answers.Next().Data.Tags.Single(t => t.id == tag).state);
+
+                // A classification is a single choice: assigning one takes the other away.
+                int serif = data.Classifications.Single(c => c.name == "Serif").id;
+                int script = data.Classifications.Single(c => c.name == "Script").id;
+                Ui.Run(() => UICoreManager.Instance.AssignAttribute(serif, "classifications"));
+                answers.Next();
+                Ui.Run(() => UICoreManager.Instance.AssignAttribute(script, "classifications"));
+                IList<GetAttributesResponseDO.Attribute> states = answers.Next().Data.Classifications;
+                Assert.Equal("none", states.Single(c => c.id == serif).state);
+                Assert.Equal("all", states.Single(c => c.id == script).state);
+            }
+        }
+
+        [Fact]
+        public void RenameToANameThatExistsFails()
+        {
+            FontDO font = InfoTests.NewVaultWithFonts()["DejaVuSans"];
+            using (var answers = new Ui.Events<GetAttributesEventArgs>())
+            using (var failed = new Ui.Events<RenameAttributeFailedEventArgs>())
+            {
+                Attributes(answers, font);
+                AddTag(answers, "Body");
+                int other = AddTag(answers, "Display");
+
+                Ui.Run(() => UICoreManager.Instance.RenameAttribute(other, "tags", "Body"));
+                failed.Next();
+                Assert.Equal(new[] { "Body", "Display" }, Attributes(answers, font).Tags.Select(t => t.name));
+            }
+        }
+
+        [Fact]
+        public void DeleteAsksThenTakesTheAttributeFromTheDialogAndTheFindRows()
+        {
+            FontDO font = InfoTests.NewVaultWithFonts()["DejaVuSans"];
+            using (var answers = new Ui.Events<GetAttributesEventArgs>())
+            using (var findRows = new Ui.Events<SetAdvancedFindFontAttributesEventArgs>())
+            {
+                Attributes(answers, font);
+                int tag = AddTag(answers, "Body");
+                Assert.Contains("Body", findRows.Next().Data.Tags);
+                GetAttributesResponseDO data = Attributes(answers, font);
+                AttributesDialog dialog = Ui.Run(() => new AttributesDialog());
+                try
+                {
+                    bool asked = Ui.Run(() =>
+                    {
+                        dialog.Show();
+                        dialog.SetData(data);
+                        AttributesListView tags = List(dialog, "tags");
+                        ((TabControl)tags.Parent.Parent).SelectedTab = (TabPage)tags.Parent;
+                        tags.Items[0].Selected = true;
+                        // The confirmation is answered by its default button, as a user does.
+                        bool shown = false;
+                        using (var timer = new Timer { Interval = 100 })
+                        {
+                            timer.Tick += (s, e) =>
+                            {
+                                Form confirmation = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.AcceptButton != null);
+                                if (confirmation != null)
+                                {
+                                    timer.Stop();
+                                    shown = true;
+                                    ((Button)confirmation.AcceptButton).PerformClick();
+                                }
+                            };
+                            timer.Start();
+                            tags.DeleteSelectedItems();
+                        }
+                        return shown;
+                    });
+                    Assert.True(asked);
+                    Assert.DoesNotContain(answers.Next().Data.Tags, t => t.id == tag);
+                    Assert.DoesNotContain("Body", findRows.Next().Data.Tags);
+                }
+                finally
+                {
+                    Ui.Run(() => dialog.Dispose());
+                }
+            }
+        }
+    }
+}
