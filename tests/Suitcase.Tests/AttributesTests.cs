@@ -69,8 +69,14 @@ namespace Suitcase.Tests
                 AttributesDialog dialog = Ui.Run(() => new AttributesDialog());
                 try
                 {
-                    Ui.Run(() => { dialog.Show(); dialog.SetData(data); dialog.SetData(data); });
                     AttributesListView foundries = Ui.Run(() => List(dialog, "foundries"));
+                    Ui.Run(() =>
+                    {
+                        dialog.Show();
+                        ((TabControl)foundries.Parent.Parent).SelectedTab = (TabPage)foundries.Parent;
+                        dialog.SetData(data);
+                        dialog.SetData(data);
+                    });
                     Assert.Equal(data.Foundries.Select(f => f.name), Ui.Run(() => foundries.Items.Cast<ListViewItem>().Select(i => i.Text).ToList()));
                     int row = data.Foundries.IndexOf(data.Foundries.Single(f => f.name == "DejaVu fonts team"));
                     Assert.Equal(CheckState.Checked, Ui.Run(() => ((CheckBox)foundries.GetEmbeddedControl(1, row)).CheckState));
