@@ -103,6 +103,13 @@ namespace Suitcase
 
 			int top = (TopItem != null) ? TopItem.GetBounds(ItemBoundsPortion.Entire).Top : 0;
 
+			// The name column takes the width that the other columns leave.
+			int rest = ClientSize.Width - Columns.Cast<ColumnHeader>().Where(c => c.Index != 0).Sum(c => c.Width);
+			if (Columns.Count > 0 && rest > 0 && Columns[0].Width != rest)
+			{
+				Columns[0].Width = rest;
+			}
+
 			foreach (EmbeddedControl embedded in embeddedControls)
 			{
 				Rectangle bounds = new Rectangle(new Point(-10000, -10000), embedded.Control.Size);
