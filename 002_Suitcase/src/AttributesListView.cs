@@ -28,6 +28,7 @@ namespace Suitcase
 		private TextBox editBox;
 		private ListViewItem editItem;
 		private int editColumn;
+		private ListViewItem clickedItem;
 
 		public event CanEditSubItemEventHandler CanEditSubItem;
 		public event SubItemEndEditingEventHandler SubItemEndEditing;
@@ -181,8 +182,9 @@ namespace Suitcase
 		}
 
 		/// <summary>
-		/// A click on a selected row starts the edit box here: Mono starts its label edit inside the
-		/// mouse-down and pumps messages while ending it, which can run the mouse-up first and fail.
+		/// A click on a selected row starts the edit box once the button is up: Mono starts its label
+		/// edit inside the mouse-down and pumps messages while ending it, which can run the mouse-up
+		/// first and fail.
 		/// </summary>
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
@@ -190,13 +192,21 @@ namespace Suitcase
 			if (LabelEdit && e.Button == MouseButtons.Left && e.Clicks == 1 && item != null && item.Selected)
 			{
 				LabelEdit = false;
-				BeginInvoke(new Action(() =>
-				{
-					LabelEdit = true;
-					BeginSubItemEdit(item, 0);
-				}));
+				clickedItem = item;
 			}
 			base.OnMouseDown(e);
+		}
+
+		protected override void OnMouseUp(MouseEventArgs e)
+		{
+			base.OnMouseUp(e);
+			if (clickedItem != null)
+			{
+				ListViewItem item = clickedItem;
+				clickedItem = null;
+				LabelEdit = true;
+				BeginInvoke(new Action(() => BeginSubItemEdit(item, 0)));
+			}
 		}
 
 		private void BeginSubItemEdit(ListViewItem item, int col)
