@@ -28,6 +28,7 @@ namespace Suitcase
 		private TextBox editBox;
 		private ListViewItem editItem;
 		private int editColumn;
+		private ListViewItem clickedItem;
 
 		public event CanEditSubItemEventHandler CanEditSubItem;
 		public event SubItemEndEditingEventHandler SubItemEndEditing;
@@ -103,6 +104,13 @@ namespace Suitcase
 
 			int top = (TopItem != null) ? TopItem.GetBounds(ItemBoundsPortion.Entire).Top : 0;
 
+			// The name column takes the width that the other columns leave.
+			int rest = ClientSize.Width - Columns.Cast<ColumnHeader>().Where(c => c.Index != 0).Sum(c => c.Width);
+			if (Columns.Count > 0 && rest > 0 && Columns[0].Width != rest)
+			{
+				Columns[0].Width = rest;
+			}
+
 			foreach (EmbeddedControl embedded in embeddedControls)
 			{
 				Rectangle bounds = new Rectangle(new Point(-10000, -10000), embedded.Control.Size);
@@ -171,6 +179,34 @@ namespace Suitcase
 				BeginInvoke(new Action(() => BeginSubItemEdit(item, 0)));
 			}
 			e.CancelEdit = true;
+		}
+
+		/// <summary>
+		/// A click on a selected row starts the edit box once the button is up: Mono starts its label
+		/// edit inside the mouse-down and pumps messages while ending it, which can run the mouse-up
+		/// first and fail.
+		/// </summary>
+		protected override void OnMouseDown(MouseEventArgs e)
+		{
+			ListViewItem item = GetItemAt(e.X, e.Y);
+			if (LabelEdit && e.Button == MouseButtons.Left && e.Clicks == 1 && item != null && item.Selected)
+			{
+				LabelEdit = false;
+				clickedItem = item;
+			}
+			base.OnMouseDown(e);
+		}
+
+		protected override void OnMouseUp(MouseEventArgs e)
+		{
+			base.OnMouseUp(e);
+			if (clickedItem != null)
+			{
+				ListViewItem item = clickedItem;
+				clickedItem = null;
+				LabelEdit = true;
+				BeginInvoke(new Action(() => BeginSubItemEdit(item, 0)));
+			}
 		}
 
 		private void BeginSubItemEdit(ListViewItem item, int col)
