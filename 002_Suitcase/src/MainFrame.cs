@@ -115,7 +115,7 @@ namespace Suitcase
             Listen<UpdatePreviewStringEventArgs>(OnUpdatePreviewString);
             Listen<UpdateFontViewModeEventArgs>((s, e) => fontListButton.Checked = (e.Data.GetFontViewMode() == FontViewMode.SplitView));
             Listen<ShowFindPanelEventArgs>(OnShowFindPanel);
-            Listen<GetPrefsEventArgs>((s, e) => prefs = e.Data);
+            Listen<GetPrefsEventArgs>((s, e) => { prefs = e.Data; ConfigManager.Instance.DocTrackingEnabled = prefs.EnableDocTracking; });
             Listen<ExcludePersonalLibrariesChangedEventArgs>((s, e) => HideMenuItemsForExcludingPersonalLibraries = e.Data.Exclude);
 
             // views
@@ -255,7 +255,7 @@ namespace Suitcase
         {
             mainSplitContainer.Visible = (view == mainSplitContainer);
             loginOverusePanel.Visible = (view == loginOverusePanel);
-            menuStrip.Visible = mainToolBar.Visible = mainSplitContainer.Visible;
+            menuStrip.Visible = mainToolBar.Visible = (view == mainSplitContainer);
             view.Visible = true;
             view.BringToFront();
             Show();

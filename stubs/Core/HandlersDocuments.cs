@@ -142,6 +142,15 @@ namespace Suitcase.UICoreInterface
             return File.Exists(d.Path) && File.GetLastWriteTimeUtc(d.Path) != d.Modified;
         }
 
+        // Documents dropped while tracking is off wait until the user turns it on.
+        List<string> droppedDocuments = new List<string>();
+
+        void TrackDroppedDocuments(List<string> paths)
+        {
+            if (DocTracking) { AddDocuments(paths); droppedDocuments = new List<string>(); }
+            else { droppedDocuments = paths; Send("ShowEnableDocumentTrackingDialog", new JObject()); }
+        }
+
         void AddDocuments(List<string> paths)
         {
             SendStatus("status_bulk_add_documents", 0);
@@ -276,8 +285,8 @@ namespace Suitcase.UICoreInterface
                             f.Missing = false;
                             cmaps.Remove(f.Id);
                         }
-            bool found = missing.All(f => !f.Missing);
-            Send("LocateMissingFontsResponse", new JObject { ["ids"] = r["ids"], ["path"] = folder, ["error"] = (int)(found ? AgentError.kSuccess : AgentError.kNotFound) });
+            bool found = missing.Any(f => !f.Missing);
+            Send("LocateMissingFontsResponse", new JObject { ["ids"] = r["ids"], ["path"] = folder, ["error"] = (int)(found ? AgentError.kSuccess : AgentError.kNoMissingFontsFound) });
             SendLibraryPane();
             SendSelectionContents();
         }

@@ -582,7 +582,7 @@ namespace Suitcase.UICoreInterface
                     ["CorruptPostScriptNames"] = new JArray(corrupt.Select(c => Path.GetFileNameWithoutExtension(c))),
                     ["CorruptPaths"] = new JArray(corrupt),
                 });
-            if (documents.Count > 0 && DocTracking) AddDocuments(documents);
+            if (documents.Count > 0) TrackDroppedDocuments(documents);
             SendAttributesList();
             SendLibraryPane();
             SendSelectionContents();

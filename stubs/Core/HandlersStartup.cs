@@ -162,6 +162,7 @@ namespace Suitcase.UICoreInterface
             {
                 SendEnablement();
                 if (!DocTracking) state.Selected.RemoveAll(k => k.StartsWith(DocSetPrefix));
+                else if (droppedDocuments.Count > 0) TrackDroppedDocuments(droppedDocuments);
                 SendLibraryPane();
             }
         }
