@@ -1632,7 +1632,7 @@ namespace Suitcase.FontPane.TileView
     {
       // This checks Focused rather than ContainsFocus, so no documents are returned while a child
       // such as the details panel has focus.
-      if (Focused)
+      if (ContainsFocus && !Controls.Cast<Control>().Any(c => c.ContainsFocus))
       {
         e.SelectedDocs = GetSelectedDocs();
       }
