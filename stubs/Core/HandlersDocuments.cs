@@ -96,7 +96,7 @@ namespace Suitcase.UICoreInterface
                     Send("CollectDocumentResponse", new JObject { ["path"] = r["path"], ["id"] = d.Id });
                     return;
                 }
-                Collect(Path.Combine((string)r["path"], Path.GetFileNameWithoutExtension(d.Path)), fonts, d);
+                Collect(Path.Combine((string)r["path"], Path.GetFileNameWithoutExtension(d.Path)), fonts.Where(f => !f.Missing && File.Exists(f.Path)).ToList(), d);
             });
             On("LocateMissingFonts", LocateMissingFonts);
         }
