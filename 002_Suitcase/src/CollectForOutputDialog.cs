@@ -54,6 +54,9 @@ namespace Suitcase
                 saveFileDialog.SelectedPath = path;
             }
 
+            Control focused = parentWindow as Control;
+            while (focused is ContainerControl && ((ContainerControl)focused).ActiveControl != null) focused = ((ContainerControl)focused).ActiveControl;
+
             dialogMessageHookProc = hookProc;
             // Hooks only this thread's window procedures, so it sees the dialog's messages after
             // they are processed.
@@ -78,6 +81,9 @@ namespace Suitcase
                 // returns; to prevent unmanaged callers from crashing.
                 GC.KeepAlive(dialogMessageHookProc);
             }
+
+            // The caller reads the focus to choose what to collect, so it goes back at once.
+            if (focused != null) focused.Focus();
 
             // If the user pressed OK then return and remember the selected path
             if (System.Windows.Forms.DialogResult.OK == result)
