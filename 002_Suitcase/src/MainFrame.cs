@@ -518,6 +518,7 @@ namespace Suitcase
                     dialog.SetData(prefs);
                 }
                 dialog.ShowDialog(this);
+                prefs = dialog.GetData();
             }
         }
 
