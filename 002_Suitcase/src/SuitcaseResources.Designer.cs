@@ -4492,7 +4492,7 @@ namespace Suitcase {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to An error occurred revealing font folders in the Explorer..
+        ///   Looks up a localized string similar to Reveal {0} fonts? Each folder that holds them opens in its own window..
         /// </summary>
         public static string Warn_RevealFontsInExplorerFormat {
             get {
