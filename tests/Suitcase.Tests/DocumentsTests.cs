@@ -144,6 +144,12 @@ namespace Suitcase.Tests
                 prefs.EnableDocTracking = true;
                 Ui.Run(() => UICoreManager.Instance.SetPrefs(prefs));
                 Assert.Equal(1, pane.Next().Data.LibraryPaneData.GetDocTrackingSets("documents").Single().ItemCount);
+
+                // with tracking on, a dropped document is tracked without asking
+                string notes = Document("notes.pdf", "DejaVuSerif");
+                Ui.Run(() => UICoreManager.Instance.AddFonts(new List<string> { notes }, new List<int>(), new List<int>(), true));
+                Assert.Equal(2, pane.Next().Data.LibraryPaneData.GetDocTrackingSets("documents").Single().ItemCount);
+                Assert.True(ask.None(500));
             }
         }
 
