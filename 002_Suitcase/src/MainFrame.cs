@@ -116,7 +116,7 @@ namespace Suitcase
             Listen<UpdatePreviewStringEventArgs>(OnUpdatePreviewString);
             Listen<UpdateFontViewModeEventArgs>((s, e) => fontListButton.Checked = (e.Data.GetFontViewMode() == FontViewMode.SplitView));
             Listen<ShowFindPanelEventArgs>(OnShowFindPanel);
-            Listen<GetPrefsEventArgs>((s, e) => prefs = e.Data);
+            Listen<GetPrefsEventArgs>((s, e) => { prefs = e.Data; ConfigManager.Instance.DocTrackingEnabled = prefs.EnableDocTracking; });
             Listen<ExcludePersonalLibrariesChangedEventArgs>((s, e) => HideMenuItemsForExcludingPersonalLibraries = e.Data.Exclude);
 
             // views
@@ -535,6 +535,7 @@ namespace Suitcase
                     dialog.SetData(prefs);
                 }
                 dialog.ShowDialog(this);
+                prefs = dialog.GetData();
             }
         }
 

@@ -96,7 +96,7 @@ namespace Suitcase.UICoreInterface
                     Send("CollectDocumentResponse", new JObject { ["path"] = r["path"], ["id"] = d.Id });
                     return;
                 }
-                Collect(Path.Combine((string)r["path"], Path.GetFileNameWithoutExtension(d.Path)), fonts, d);
+                Collect(Path.Combine((string)r["path"], Path.GetFileNameWithoutExtension(d.Path)), fonts.Where(f => !f.Missing && File.Exists(f.Path)).ToList(), d);
             });
             On("LocateMissingFonts", LocateMissingFonts);
         }
@@ -140,6 +140,15 @@ namespace Suitcase.UICoreInterface
         static bool IsModified(DocRec d)
         {
             return File.Exists(d.Path) && File.GetLastWriteTimeUtc(d.Path) != d.Modified;
+        }
+
+        // Documents dropped while tracking is off wait until the user turns it on.
+        List<string> droppedDocuments = new List<string>();
+
+        void TrackDroppedDocuments(List<string> paths)
+        {
+            if (DocTracking) { AddDocuments(paths); droppedDocuments = new List<string>(); }
+            else { droppedDocuments = paths; Send("ShowEnableDocumentTrackingDialog", new JObject()); }
         }
 
         void AddDocuments(List<string> paths)
@@ -276,8 +285,8 @@ namespace Suitcase.UICoreInterface
                             f.Missing = false;
                             cmaps.Remove(f.Id);
                         }
-            bool found = missing.All(f => !f.Missing);
-            Send("LocateMissingFontsResponse", new JObject { ["ids"] = r["ids"], ["path"] = folder, ["error"] = (int)(found ? AgentError.kSuccess : AgentError.kNotFound) });
+            bool found = missing.Any(f => !f.Missing);
+            Send("LocateMissingFontsResponse", new JObject { ["ids"] = r["ids"], ["path"] = folder, ["error"] = (int)(found ? AgentError.kSuccess : AgentError.kNoMissingFontsFound) });
             SendLibraryPane();
             SendSelectionContents();
         }
