@@ -255,7 +255,7 @@ namespace Suitcase
         {
             mainSplitContainer.Visible = (view == mainSplitContainer);
             loginOverusePanel.Visible = (view == loginOverusePanel);
-            menuStrip.Visible = mainToolBar.Visible = mainSplitContainer.Visible;
+            menuStrip.Visible = mainToolBar.Visible = (view == mainSplitContainer);
             view.Visible = true;
             view.BringToFront();
             Show();
@@ -369,39 +369,39 @@ namespace Suitcase
                 new TaskDialogButton((int)TaskDialogSimpleResult.OK, SuitcaseResources.CreateBackupAndUpgrade),
                 new TaskDialogButton((int)TaskDialogSimpleResult.Cancel, SuitcaseResources.Quit)
             };
-            if (TaskDialog.Show(this, SuitcaseResources.UpgradeDatabase, SuitcaseResources.UpgradeDatabaseMessage,
-                    string.Empty, buttons, TaskDialogIcon.Warning) != DialogResult.OK)
+            // The vault is upgraded only after its backup; no backup, no upgrade.
+            string archivePath = null;
+            while (archivePath == null)
             {
-                MainApplication.Quit();
-                return;
+                if (TaskDialog.Show(this, SuitcaseResources.DatabaseUpgrade, SuitcaseResources.DatabaseUpgrade_Message,
+                        string.Empty, buttons, TaskDialogIcon.Warning) != DialogResult.OK)
+                {
+                    MainApplication.Quit();
+                    return;
+                }
+                archivePath = AskArchivePath(true);
             }
-            string archivePath = AskArchivePath(true);
-            if (archivePath != null)
-            {
-                UICoreManager.Instance.ArchiveDatabase(archivePath, true);
-            }
-            else
-            {
-                UICoreManager.Instance.SignalUIStartupComplete(true);
-            }
+            UICoreManager.Instance.ArchiveDatabase(archivePath, true);
         }
 
         private void OnArchiveUpgradeProgress(object sender, ArchiveUpgradeProgressEventArgs e)
         {
+            // ArchiveUpgradeRestartUI carries no progress.
             ProgressDialogDO progress = e.Data;
-            if (progress == null)
+            if (progress == null || progress._windowTitle == null)
             {
                 MainApplication.Restart();
                 return;
             }
-            statusLabel.Text = progress.MessageTitle;
+            statusLabel.Text = progress.MessageTitle + " " + progress.MessageDetails;
             statusProgressBar.Style = progress.Indeterminate ? ProgressBarStyle.Marquee : ProgressBarStyle.Continuous;
             statusProgressBar.Minimum = progress.ProgressMinValue;
             statusProgressBar.Maximum = Math.Max(progress.ProgressMinValue, progress.ProgressMaxValue);
             statusProgressBar.Value = Math.Max(statusProgressBar.Minimum, Math.Min(statusProgressBar.Maximum, progress.ProgressValue));
-            statusStrip.Visible = true;
+            statusStrip.Visible = (progress.ProgressValue < progress.ProgressMaxValue);
             if (progress.ErrorCode != AgentError.kSuccess)
             {
+                statusStrip.Visible = false;
                 ShowError(new ErrorDO { ErrorCode = (int)progress.ErrorCode }.ErrorMessage);
             }
         }
@@ -451,6 +451,9 @@ namespace Suitcase
             ProgressDO progress = e.Data;
             statusStrip.Visible = progress.ShowProgress;
             statusLabel.Text = progress.ShowDetails ? progress.ProgressDetails : progress.Title;
+            statusProgressBar.Style = progress._progressDO.Indeterminate ? ProgressBarStyle.Marquee : ProgressBarStyle.Continuous;
+            statusProgressBar.Minimum = 0;
+            statusProgressBar.Maximum = 100;
             statusProgressBar.Value = Math.Max(0, Math.Min(100, progress.PercentComplete));
         }
 
@@ -518,6 +521,7 @@ namespace Suitcase
                     dialog.SetData(prefs);
                 }
                 dialog.ShowDialog(this);
+                prefs = dialog.GetData();
             }
         }
 
@@ -563,6 +567,16 @@ namespace Suitcase
 
         private void archiveVaultMenuItem_Click(object sender, EventArgs e)
         {
+            TaskDialogButton[] buttons = new TaskDialogButton[]
+            {
+                new TaskDialogButton((int)TaskDialogSimpleResult.OK, SuitcaseResources.ConfirmArchiveButton),
+                new TaskDialogButton((int)TaskDialogSimpleResult.Cancel, SuitcaseResources.Cancel)
+            };
+            if (TaskDialog.Show(this, SuitcaseResources.ConfirmArchiveTitle, SuitcaseResources.ConfirmArchiveTitle,
+                    SuitcaseResources.ConfirmArchiveDetails, buttons, TaskDialogIcon.Question) != DialogResult.OK)
+            {
+                return;
+            }
             string archivePath = AskArchivePath(false);
             if (archivePath != null)
             {
@@ -576,9 +590,14 @@ namespace Suitcase
             {
                 dialog.Title = SuitcaseResources.RestoreVaultDialogTitle;
                 dialog.Filter = SuitcaseResources.VaultFile + "|*.zip";
+                TaskDialogButton[] buttons = new TaskDialogButton[]
+                {
+                    new TaskDialogButton((int)TaskDialogSimpleResult.OK, SuitcaseResources.ConfirmRestoreButton),
+                    new TaskDialogButton((int)TaskDialogSimpleResult.Cancel, SuitcaseResources.Cancel)
+                };
                 if (dialog.ShowDialog(this) == DialogResult.OK
-                    && TaskDialog.Show(this, SuitcaseResources.ConfirmRestoreTitle, SuitcaseResources.ConfirmRestoreDetails, string.Empty,
-                        TaskDialogButtons.Yes | TaskDialogButtons.No, TaskDialogIcon.Warning) == DialogResult.Yes)
+                    && TaskDialog.Show(this, SuitcaseResources.ConfirmRestoreTitle, SuitcaseResources.ConfirmRestoreTitle,
+                        SuitcaseResources.ConfirmRestoreDetails, buttons, TaskDialogIcon.Warning) == DialogResult.OK)
                 {
                     UICoreManager.Instance.RestoreDatabase(dialog.FileName);
                 }

@@ -55,6 +55,7 @@ namespace Suitcase.UICoreInterface
         {
             public JObject Prefs = new JObject();
             public bool EulaAccepted, WizardDone, GoogleFontsEnabled;
+            public int Schema = CurrentSchema;
             public int WizardPage;
             public List<string> Suppressed = new List<string>();
             public int NextId = 1, NextContainerId = 1;
@@ -78,6 +79,8 @@ namespace Suitcase.UICoreInterface
         }
 
         const string VaultFileName = "vault.json";
+        // The vault layout this core reads; an older one is upgraded after a backup, a newer one is refused.
+        const int CurrentSchema = 2;
         CoreState state;
         string vaultFolder;
 
@@ -150,11 +153,13 @@ namespace Suitcase.UICoreInterface
             File.Move(file + ".tmp", file);
         }
 
-        AgentError CheckVault(string folder)
+        AgentError CheckVault(string folder, bool skipSchemaCheck)
         {
             if (string.IsNullOrEmpty(folder) || !Directory.Exists(folder)) return AgentError.kDirectoryNotFound;
-            if (File.Exists(Path.Combine(folder, VaultFileName)) && ReadVault(folder) == null) return AgentError.kInvalidVault;
-            return AgentError.kSuccess;
+            if (!File.Exists(Path.Combine(folder, VaultFileName))) return AgentError.kSuccess;
+            var vault = ReadVault(folder);
+            if (vault == null) return AgentError.kInvalidVault;
+            return vault.Schema > CurrentSchema && !skipSchemaCheck ? AgentError.kIncompatibleDatabase : AgentError.kSuccess;
         }
 
         #region Lookups

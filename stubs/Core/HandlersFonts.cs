@@ -268,6 +268,7 @@ namespace Suitcase.UICoreInterface
             pane["smartSearches"] = new JObject { ["title"] = "Smart Searches", ["localize"] = false, ["children"] = new JArray(state.SmartSearches.Select(s => "sm" + s.Id)) };
             foreach (var l in state.Libraries)
                 pane["l" + l.Id] = ContainerJson(l, "library", l.Shared ? "library-teamsync" : "library-local", l.Fonts);
+            AddGoogleLibrary(pane);
             foreach (var s in state.Sets)
             {
                 var o = ContainerJson(s, "staticset", s.App ?? "set-staticset", s.Fonts);
@@ -282,6 +283,9 @@ namespace Suitcase.UICoreInterface
                 pane["documents"] = new JObject { ["title"] = "Tracked Documents", ["localize"] = false, ["children"] = new JArray(DocSets().Select(d => DocSetPrefix + d.Key)) };
                 foreach (var d in DocSets()) pane[DocSetPrefix + d.Key] = DocSetJson(d.Key, d.Value);
             }
+            // Sibling nodes are told apart by type and id, so each category gets its own id.
+            int n = 0;
+            foreach (var c in categories) pane[(string)c]["id"] = ++n;
             pane["categories"] = categories;
             pane["selected"] = new JArray(state.Selected.Where(k => pane[k] != null));
             pane["expanded"] = new JArray(state.Expanded);

@@ -3,6 +3,7 @@ using System;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Threading;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -15,10 +16,10 @@ namespace Suitcase.UICoreInterface
         void RegisterStartupHandlers()
         {
             On("GetPrefs", r => Send("GetPrefs", PrefsJson()));
-            On("UIStartupComplete", r => ContinueStartup());
+            On("UIStartupComplete", r => { if (SchemaReady((bool?)r["UpgradeDatabase"] ?? false)) ContinueStartup(); });
             On("AcceptEULA", r => { state.EulaAccepted = true; ContinueStartup(); });
             On("SetWizardPage", r => state.WizardPage = (int?)r["page"] ?? 0);
-            On("SetGoogleFontsEnabled", r => state.GoogleFontsEnabled = (bool?)r["enabled"] ?? false);
+            On("SetGoogleFontsEnabled", r => SetGoogleFonts((bool?)r["enabled"] ?? false));
             On("CloseWizard", r => { state.WizardDone = true; ContinueStartup(); });
             On("Login", r => LoginRefused());
             On("ForceLogout", r => LoginRefused());
@@ -67,8 +68,10 @@ namespace Suitcase.UICoreInterface
             });
             On("ResetDialogSuppression", r => { state.Suppressed.Clear(); SendSuppression(); });
             On("ChangeVaultLocation", ChangeVaultLocation);
-            On("ArchiveUpgradeDatabase", r => Archive((string)r["path"], false));
-            On("RestoreArchive", r => Archive((string)r["path"], true));
+            On("ArchiveUpgradeDatabase", r => Archive((string)r["path"], false, (bool?)r["UpgradeDatabase"] ?? false));
+            On("RestoreArchive", r => Archive((string)r["path"], true, false));
+            On("StopCore", r => stopped = true);
+            On("RelaunchCore", r => Relaunch());
         }
 
         JObject PrefsJson()
@@ -103,6 +106,7 @@ namespace Suitcase.UICoreInterface
             SendSuppression();
             SendEnablement();
             Send("ShowMainView", ShowView(false));
+            if ((bool?)state.Prefs["checkForUpdates"] == true) Send("CheckForUpdates", new JObject());
             Send("UpdateFontViewMode", new JObject { ["fontViewMode"] = state.FontViewMode });
             Send("UpdatePreviewMode", new JObject { ["previewMode"] = state.PreviewMode });
             Send("UpdatePreviewSize", new JObject { ["previewSize"] = state.PreviewSize });
@@ -155,7 +159,7 @@ namespace Suitcase.UICoreInterface
             foreach (var p in r.Properties())
             {
                 if (p.Name.Length == 0 || p.Name == "vaultLocation") continue;
-                if (p.Name == "googleFontsEnabled") state.GoogleFontsEnabled = (bool)p.Value;
+                if (p.Name == "googleFontsEnabled") SetGoogleFonts((bool)p.Value);
                 else state.Prefs[p.Name] = p.Value;
             }
             if (tracking != DocTracking)
@@ -164,6 +168,42 @@ namespace Suitcase.UICoreInterface
                 if (!DocTracking) state.Selected.RemoveAll(k => k.StartsWith(DocSetPrefix));
                 SendLibraryPane();
             }
+        }
+
+        // A newer vault is refused; an older one waits until the UI has it backed up, or asks to upgrade it as it is.
+        bool SchemaReady(bool upgrade)
+        {
+            // The UI answers this with a dialog that makes requests of its own, so it is not waited on.
+            if (state.Schema > CurrentSchema) { ThreadPool.QueueUserWorkItem(o => Send("DatabaseUpgradeNotSupported", new JObject())); return false; }
+            if (state.Schema < CurrentSchema && !upgrade) { Send("DatabaseUpdateRequired", new JObject()); return false; }
+            state.Schema = CurrentSchema;
+            return true;
+        }
+
+        // The core comes back by reading its vault again; a vault it can't reach keeps it down.
+        bool Relaunch()
+        {
+            var vault = CheckVault(vaultFolder, true) == AgentError.kSuccess ? ReadVault(vaultFolder) : null;
+            if (vault == null) { Send("CoreRelaunchFailed", new JObject()); return false; }
+            state = vault;
+            stopped = false;
+            return true;
+        }
+
+        void SetGoogleFonts(bool enabled)
+        {
+            if (enabled == state.GoogleFontsEnabled) return;
+            state.GoogleFontsEnabled = enabled;
+            Send("GoogleFontsEnabledChanged", new JObject { ["enabled"] = enabled });
+            if (state.WizardDone) SendLibraryPane();
+        }
+
+        // Google's fonts are not fetched here, so their library is listed empty.
+        void AddGoogleLibrary(JObject pane)
+        {
+            if (!state.GoogleFontsEnabled) return;
+            ((JArray)pane["local"]["children"]).Add("lg");
+            pane["lg"] = ContainerJson(new Container { Id = GoogleLibraryId, Name = DefaultNames.GoogleWebFontLibraryName }, "library", "library-google", new int[0]);
         }
 
         void ChangeVaultLocation(JObject r)
@@ -196,13 +236,13 @@ namespace Suitcase.UICoreInterface
         }
 
         // The archive is a zip holding the vault file.
-        void Archive(string path, bool restore)
+        void Archive(string path, bool restore, bool upgrade)
         {
             var progress = new JObject
             {
                 ["windowTitle"] = restore ? "VaultRestoreWindowTitle" : "GVaultArchiver_WindowTitle",
-                ["title"] = restore ? "VaultRestoreProgressTitle" : "GVaultArchiver_ProgressTitle",
-                ["message"] = restore ? string.Empty : "GVaultArchiver_CopyingVault",
+                ["title"] = restore ? "VaultRestoreProgressTitle" : upgrade ? "Upgrading Database" : "GVaultArchiver_ProgressTitle",
+                ["message"] = restore ? string.Empty : upgrade ? "Please wait while this operation completes." : "GVaultArchiver_CopyingVault",
                 ["indeterminate"] = false, ["minValue"] = 0, ["maxValue"] = 1, ["value"] = 0, ["error"] = 0,
             };
             Send("ArchiveUpgradeProgress_Start", progress);
@@ -211,9 +251,12 @@ namespace Suitcase.UICoreInterface
             {
                 if (restore)
                 {
+                    CoreState restored;
                     using (var zip = ZipFile.OpenRead(path))
                     using (var reader = new StreamReader(zip.GetEntry(VaultFileName).Open()))
-                        state = JsonConvert.DeserializeObject<CoreState>(reader.ReadToEnd());
+                        restored = JsonConvert.DeserializeObject<CoreState>(reader.ReadToEnd());
+                    if (restored.Schema > CurrentSchema) error = AgentError.kIncompatibleDatabase;
+                    else state = restored;
                 }
                 else
                 {
@@ -221,18 +264,19 @@ namespace Suitcase.UICoreInterface
                     if (File.Exists(path)) File.Delete(path);
                     using (var zip = ZipFile.Open(path, ZipArchiveMode.Create))
                         zip.CreateEntryFromFile(Path.Combine(vaultFolder, VaultFileName), VaultFileName);
+                    if (upgrade) state.Schema = CurrentSchema;
                 }
             }
             catch (Exception)
             {
-                error = AgentError.kFileNotFound;
+                error = restore ? AgentError.kInvalidArchive : AgentError.kFileNotFound;
             }
             progress["value"] = 1;
             progress["error"] = (int)error;
             progress["message"] = restore ? string.Empty : "GVaultArchiver_Compressing";
             Send("ArchiveUpgradeProgress_Update", progress);
             Send("ArchiveUpgradeProgress_Stop", progress);
-            if (restore && error == AgentError.kSuccess) Send("ArchiveUpgradeRestartUI", new JObject());
+            if ((restore || upgrade) && error == AgentError.kSuccess) Send("ArchiveUpgradeRestartUI", new JObject());
         }
     }
 }

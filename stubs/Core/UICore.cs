@@ -14,6 +14,8 @@ namespace Suitcase.UICoreInterface
         MessageRouterDelegate callback;
         Thread worker;
         volatile bool stopping;
+        bool stopped;
+        const int GoogleLibraryId = -1;
 
         // Where links point; empty keeps every link local and inert.
         static readonly string LinkBase = Environment.GetEnvironmentVariable("SUITCASE_LINK_BASE") ?? string.Empty;
@@ -68,7 +70,7 @@ namespace Suitcase.UICoreInterface
 
         public int IsValidVault(string vaultPath, bool skipSchemaVersionCheck)
         {
-            return (int)CheckVault(vaultPath);
+            return (int)CheckVault(vaultPath, skipSchemaVersionCheck);
         }
 
         public void Dispose()
@@ -93,6 +95,8 @@ namespace Suitcase.UICoreInterface
                 }
                 Action<JObject> handler;
                 if (!handlers.TryGetValue(item.Key, out handler)) continue;
+                // A stopped core is relaunched by the next request.
+                if (stopped && item.Key != "RelaunchCore" && !Relaunch()) continue;
                 try
                 {
                     handler(ParsePayload(item.Value));
