@@ -43,6 +43,7 @@ namespace Suitcase.MainView
             {
                 components.Dispose();
             }
+            if (disposing && SetVaultLocationCompletedListener != null) SetVaultLocationCompletedListener.Unregister();
             base.Dispose(disposing);
         }
 
