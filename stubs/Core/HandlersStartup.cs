@@ -183,9 +183,8 @@ namespace Suitcase.UICoreInterface
         // The core comes back by reading its vault again; a vault it can't reach keeps it down.
         bool Relaunch()
         {
-            var vault = CheckVault(vaultFolder, true) == AgentError.kSuccess ? ReadVault(vaultFolder) : null;
-            if (vault == null) { Send("CoreRelaunchFailed", new JObject()); return false; }
-            state = vault;
+            if (CheckVault(vaultFolder, true) != AgentError.kSuccess) { Send("CoreRelaunchFailed", new JObject()); return false; }
+            state = ReadVault(vaultFolder) ?? state;
             stopped = false;
             return true;
         }

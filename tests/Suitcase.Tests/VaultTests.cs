@@ -1,5 +1,4 @@
 using System.IO;
-using System.IO.Compression;
 using Newtonsoft.Json.Linq;
 using Suitcase.DataObjects;
 using Suitcase.UICoreInterface;

@@ -1,0 +1,95 @@
+using System;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Net;
+using System.Threading;
+using System.Windows.Forms;
+using Suitcase.ViewLayer;
+using Xunit;
+
+namespace Suitcase.Tests
+{
+    /// <summary>
+    /// The update download, served from this machine.
+    /// </summary>
+    public class UpdateTests
+    {
+        /// <summary>
+        /// Serves the bytes once at a local address, and returns that address.
+        /// </summary>
+        static string Serve(byte[] bytes)
+        {
+            int port = 20000 + new Random().Next(20000);
+            string url = "http://127.0.0.1:" + port + "/update.zip";
+            HttpListener listener = new HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            listener.Start();
+            new Thread(() =>
+            {
+                HttpListenerContext context = listener.GetContext();
+                context.Response.ContentLength64 = bytes.Length;
+                context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                context.Response.Close();
+                listener.Stop();
+            }) { IsBackground = true }.Start();
+            return url;
+        }
+
+        static byte[] ZipOfUnsignedInstaller()
+        {
+            using (MemoryStream stream = new MemoryStream())
+            {
+                using (ZipArchive zip = new ZipArchive(stream, ZipArchiveMode.Create, true))
+                using (Stream entry = zip.CreateEntry("Setup.exe").Open())
+                {
+                    byte[] exe = File.ReadAllBytes(typeof(UpdateManager).Assembly.Location);
+                    entry.Write(exe, 0, exe.Length);
+                }
+                return stream.ToArray();
+            }
+        }
+
+        /// <summary>
+        /// Downloads through the progress dialog and returns what it says once it stops.
+        /// </summary>
+        static string Download(Appcast appcast)
+        {
+            return Ui.Run(() =>
+            {
+                string said = null;
+                PrefsTests.OnNextForm(form =>
+                {
+                    System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+                    timer.Tick += (s, e) =>
+                    {
+                        Button button = PrefsTests.Find<Button>(form, b => true);
+                        if (button.Visible && button.Text == SuitcaseResources.Cancel && form.Controls.Count > 0)
+                        {
+                            said = PrefsTests.Find<Label>(form, l => l.Name == "labelOperation").Text;
+                            if (said != SuitcaseResources.UpdateProgressDownloading)
+                            {
+                                timer.Dispose();
+                                button.PerformClick();
+                            }
+                        }
+                    };
+                    timer.Start();
+                });
+                using (UpdateProgressDialog dialog = new UpdateProgressDialog(appcast, "Suitcase"))
+                {
+                    dialog.StartDownload();
+                }
+                return said;
+            });
+        }
+
+        [Fact]
+        public void UnsignedUpdateIsRefused()
+        {
+            byte[] zip = ZipOfUnsignedInstaller();
+            Appcast appcast = new Appcast { updateURL = Serve(zip), length = (uint)zip.Length, shortVersionString = "99.0", revision = 1 };
+            Assert.Equal(SuitcaseResources.Error_InvalidDigitalSignature + ": 0x800B0100", Download(appcast));
+        }
+    }
+}
