@@ -94,7 +94,7 @@ namespace Suitcase.UICoreInterface
                 ["fontViewMode"] = state.FontViewMode, ["username"] = Environment.UserName,
                 ["googleFontsEnabled"] = state.GoogleFontsEnabled,
                 ["hideMenuItemsForMachineLicensing"] = false, ["hideMenuItemsForExcludingPersonalLibraries"] = false,
-                ["checkForUpdates"] = state.Prefs["checkForUpdates"], ["addInPlace"] = state.Prefs["addInPlace"],
+                ["checkForUpdates"] = (bool?)state.Prefs["checkForUpdates"] ?? false, ["addInPlace"] = (bool?)state.Prefs["addInPlace"] ?? true,
                 ["page"] = state.WizardPage, ["ShowWizard"] = wizard,
             };
         }

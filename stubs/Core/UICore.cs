@@ -100,7 +100,7 @@ namespace Suitcase.UICoreInterface
                 try
                 {
                     handler(ParsePayload(item.Value));
-                    SaveState();
+                    if (!stopped) SaveState();
                 }
                 catch (Exception e)
                 {

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Suitcase.DataObjects;
 using Suitcase.UICoreInterface;
 using Xunit;
@@ -37,6 +38,8 @@ namespace Suitcase.Tests
                 prefs.Next();
 
                 Ui.Run(() => UICoreManager.Instance.StopCore());
+                // The core saves its vault after it answers; a stopped core saves nothing.
+                Thread.Sleep(500);
                 Directory.Move(vault, vault + "-gone");
                 Ui.Run(() => UICoreManager.Instance.AsyncGetPrefs());
                 failed.Next();
@@ -66,7 +69,8 @@ namespace Suitcase.Tests
                 }
                 using (var pane = new Ui.Events<UpdateLibraryPaneEventArgs>())
                 {
-                    Ui.Run(() => UICoreManager.Instance.SetPrefs(new PrefsDO { EnableDocTracking = !on }));
+                    Ui.Run(() => UICoreManager.Instance.SetPrefs(new PrefsDO { EnableDocTracking = true }));
+                    Ui.Run(() => UICoreManager.Instance.SetPrefs(new PrefsDO { EnableDocTracking = false }));
                     Assert.Equal(on, pane.Next().Data.LibraryPaneData.GetLibraries().Any(l => l.Type == BaseDO.ContainerTypes.Library_Google));
                 }
             }

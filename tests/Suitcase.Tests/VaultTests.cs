@@ -7,7 +7,8 @@ using Xunit;
 namespace Suitcase.Tests
 {
     /// <summary>
-    /// Choosing a vault, its schema checks, archive, upgrade and restore.
+    /// Choosing a vault, its schema checks, archive, upgrade and restore. A test that leaves the
+    /// test run's vault ends on a new one.
     /// </summary>
     public class VaultTests
     {
@@ -53,6 +54,7 @@ namespace Suitcase.Tests
             Assert.Equal(AgentError.kSuccess, Ui.Run(() => UICoreManager.Instance.IsValidVault(first, false)));
             Assert.Equal(0, SwitchTo(first, false));
             Assert.Equal(2, LibraryCount());
+            Ui.NewVault();
         }
 
         [Fact]
@@ -81,6 +83,7 @@ namespace Suitcase.Tests
                 notSupported.Next();
                 Assert.True(eula.None(500));
             }
+            Ui.NewVault();
         }
 
         [Fact]
@@ -109,6 +112,7 @@ namespace Suitcase.Tests
                 eula.Next();
                 Assert.True(required.None(500));
             }
+            Ui.NewVault();
         }
 
         [Fact]
