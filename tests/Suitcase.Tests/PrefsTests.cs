@@ -103,6 +103,60 @@ namespace Suitcase.Tests
         }
 
         [Fact]
+        public void WizardPagesStoreTheirChoicesAndFinishOnce()
+        {
+            Ui.NewVault();
+            using (var google = new Ui.Events<GoogleFontsEnabledChangedEventArgs>())
+            using (var wizardShown = new Ui.Events<ShowWizardEventArgs>())
+            {
+                Ui.Run(() =>
+                {
+                    MainFrame frame = Program.TheMainFrame;
+                    Program.TheMainFrame = (MainFrame)FormatterServices.GetUninitializedObject(typeof(MainFrame));
+                    GC.SuppressFinalize(Program.TheMainFrame);
+                    FirstLaunchWizard wizard;
+                    try
+                    {
+                        wizard = new FirstLaunchWizard { Dock = DockStyle.Fill };
+                    }
+                    finally
+                    {
+                        Program.TheMainFrame = frame;
+                    }
+                    using (Form host = new Form())
+                    {
+                        host.Controls.Add(wizard);
+                        host.Show();
+                        wizard.SetFromPrefs(0, false, true, false, false);
+                        Func<string, Button> button = text => Find<Button>(wizard, b => b.Visible && b.Text == text);
+                        Find<CheckBox>(wizard, c => c.Name == "enableGoogleFontsCheckbox").Checked = true;
+                        button(SuitcaseResources.Wizard_ContinueButton).PerformClick();
+                        button(SuitcaseResources.Wizard_ContinueButton).PerformClick();
+                        Find<CheckBox>(wizard, c => c.Name == "checkForUpdatesCheckBox").Checked = true;
+                        button(SuitcaseResources.Wizard_ContinueButton).PerformClick();
+                        Assert.NotNull(Find<CheckBox>(wizard, c => c.Name == "systemFontsCheckBox" && c.Visible));
+                        button(SuitcaseResources.Wizard_FinishButton).PerformClick();
+                    }
+                });
+                Assert.True(google.Next().Data.Enabled);
+                Assert.True(Prefs().AutoUpdate);
+                Ui.Run(() => UICoreManager.Instance.SignalUIStartupComplete(false));
+                Ui.Run(() => UICoreManager.Instance.AsyncGetPrefs());
+                Prefs();
+                Assert.True(wizardShown.None(500));
+            }
+            // Later new vaults start before the EULA and the wizard again.
+            using (var done = new Ui.Events<SetVaultLocationCompletedEventArgs>())
+            {
+                string fresh = Ui.NewFolder();
+                System.IO.File.WriteAllText(System.IO.Path.Combine(fresh, "vault.json"), "{}");
+                Ui.Run(() => UICoreManager.Instance.SetVault(fresh, false, true));
+                done.Next();
+            }
+            Ui.NewVault();
+        }
+
+        [Fact]
         public void DontShowAgainSilencesAConfirmationUntilWarningsAreRestored()
         {
             Ui.NewVault();
