@@ -268,6 +268,7 @@ namespace Suitcase.UICoreInterface
             pane["smartSearches"] = new JObject { ["id"] = 2, ["title"] = "Smart Searches", ["localize"] = false, ["children"] = new JArray(state.SmartSearches.Select(s => "sm" + s.Id)) };
             foreach (var l in state.Libraries)
                 pane["l" + l.Id] = ContainerJson(l, "library", l.Shared ? "library-teamsync" : "library-local", l.Fonts);
+            AddGoogleLibrary(pane);
             foreach (var s in state.Sets)
             {
                 var o = ContainerJson(s, "staticset", s.App ?? "set-staticset", s.Fonts);
