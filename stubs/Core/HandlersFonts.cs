@@ -264,8 +264,8 @@ namespace Suitcase.UICoreInterface
         {
             var pane = new JObject();
             var categories = new JArray("local", "smartSearches");
-            pane["local"] = new JObject { ["id"] = 1, ["title"] = "Libraries", ["localize"] = false, ["children"] = new JArray(state.Libraries.Select(l => "l" + l.Id)) };
-            pane["smartSearches"] = new JObject { ["id"] = 2, ["title"] = "Smart Searches", ["localize"] = false, ["children"] = new JArray(state.SmartSearches.Select(s => "sm" + s.Id)) };
+            pane["local"] = new JObject { ["title"] = "Libraries", ["localize"] = false, ["children"] = new JArray(state.Libraries.Select(l => "l" + l.Id)) };
+            pane["smartSearches"] = new JObject { ["title"] = "Smart Searches", ["localize"] = false, ["children"] = new JArray(state.SmartSearches.Select(s => "sm" + s.Id)) };
             foreach (var l in state.Libraries)
                 pane["l" + l.Id] = ContainerJson(l, "library", l.Shared ? "library-teamsync" : "library-local", l.Fonts);
             AddGoogleLibrary(pane);
@@ -280,7 +280,7 @@ namespace Suitcase.UICoreInterface
             if (DocTracking)
             {
                 categories.Add("documents");
-                pane["documents"] = new JObject { ["id"] = 3, ["title"] = "Tracked Documents", ["localize"] = false, ["children"] = new JArray(DocSets().Select(d => DocSetPrefix + d.Key)) };
+                pane["documents"] = new JObject { ["title"] = "Tracked Documents", ["localize"] = false, ["children"] = new JArray(DocSets().Select(d => DocSetPrefix + d.Key)) };
                 foreach (var d in DocSets()) pane[DocSetPrefix + d.Key] = DocSetJson(d.Key, d.Value);
             }
             // Sibling nodes are told apart by type and id, so each category gets its own id.

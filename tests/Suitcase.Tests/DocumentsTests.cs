@@ -25,6 +25,13 @@ namespace Suitcase.Tests
         private LibraryPaneDO NewVaultWithFonts(params string[] names)
         {
             Ui.NewVault();
+            // Prefs go with the user to a new vault; these jobs need tracking on.
+            using (var prefs = new Ui.Events<GetPrefsEventArgs>())
+            {
+                Ui.Run(() => UICoreManager.Instance.SetPrefs(new PrefsDO { EnableDocTracking = true }));
+                Ui.Run(() => UICoreManager.Instance.AsyncGetPrefs());
+                prefs.Next();
+            }
             using (var pane = new Ui.Events<UpdateLibraryPaneEventArgs>())
             {
                 List<string> paths = names.Select(n => Copy(DejaVu + n + ".ttf", fonts)).ToList();
