@@ -174,9 +174,7 @@ namespace Suitcase.MainView.Find
 			var item = this.targetDropList.SelectedItem as DropListItem;
 			var value = item != null ? item.Value : string.Empty;
 
-			// item is dereferenced here even though value above allows for null, so this line
-			// needs a selected target.
-			if (item.Value == "keyword" || item.Value == "comment")
+			if (value == "keyword" || value == "comment")
 			{
 				item = this.operatorDropList.SelectedItem as DropListItem;
 				if (item != null)
