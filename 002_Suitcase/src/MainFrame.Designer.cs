@@ -23,10 +23,10 @@ namespace Suitcase
             // main menu
             this.menuStrip = new MenuStrip();
             this.fileMenu = Menu("fileMenu",
-                this.addFontsMenuItem = Item("addFontsMenuItem", EnablementManager.Action.AddFonts, addFontsMenuItem_Click),
+                Item("addFontsMenuItem", EnablementManager.Action.AddFonts, addFontsMenuItem_Click),
                 new AddDocumentsMenuItem(),
                 new ToolStripSeparator(),
-                this.newLibraryMenuItem = Item("newLibraryMenuItem", null, newLibraryMenuItem_Click),
+                Item("newLibraryMenuItem", null, newLibraryMenuItem_Click),
                 this.createSetMenuItem = new CreateSetMenuItem(),
                 new CreateAppSetMenuItem(),
                 new NewSetFromSelectionMenuItem(),
@@ -50,7 +50,7 @@ namespace Suitcase
                 new ToolStripSeparator(),
                 Item("preferencesMenuItem", null, preferencesMenuItem_Click));
             this.fontMenu = Menu("fontMenu",
-                this.activateFontsMenuItem = new ActivateFontsMenuItem(),
+                new ActivateFontsMenuItem(),
                 Item("activatePermanentlyMenuItem", EnablementManager.Action.ActivateFonts, activatePermanentlyMenuItem_Click),
                 this.deactivateFontsMenuItem = new DeactivateFontsMenuItem(),
                 new FavoriteMenuItem(),
@@ -232,13 +232,10 @@ namespace Suitcase
         private ToolStripMenuItem sortMenu;
         private ToolStripMenuItem sortAscendingMenuItem;
         private ToolStripMenuItem sortDescendingMenuItem;
-        private ToolStripMenuItem addFontsMenuItem;
-        private ToolStripMenuItem newLibraryMenuItem;
         private CreateSetMenuItem createSetMenuItem;
         private CreateSmartSearchMenuItem createSmartSearchMenuItem;
         private TypeSyncFlyoutMenuItem typeSyncFlyoutMenuItem;
         private EditAttributesMenuItem editAttributesMenuItem;
-        private ActivateFontsMenuItem activateFontsMenuItem;
         private DeactivateFontsMenuItem deactivateFontsMenuItem;
         private ShowFontInfoMenuItem showFontInfoMenuItem;
         private ToolStrip mainToolBar;
