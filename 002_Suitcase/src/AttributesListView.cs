@@ -232,7 +232,8 @@ namespace Suitcase
 
 			if (editBox == null)
 			{
-				editBox = new TextBox() { BorderStyle = BorderStyle.FixedSingle, MaxLength = 255, Visible = false };
+				// Kept shown and moved out of sight, as Mono does not repaint a control shown again here.
+				editBox = new TextBox() { BorderStyle = BorderStyle.FixedSingle, MaxLength = 255, TabStop = false, Location = new Point(-10000, -10000) };
 				editBox.PreviewKeyDown += EditBox_PreviewKeyDown;
 				editBox.KeyDown += EditBox_KeyDown;
 				editBox.LostFocus += EditBox_LostFocus;
@@ -246,7 +247,6 @@ namespace Suitcase
 			editBox.Font = item.SubItems[col].Font;
 			editBox.Text = item.SubItems[col].Text;
 			editBox.Bounds = GetCellBounds(item, col);
-			editBox.Visible = true;
 			editBox.BringToFront();
 			editBox.Focus();
 			editBox.SelectAll();
@@ -266,7 +266,8 @@ namespace Suitcase
 			ListViewItem item = editItem;
 			int col = editColumn;
 			editItem = null;
-			editBox.Visible = false;
+			editBox.Location = new Point(-10000, -10000);
+			Focus();
 
 			SubItemEndEditingEventArgs args = new SubItemEndEditingEventArgs(item, Columns[col].DisplayIndex, editBox.Text, cancel);
 			if (SubItemEndEditing != null)
