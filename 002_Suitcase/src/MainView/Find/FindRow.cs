@@ -954,8 +954,8 @@ namespace Suitcase.MainView.Find
 
 			// Mouse capture keeps move events coming to this row while the pointer is over child
 			// buttons, so the hover border can follow the pointer. The capture is released on
-			// leave.
-			this.Capture = true;
+			// leave, and over a child control, which would otherwise lose its click.
+			this.Capture = this.ClientRectangle.Contains(e.Location) && this.tableLayout.GetChildAtPoint(e.Location) == null;
 			this.removeButton.FlatAppearance.BorderSize = this.removeButton.ClientRectangle.Contains(e.Location) ? 1 : 0;
 			this.addButton.FlatAppearance.BorderSize = this.addButton.ClientRectangle.Contains(e.Location) ? 1 : 0;
 		}
