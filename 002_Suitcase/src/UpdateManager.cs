@@ -168,9 +168,11 @@ namespace Suitcase
 
             try
             {
-                XmlReader reader = XmlReader.Create(GetUpdateURL());
                 XmlDocument xdoc = new XmlDocument();
-                xdoc.Load(reader);
+                using (XmlReader reader = XmlReader.Create(GetUpdateURL()))
+                {
+                    xdoc.Load(reader);
+                }
                 XmlElement root = xdoc.DocumentElement;
 
                 XmlNodeList titleNodeList = root.SelectNodes("/rss/channel/title");
@@ -299,7 +301,7 @@ namespace Suitcase
                 Program.TheMainFrame.BeginInvoke((MethodInvoker)delegate
                 {
                     MessageBox.Show(Program.TheMainFrame,
-                        String.Format(SuitcaseResources.UpdateUpToDateMessage, SuitcaseResources.ApplicationName,
+                        String.Format(SuitcaseResources.UpdateUpToDateMessage,
                             System.Windows.Forms.Application.ProductVersion),
                         SuitcaseResources.UpdateUpToDateCaption,
                         MessageBoxButtons.OK, MessageBoxIcon.Information);

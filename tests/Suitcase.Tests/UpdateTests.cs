@@ -85,6 +85,43 @@ namespace Suitcase.Tests
         }
 
         [Fact]
+        public void EachOfThreeUpdateChecksInARunReachesTheServerAndIsAnswered()
+        {
+            int port = 20000 + new Random().Next(20000);
+            HttpListener listener = new HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            listener.Start();
+            int served = 0;
+            byte[] appcast = System.Text.Encoding.UTF8.GetBytes("<rss xmlns:sparkle=\"urn:appcast\"><channel><title>t</title>"
+                + "<item><enclosure url=\"http://127.0.0.1/u.zip\" sparkle:version=\"1\" sparkle:shortVersionString=\"0.9\" length=\"1\"/></item></channel></rss>");
+            new Thread(() =>
+            {
+                while (true)
+                {
+                    HttpListenerContext context = listener.GetContext();
+                    Interlocked.Increment(ref served);
+                    context.Response.ContentLength64 = appcast.Length;
+                    context.Response.OutputStream.Write(appcast, 0, appcast.Length);
+                    context.Response.Close();
+                }
+            }) { IsBackground = true }.Start();
+
+            Environment.SetEnvironmentVariable("SUITCASE_LINK_BASE", "http://127.0.0.1:" + port + "/");
+            using (RunningProgram program = RunningProgram.Start())
+            {
+                Environment.SetEnvironmentVariable("SUITCASE_LINK_BASE", null);
+                program.ToMainWindow();
+                for (int check = 0; check < 3; check++)
+                {
+                    int before = served;
+                    program.OnUi(() => { UpdateManager.Instance.AsyncCheckForUpdates(true); return null; });
+                    RunningProgram.Until(() => program.Click(SuitcaseResources.OK), clicked => clicked);
+                    Assert.True(served > before);
+                }
+            }
+        }
+
+        [Fact]
         public void UnsignedUpdateIsRefused()
         {
             byte[] zip = ZipOfUnsignedInstaller();

@@ -201,7 +201,7 @@ namespace Suitcase.MainView
         {
             // If the user cancels the restart confirmation, nothing changes, not even the text
             // box.
-            if (ConfirmVaultChange())
+            if (ConfirmVaultChange(path))
             {
                 EnableUserInteraction(false);
                 AgentError error = UICoreManager.Instance.IsValidVault(path, false);
@@ -219,14 +219,14 @@ namespace Suitcase.MainView
             }
         }
 
-        private bool ConfirmVaultChange()
+        private bool ConfirmVaultChange(string path)
         {
             Win32.TaskDialogButton[] buttons = new Win32.TaskDialogButton[] {
                 new Win32.TaskDialogButton((int)DialogResult.OK, SuitcaseResources.Restart),
                 new Win32.TaskDialogButton((int)DialogResult.Cancel, SuitcaseResources.Cancel)
             };
 
-            return DialogResult.OK == Win32.TaskDialog.Show(this, SuitcaseResources.ApplicationName, SuitcaseResources.Confirm_VaultLocationChange,
+            return DialogResult.OK == Win32.TaskDialog.Show(this, SuitcaseResources.ApplicationName, String.Format(SuitcaseResources.Confirm_VaultLocationChange, path),
                                            string.Empty, buttons, Win32.TaskDialogIcon.Question);
         }
 
