@@ -62,6 +62,8 @@ namespace Suitcase
             previewSizeTrackBar.TrackBar.TickStyle = TickStyle.None;
             // Mono moves the slider when it makes its handle; only the user's moves after the core's size count.
             previewSizeTrackBar.TrackBar.Scroll += (s, e) => { if (previewSizeKnown) UICoreManager.Instance.SetPreviewSize(previewSizeTrackBar.TrackBar.Value); };
+            // A pane the font pane adds later (a document's font usage) gets the preview config at once.
+            tileView.ControlAdded += (s, e) => RaisePreviewConfigChanged();
 
             RegisterEvents();
         }

@@ -2,7 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using Suitcase.DataObjects;
+using Suitcase.FontPane;
+using Suitcase.FontPane.TileView;
+using Suitcase.LibraryPane.TreeView;
 using Suitcase.UICoreInterface;
 using Xunit;
 
@@ -250,6 +254,63 @@ namespace Suitcase.Tests
         #endregion
 
         #region Output and missing fonts
+
+        [Fact]
+        public void FontUsageOfADocumentWithAMissingFontIsDrawnAtThePreviewSizeAfterAStart()
+        {
+            string vault = Ui.NewFolder();
+            string serif = Copy(DejaVu + "DejaVuSerif.ttf", fonts);
+            Copy(DejaVu + "DejaVuSans.ttf", fonts);
+            Environment.SetEnvironmentVariable("SUITCASE_TEST_FONTS", fonts);
+            Environment.SetEnvironmentVariable("SUITCASE_TEST_DOCUMENT", Document("uses.pdf", "DejaVuSans", "DejaVuSerif"));
+            Func<string> documentSets = () => (RunningProgram.LibraryPane().Nodes.Cast<TreeNode>().LastOrDefault()?.Nodes.Count ?? 0).ToString();
+            using (RunningProgram program = RunningProgram.Start(vault))
+            {
+                program.ToMainWindow();
+                program.OnUi(() =>
+                {
+                    UICoreManager.Instance.SetPrefs(new PrefsDO { EnableDocTracking = true });
+                    UICoreManager.Instance.AddFontsToDefaultLibrary(new List<string> { Environment.GetEnvironmentVariable("SUITCASE_TEST_FONTS") });
+                    UICoreManager.Instance.AddDocuments(new List<string> { Environment.GetEnvironmentVariable("SUITCASE_TEST_DOCUMENT") });
+                    return null;
+                });
+                RunningProgram.Until(() => program.OnUi(documentSets), count => count != "0");
+            }
+            File.Delete(serif);
+
+            using (RunningProgram program = RunningProgram.Start(vault))
+            {
+                RunningProgram.Until(() => program.OnUi(documentSets), count => count != "0");
+                program.OnUi(() =>
+                {
+                    // The document set is selected in the library pane, as a click there does.
+                    Node documents = RunningProgram.LibraryPane().Nodes.Cast<TreeNode>().Last().Nodes.Cast<Node>().First();
+                    foreach (Node node in RunningProgram.LibraryPane().Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<Node>())) node.IsSelected = node == documents;
+                    var args = new LibraryPaneSelectionChangedEventArgs();
+                    args.SelectedDocTrackingSets.Add(documents.DataObject);
+                    new AutoBroadcaster<LibraryPaneSelectionChangedEventArgs>().OnEvent(null, args);
+                    return null;
+                });
+                // A click on the first document's tile, then Font > Info and the Font Usage tab.
+                RunningProgram.Until(() => program.OnUi(() =>
+                {
+                    var tiles = RunningProgram.Descendants(Program.TheMainFrame).OfType<TileView>().Single();
+                    foreach (string handler in new[] { "OnMouseDown", "OnMouseClick", "OnMouseUp" })
+                    {
+                        typeof(Control).GetMethod(handler, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                            .Invoke(tiles, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 60, 60, 0) });
+                    }
+                    Program.TheMainFrame.MainMenuStrip.Items.OfType<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.OfType<ShowFontInfoMenuItem>()).Single().PerformClick();
+                    var usage = RunningProgram.Descendants(Program.TheMainFrame).OfType<TrackedDocumentDetailsPanel>().SingleOrDefault();
+                    usage?.Controls.Find("buttonToolstrip", true).OfType<ToolStrip>().Single().Items["fontUsageTab"].PerformClick();
+                    return (usage != null).ToString();
+                }), shown => shown == "True");
+                Func<string> sizes = () => Program.TheMainFrame.MainToolBar.Items.OfType<ToolStripTrackBarItem>().Single().TrackBar.Value + " "
+                    + string.Join(",", RunningProgram.Descendants(Program.TheMainFrame).OfType<FontPreviewList>().Where(l => l.Visible).Select(l => l.PreviewSize));
+                string shownSizes = RunningProgram.Until(() => program.OnUi(sizes), s => s.Split(' ')[1] != string.Empty);
+                Assert.Equal(shownSizes.Split(' ')[0], shownSizes.Split(' ')[1]);
+            }
+        }
 
         [Fact]
         public void RevealOfFontsHandsTheirFolderToTheDesktopOpener()

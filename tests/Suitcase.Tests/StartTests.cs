@@ -18,9 +18,9 @@ namespace Suitcase.Tests
         private RunningProgram inDomain;
         private Form anchor;
 
-        public static RunningProgram Start()
+        public static RunningProgram Start(string vault = null)
         {
-            Environment.SetEnvironmentVariable("SUITCASE_VAULT", Ui.NewFolder());
+            Environment.SetEnvironmentVariable("SUITCASE_VAULT", vault ?? Ui.NewFolder());
             AppDomain domain = AppDomain.CreateDomain("program-" + Guid.NewGuid().ToString("N"), null, AppDomain.CurrentDomain.SetupInformation);
             RunningProgram program = (RunningProgram)domain.CreateInstanceAndUnwrap(typeof(RunningProgram).Assembly.FullName, typeof(RunningProgram).FullName);
             program.StartInDomain();
