@@ -68,6 +68,7 @@ namespace Suitcase.UICoreInterface
             public List<string> Selected = new List<string>();
             public List<string> Expanded = new List<string>();
             public List<string> FamilyExpanded = new List<string>();
+            public List<int> ListViewSelection = new List<int>();
             public string PreviewMode = "tile", FontViewMode = "fullView", PreviewString = "Handgloves";
             public int PreviewSize = 48;
             public bool IsFamilyView, SortAscending = true, DocSortAscending = true, ShowIncompatible;

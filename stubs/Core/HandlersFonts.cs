@@ -375,9 +375,10 @@ namespace Suitcase.UICoreInterface
                 ["isFamilyView"] = state.IsFamilyView, ["isSorted"] = sorted, ["isSortAscending"] = state.SortAscending,
                 ["fontSortColumn"] = sorted ? state.SortColumn : "Name", ["showIncompatibleFonts"] = state.ShowIncompatible,
                 ["smartSearchQuery"] = SelectedSmartSearch != null ? SelectedSmartSearch.Query : null,
-                ["findQuery"] = state.FindQuery, ["showingFindQuery"] = state.FindQuery != null, ["isListView"] = false,
+                ["findQuery"] = state.FindQuery, ["showingFindQuery"] = state.FindQuery != null, ["isListView"] = state.FontViewMode == "splitView",
                 ["familyExpansionKeys"] = new JArray(state.FamilyExpanded),
             };
+            if (state.FontViewMode == "splitView") root["listViewSelectionIDs"] = ListViewSelectionIDs(fonts);
             foreach (var f in fonts) root[f.Id.ToString()] = FontJson(f);
             var families = fonts.GroupBy(f => f.Family ?? string.Empty).ToList();
             if (state.IsFamilyView)
@@ -403,6 +404,13 @@ namespace Suitcase.UICoreInterface
             else
                 root["ids"] = new JArray(fonts.Select(f => f.Id.ToString()));
             Send("UpdateFontPane", new JObject { ["fonts"] = root });
+        }
+
+        // The kept list selection among the shown fonts; with none of them chosen, all are previewed.
+        JArray ListViewSelectionIDs(List<FontRec> fonts)
+        {
+            var chosen = fonts.Where(f => state.ListViewSelection.Contains(f.Id)).ToList();
+            return new JArray((chosen.Count > 0 ? chosen : fonts).Select(f => f.Id.ToString()));
         }
 
         #endregion

@@ -34,6 +34,7 @@ namespace Suitcase.UICoreInterface
             {
                 state.FontViewMode = (string)r["fontViewMode"] ?? "fullView";
                 Send("UpdateFontViewMode", new JObject { ["fontViewMode"] = state.FontViewMode });
+                SendSelectionContents();
             });
             On("SetPreviewSize", r =>
             {
@@ -56,7 +57,10 @@ namespace Suitcase.UICoreInterface
             });
             On("SetShowIncompatibleFonts", r => { state.ShowIncompatible = (bool?)r["showIncompatibleFonts"] ?? false; SendFontPane(); });
             On("SetListViewSelection", r =>
-                Send("UpdateListViewSelection", new JObject { ["listViewSelectionIDs"] = new JArray(Ints(r["ids"]).Select(i => i.ToString())) }));
+            {
+                state.ListViewSelection = Ints(r["ids"]);
+                Send("UpdateListViewSelection", new JObject { ["listViewSelectionIDs"] = ListViewSelectionIDs(ShownFonts()) });
+            });
             On("SetFontInfoTabIndex", r =>
             {
                 state.FontInfoTab = (string)r["currentInfoTab"] ?? state.FontInfoTab;
