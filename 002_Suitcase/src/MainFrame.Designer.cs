@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
+using Suitcase.FontPane.SplitView;
 using Suitcase.FontPane.TileView;
 using Suitcase.MainView;
 using Suitcase.MainView.Find;
@@ -133,6 +134,13 @@ namespace Suitcase
             this.libraryTreeView.Dock = DockStyle.Fill;
             this.tileView = new TileView();
             this.tileView.Dock = DockStyle.Fill;
+            this.fontListView = new FontListView();
+            this.fontListView.Dock = DockStyle.Fill;
+            this.fontListSplitter = new ListViewHorizontalSplitter();
+            this.fontListSplitter.Dock = DockStyle.Fill;
+            this.fontListSplitter.Panel1Collapsed = true;
+            this.fontListSplitter.Panel1.Controls.Add(this.fontListView);
+            this.fontListSplitter.Panel2.Controls.Add(this.tileView);
             this.findPanel = new FindPanel();
             this.findPanel.Dock = DockStyle.Top;
             this.findPanel.Visible = false;
@@ -144,7 +152,7 @@ namespace Suitcase
             this.mainSplitContainer.Dock = DockStyle.Fill;
             this.mainSplitContainer.Visible = false;
             this.mainSplitContainer.Panel1.Controls.Add(this.libraryTreeView);
-            this.mainSplitContainer.Panel2.Controls.Add(this.tileView);
+            this.mainSplitContainer.Panel2.Controls.Add(this.fontListSplitter);
             this.mainSplitContainer.Panel2.Controls.Add(this.findPanel);
             this.mainSplitContainer.Panel2.Controls.Add(this.reachOutRibbon);
             resources.ApplyResources(this.mainSplitContainer, "mainSplitContainer");
@@ -249,6 +257,8 @@ namespace Suitcase
         private SplitContainer mainSplitContainer;
         private LibraryTreeView libraryTreeView;
         private TileView tileView;
+        private ListViewHorizontalSplitter fontListSplitter;
+        private FontListView fontListView;
         private FindPanel findPanel;
         private ReachOutMessageRibbon reachOutRibbon;
         private LoginOverusePanel loginOverusePanel;

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Suitcase.BaseControls;
 using Suitcase.DataObjects;
+using Suitcase.DataObjects.FontPane;
 using Suitcase.UICoreInterface;
 using Suitcase.Utils;
 using Win32;
@@ -49,6 +50,7 @@ namespace Suitcase
             libraryTreeView.RegisterEvents();
             tileView.Init();
             tileView.RegisterEvents();
+            fontListView.RegisterEvents();
             findPanel.Init();
             previewTextBox.RegisterEvents();
 
@@ -107,14 +109,14 @@ namespace Suitcase
             Listen<UpdateLibraryPaneEventArgs>((s, e) => libraryTreeView.SetData(e.Data.LibraryPaneData));
             Listen<UpdateLibraryPaneDeltaEventArgs>((s, e) => libraryTreeView.ApplyLibraryDelta(e.Data));
             Listen<UpdateFontPaneEventArgs>(OnUpdateFontPane);
-            Listen<UpdateTrackedDocumentsPaneEventArgs>((s, e) => tileView.SetDocuments(e.Data));
+            Listen<UpdateTrackedDocumentsPaneEventArgs>((s, e) => { tileView.SetDocuments(e.Data); fontListView.SetFonts(new FontPaneDO()); });
             Listen<UpdateListViewSelectionEventArgs>((s, e) => tileView.SetInViewItems(e.Data));
 
             // view state
             Listen<UpdatePreviewModeEventArgs>(OnUpdatePreviewMode);
             Listen<UpdatePreviewSizeEventArgs>(OnUpdatePreviewSize);
             Listen<UpdatePreviewStringEventArgs>(OnUpdatePreviewString);
-            Listen<UpdateFontViewModeEventArgs>((s, e) => fontListButton.Checked = (e.Data.GetFontViewMode() == FontViewMode.SplitView));
+            Listen<UpdateFontViewModeEventArgs>((s, e) => { fontListButton.Checked = (e.Data.GetFontViewMode() == FontViewMode.SplitView); fontListSplitter.Panel1Collapsed = !fontListButton.Checked; });
             Listen<ShowFindPanelEventArgs>(OnShowFindPanel);
             Listen<GetPrefsEventArgs>((s, e) => { prefs = e.Data; ConfigManager.Instance.DocTrackingEnabled = prefs.EnableDocTracking; });
             Listen<ExcludePersonalLibrariesChangedEventArgs>((s, e) => HideMenuItemsForExcludingPersonalLibraries = e.Data.Exclude);
@@ -161,6 +163,7 @@ namespace Suitcase
             sortAscendingMenuItem.Checked = e.Data.IsSortAscending;
             sortDescendingMenuItem.Checked = !e.Data.IsSortAscending;
             tileView.SetFonts(e.Data);
+            fontListView.SetFonts(e.Data);
             findPanel.SetSmartSearch(e.Data.SelectedSmartSearch);
             findPanel.SetFindQuery(e.Data.AdvancedFindQuery, e.Data.ShowingFind);
         }

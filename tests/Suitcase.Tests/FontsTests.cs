@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Suitcase.DataObjects;
 using Suitcase.DataObjects.FontPane;
+using Suitcase.FontPane.SplitView;
 using Xunit;
 
 namespace Suitcase.Tests
@@ -91,6 +92,47 @@ namespace Suitcase.Tests
                 Assert.True(sorted.IsSorted);
                 Assert.Equal(SortColumn.Favorite, sorted.GetSortColumn());
                 Assert.Equal(2, sorted.SortHeaders.Count);
+            }
+        }
+
+        private static FontListView FontList()
+        {
+            return RunningProgram.Descendants(Program.TheMainFrame).OfType<FontListView>().Single();
+        }
+
+        /// <summary>
+        /// The fonts the tile view previews, as the font pane answers for them.
+        /// </summary>
+        private static string Previewed()
+        {
+            GetFontPaneFontsEventArgs args = new GetFontPaneFontsEventArgs();
+            new GetFontPaneFontsEvent().OnEvent(null, args);
+            return string.Join(",", args.Fonts.Select(f => f.DisplayName).OrderBy(n => n));
+        }
+
+        [Fact]
+        public void FontListPreviewsTheFontsChosenInIt()
+        {
+            using (RunningProgram program = RunningProgram.Start())
+            {
+                program.ToMainWindow();
+                program.OnUi(() => { UICoreManager.Instance.SetFontViewMode(FontViewMode.SplitView); return null; });
+                RunningProgram.Until(() => program.OnUi(() => FontList().Visible.ToString()), visible => visible == "True");
+
+                program.OnUi(() => { UICoreManager.Instance.AddFontsToDefaultLibrary(new[] { "DejaVuSans.ttf", "DejaVuSerif.ttf", "DejaVuSansMono.ttf" }.Select(f => DejaVu + f).ToList()); return null; });
+                RunningProgram.Until(() => program.OnUi(() => FontList().Items.Count.ToString()), count => count == "3");
+                program.OnUi(() =>
+                {
+                    FontList().Focus();
+                    foreach (ListViewItem item in FontList().Items.Cast<ListViewItem>().Where(i => i.Text != "DejaVu Sans"))
+                    {
+                        item.Selected = true;
+                    }
+                    return null;
+                });
+
+                RunningProgram.Until(() => program.OnUi(Previewed), fonts => fonts == "DejaVu Sans Mono,DejaVu Serif");
+                Assert.Equal("FontColumnViewPane 2", program.OnUi(() => SelectionManager.Instance.FocusedControl + " " + SelectionManager.Instance.SelectedFonts.Count));
             }
         }
 
