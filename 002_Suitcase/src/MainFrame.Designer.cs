@@ -71,6 +71,7 @@ namespace Suitcase
                 new ToolStripSeparator(),
                 Item("fontListMenuItem", EnablementManager.Action.SwitchFontList, fontListMenuItem_Click),
                 this.familyViewMenuItem = Item("familyViewMenuItem", null, familyViewMenuItem_Click),
+                this.incompatibleFontsMenuItem = Item("incompatibleFontsMenuItem", null, incompatibleFontsMenuItem_Click),
                 this.sortMenu = Menu("sortMenu", SortItems()));
             this.toolsMenu = Menu("toolsMenu",
                 Item("archiveVaultMenuItem", null, archiveVaultMenuItem_Click),
@@ -229,6 +230,7 @@ namespace Suitcase
         private ToolStripMenuItem toolsMenu;
         private ToolStripMenuItem helpMenu;
         private ToolStripMenuItem familyViewMenuItem;
+        private ToolStripMenuItem incompatibleFontsMenuItem;
         private ToolStripMenuItem sortMenu;
         private ToolStripMenuItem sortAscendingMenuItem;
         private ToolStripMenuItem sortDescendingMenuItem;

@@ -22,6 +22,7 @@ namespace Suitcase
         private AttributesDialog attributesDialog;
         private string username;
         private bool previewSizeKnown;
+        private bool showIncompatibleFonts;
 
         private PreviewConfigChangedEvent PreviewConfigChangedEvent = new PreviewConfigChangedEvent();
         private ShowFindPanelEvent ShowFindPanelEvent = new ShowFindPanelEvent();
@@ -151,6 +152,8 @@ namespace Suitcase
         {
             ConfigManager.Instance.SortColumn = e.Data.GetSortColumn();
             familyViewMenuItem.Checked = e.Data.IsFamilyView;
+            showIncompatibleFonts = e.Data.ShowIncompatibleFonts;
+            incompatibleFontsMenuItem.Text = showIncompatibleFonts ? SuitcaseResources.HideIncompatibleFontsMenuTitle : SuitcaseResources.ShowIncompatibleFontsMenuTitle;
             foreach (ToolStripItem item in sortMenu.DropDownItems)
             {
                 if (item.Tag is SortColumn)
@@ -580,6 +583,11 @@ namespace Suitcase
         private void familyViewMenuItem_Click(object sender, EventArgs e)
         {
             UICoreManager.Instance.SetFontPaneViewMode(!familyViewMenuItem.Checked);
+        }
+
+        private void incompatibleFontsMenuItem_Click(object sender, EventArgs e)
+        {
+            UICoreManager.Instance.SetShowIncompatibleFonts(!showIncompatibleFonts);
         }
 
         private void sortColumnMenuItem_Click(object sender, EventArgs e)
