@@ -56,6 +56,8 @@ namespace Suitcase.UICoreInterface
                 var fonts = Resolve(r);
                 foreach (var f in fonts) f.Favorite = (bool?)r["isFavorite"] ?? false;
                 SendDataChanges(fonts);
+                // A pane grouped by favorites regroups at once.
+                if (state.SortColumn == "Favorites") SendSelectionContents();
             });
             On("RetainFontsForPreviewActivation", r =>
             {
