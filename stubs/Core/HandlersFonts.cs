@@ -386,6 +386,8 @@ namespace Suitcase.UICoreInterface
                 foreach (var g in families) root[FamilyKey(g.Key)] = FamilyJson(g.Key, g.ToList());
             if (sorted)
             {
+                // Within each group too, fonts and families follow the direction.
+                if (!state.SortAscending) { fonts.Reverse(); families.Reverse(); }
                 var headers = new JArray();
                 var groups = state.IsFamilyView
                     ? families.GroupBy(g => SortHeader(g.First())).Select(h => new { h.Key, Items = (JToken)new JArray(h.Select(g => FamilyKey(g.Key))) })
