@@ -258,7 +258,7 @@ namespace Suitcase.UICoreInterface
                 ["canShare"] = type == "library" && !c.Shared, ["canUnshare"] = type == "library" && c.Shared,
                 ["canCollect"] = true, ["canCopyBetweenLibraries"] = true, ["canAddItemsFromOutsideLibrary"] = true,
                 ["canModifySets"] = type != "smartsearch", ["canActivate"] = active < fonts.Count, ["canDeactivate"] = active > 0,
-                ["confirmFontDelete"] = type == "library", ["limitToFontLocation"] = 0, ["sortGroup"] = 0,
+                ["confirmFontDelete"] = type == "library" || type == "smartsearch", ["limitToFontLocation"] = 0, ["sortGroup"] = 0,
             };
         }
 
