@@ -259,7 +259,7 @@ namespace Suitcase.UICoreInterface
                 foreach (var path in fonts.Select(f => f.Path).Distinct())
                 {
                     if (File.Exists(path)) File.Copy(path, Path.Combine(fontFolder, Path.GetFileName(path)), true);
-                    else error = AgentError.kFileNotFound;
+                    else error = AgentError.COLLECT_FAILED_INCOMPLETE;
                 }
             }
             catch (Exception)
