@@ -20,6 +20,7 @@ namespace Win32
 		private static readonly Dictionary<string, string[]> fontTable = new Dictionary<string, string[]>();
 		private static readonly Dictionary<string, List<Face>> faceTable = new Dictionary<string, List<Face>>();
 		private static bool fontTableChanged;
+		private static bool familyRuleLoaded;
 		private static readonly InstalledFontCollection installedFonts = new InstalledFontCollection();
 
 		/// <summary>
@@ -63,9 +64,10 @@ namespace Win32
 		}
 
 		/// <summary>
-		/// The family for a LOGFONT face name: a registered family (a face name may also be the
-		/// family name followed by style words, which add to the style), else an installed one,
-		/// else sans serif.
+		/// The family for a LOGFONT face name: a registered face's own family, under which
+		/// fontconfig lists that face (DejaVu Sans Condensed, not DejaVu Sans), else a registered
+		/// family (a face name may also be the family name followed by style words, which add to
+		/// the style), else an installed one, else sans serif.
 		/// </summary>
 		private static FontFamily FindFamily(string faceName, ref FontStyle style)
 		{
@@ -77,7 +79,7 @@ namespace Win32
 				foreach (Face face in faceTable.Values.SelectMany(faces => faces)) {
 					if (face.Names.Contains(faceName, StringComparer.OrdinalIgnoreCase)) {
 						style |= face.Style;
-						faceName = face.Family;
+						faceName = family = face.Family;
 						break;
 					}
 				}
@@ -138,13 +140,25 @@ namespace Win32
 		[DllImport("libfontconfig.so.1")]
 		private static extern void FcConfigAppFontClear(IntPtr config);
 
+		[DllImport("libfontconfig.so.1")]
+		private static extern IntPtr FcConfigGetCurrent();
+
+		[DllImport("libfontconfig.so.1")]
+		private static extern bool FcConfigParseAndLoadFromMemory(IntPtr config, string xml, bool complain);
+
+		// libgdiplus names a family, and Pango draws it, by the first family fontconfig gives the
+		// matched face; this puts the family asked for first when the face has it, so a family
+		// listed second (DejaVu Sans Condensed after DejaVu Sans) draws its own face.
+		private const string FamilyAskedFirst = "<fontconfig><match target=\"font\"><test name=\"family\"><name target=\"pattern\">family</name></test>"
+			+ "<edit name=\"family\" mode=\"prepend_first\"><name target=\"pattern\">family</name></edit></match></fontconfig>";
+
 		[DllImport("libpangoft2-1.0.so.0")]
 		private static extern void pango_fc_font_map_config_changed(IntPtr fontMap);
 
 		/// <summary>
-		/// Makes fontconfig's application fonts the files in the table and has the Pango font
-		/// map of the installed collection (third pointer of libgdiplus' GpFontCollection) read
-		/// them again. Called with fontTable locked.
+		/// Makes fontconfig's application fonts the files in the table (adding the rule above the
+		/// first time) and has the Pango font map of the installed collection (third pointer of
+		/// libgdiplus' GpFontCollection) read them again. Called with fontTable locked.
 		/// </summary>
 		private static void ApplyFontTable()
 		{
@@ -152,6 +166,8 @@ namespace Win32
 				return;
 			fontTableChanged = false;
 			try {
+				if (!familyRuleLoaded)
+					familyRuleLoaded = FcConfigParseAndLoadFromMemory(FcConfigGetCurrent(), FamilyAskedFirst, false);
 				FcConfigAppFontClear(IntPtr.Zero);
 				foreach (string path in fontTable.Keys)
 					FcConfigAppFontAddFile(IntPtr.Zero, path);
