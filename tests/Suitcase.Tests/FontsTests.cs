@@ -1,10 +1,15 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Suitcase.DataObjects;
 using Suitcase.DataObjects.FontPane;
+using Suitcase.FontPane.TileView;
+using Suitcase.LibraryPane.TreeView;
 using Xunit;
 
 namespace Suitcase.Tests
@@ -37,6 +42,58 @@ namespace Suitcase.Tests
         {
             return fonts.Single(f => f.PostscriptName == postScriptName).ID;
         }
+
+        #region The main window's font pane (run on its UI thread)
+
+        private static TileView FontPane()
+        {
+            return RunningProgram.Descendants(Program.TheMainFrame).OfType<TileView>().Single();
+        }
+
+        private static TileViewLayoutEngine Layout()
+        {
+            return (TileViewLayoutEngine)typeof(TileViewBase).GetField("layoutEngine", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(FontPane());
+        }
+
+        /// <summary>
+        /// The fonts shown, by PostScript name, under their sort headers: "Header: A,B; Header: C".
+        /// </summary>
+        private static string ShownGroups()
+        {
+            IEnumerable<string> fonts(IEnumerable<TileViewItem> items) => items.OfType<FontTileViewItem>().Select(t => t.Font.PostscriptName);
+            IList<SortHeaderTileViewItem> headers = Layout().GetAllItemsByType<SortHeaderTileViewItem>(false);
+            return headers.Count == 0 ? string.Join(",", fonts(Layout().GetAllItemsByType<FontTileViewItem>(false)))
+                : string.Join("; ", headers.Select(h => h.DisplayName + ": " + string.Join(",", fonts(h.Children))));
+        }
+
+        private static string LibraryFontCount()
+        {
+            return RunningProgram.LibraryPane().Nodes[0].Nodes.Cast<Node>().Sum(n => n.DataObject.ItemCount).ToString();
+        }
+
+        private static void AddToDefaultLibrary(params string[] files)
+        {
+            UICoreManager.Instance.AddFontsToDefaultLibrary(files.Select(f => DejaVu + f).ToList());
+        }
+
+        private static ToolStripItem MenuItem(ToolStripItemCollection items, string name)
+        {
+            return items.Cast<ToolStripItem>().Select(i => i.Name == name ? i : i is ToolStripMenuItem ? MenuItem(((ToolStripMenuItem)i).DropDownItems, name) : null)
+                .FirstOrDefault(i => i != null);
+        }
+
+        /// <summary>
+        /// Ctrl+A in the font pane.
+        /// </summary>
+        private static void SelectAllShownFonts()
+        {
+            FontPane().Focus();
+            MethodInfo selectAll = typeof(TileViewBase).GetMethod("SelectAll", BindingFlags.NonPublic | BindingFlags.Instance);
+            ParameterInfo[] kinds = selectAll.GetParameters();
+            selectAll.Invoke(FontPane(), new[] { Enum.Parse(kinds[0].ParameterType, "Selected"), Enum.Parse(kinds[1].ParameterType, "Fire") });
+        }
+
+        #endregion
 
         #region Browse
 
@@ -208,6 +265,28 @@ namespace Suitcase.Tests
         }
 
         [Fact]
+        public void MarkingAFavoriteRegroupsAPaneSortedByFavoritesAtOnce()
+        {
+            using (RunningProgram program = RunningProgram.Start())
+            {
+                program.ToMainWindow();
+                program.OnUi(() => { AddToDefaultLibrary("DejaVuSans.ttf", "DejaVuSerif.ttf"); return null; });
+                RunningProgram.Until(() => program.OnUi(ShownGroups), shown => shown == "DejaVuSans,DejaVuSerif");
+                program.OnUi(() => { MenuItem(Program.TheMainFrame.MainMenuStrip.Items, "sortByFavorite").PerformClick(); return null; });
+                RunningProgram.Until(() => program.OnUi(ShownGroups), shown => shown == "Not Favorites: DejaVuSans,DejaVuSerif");
+
+                // The tile's star.
+                program.OnUi(() =>
+                {
+                    TileViewItem serif = Layout().GetAllItemsByType<FontTileViewItem>(false).Single(t => t.Font.PostscriptName == "DejaVuSerif");
+                    typeof(TileView).GetMethod("HandleFavoriteIconClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(FontPane(), new object[] { serif });
+                    return null;
+                });
+                RunningProgram.Until(() => program.OnUi(ShownGroups), shown => shown == "Favorites: DejaVuSerif; Not Favorites: DejaVuSans");
+            }
+        }
+
+        [Fact]
         public void FavoriteIsSetAndCleared()
         {
             int id = NewVaultWith("DejaVuSans.ttf").Single().ID;
@@ -311,6 +390,28 @@ namespace Suitcase.Tests
                 FontContainerDO second = pane.GetLibraries().Single(l => l.Title == "Second");
                 Assert.Equal(new[] { "s" + set }, second.Children);
                 Assert.Equal(1, second.ItemCount);
+            }
+        }
+
+        [Fact]
+        public void RemovingTheFontsOfASmartSearchAsksFirst()
+        {
+            using (RunningProgram program = RunningProgram.Start())
+            {
+                program.ToMainWindow();
+                program.OnUi(() => { AddToDefaultLibrary("DejaVuSans.ttf", "DejaVuSerif.ttf"); return null; });
+                RunningProgram.Until(() => program.OnUi(LibraryFontCount), count => count == "2");
+                program.OnUi(() => { UICoreManager.Instance.CreateSmartSearch(Query("family", "Contains", "serif")); return null; });
+                RunningProgram.Until(() => program.OnUi(ShownGroups), shown => shown == "DejaVuSerif");
+
+                program.OnUi(() => { SelectAllShownFonts(); UIEventHandlers.Delete(); return null; });
+                RunningProgram.Until(() => program.Click(SuitcaseResources.Cancel), clicked => clicked);
+                Thread.Sleep(1500);
+                Assert.Equal("2", program.OnUi(LibraryFontCount));
+
+                program.OnUi(() => { SelectAllShownFonts(); UIEventHandlers.Delete(); return null; });
+                RunningProgram.Until(() => program.Click(SuitcaseResources.OK), clicked => clicked);
+                RunningProgram.Until(() => program.OnUi(LibraryFontCount), count => count == "1");
             }
         }
 
