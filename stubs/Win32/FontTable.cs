@@ -166,11 +166,11 @@ namespace Win32
 				return;
 			fontTableChanged = false;
 			try {
-				if (!familyRuleLoaded)
-					familyRuleLoaded = FcConfigParseAndLoadFromMemory(FcConfigGetCurrent(), FamilyAskedFirst, false);
 				FcConfigAppFontClear(IntPtr.Zero);
 				foreach (string path in fontTable.Keys)
 					FcConfigAppFontAddFile(IntPtr.Zero, path);
+				if (!familyRuleLoaded)
+					familyRuleLoaded = FcConfigParseAndLoadFromMemory(FcConfigGetCurrent(), FamilyAskedFirst, false);
 
 				var field = typeof(FontCollection).GetField("_nativeFontCollection", BindingFlags.NonPublic | BindingFlags.Instance);
 				IntPtr collection = field == null ? IntPtr.Zero : (IntPtr)field.GetValue(installedFonts);
