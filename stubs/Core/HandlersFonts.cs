@@ -56,6 +56,8 @@ namespace Suitcase.UICoreInterface
                 var fonts = Resolve(r);
                 foreach (var f in fonts) f.Favorite = (bool?)r["isFavorite"] ?? false;
                 SendDataChanges(fonts);
+                // A pane grouped by favorites regroups at once.
+                if (state.SortColumn == "Favorites") SendSelectionContents();
             });
             On("RetainFontsForPreviewActivation", r =>
             {
@@ -256,7 +258,7 @@ namespace Suitcase.UICoreInterface
                 ["canShare"] = type == "library" && !c.Shared, ["canUnshare"] = type == "library" && c.Shared,
                 ["canCollect"] = true, ["canCopyBetweenLibraries"] = true, ["canAddItemsFromOutsideLibrary"] = true,
                 ["canModifySets"] = type != "smartsearch", ["canActivate"] = active < fonts.Count, ["canDeactivate"] = active > 0,
-                ["confirmFontDelete"] = type == "library", ["limitToFontLocation"] = 0, ["sortGroup"] = 0,
+                ["confirmFontDelete"] = type == "library" || type == "smartsearch", ["limitToFontLocation"] = 0, ["sortGroup"] = 0,
             };
         }
 
@@ -385,6 +387,8 @@ namespace Suitcase.UICoreInterface
                 foreach (var g in families) root[FamilyKey(g.Key)] = FamilyJson(g.Key, g.ToList());
             if (sorted)
             {
+                // Within each group too, fonts and families follow the direction.
+                if (!state.SortAscending) { fonts.Reverse(); families.Reverse(); }
                 var headers = new JArray();
                 var groups = state.IsFamilyView
                     ? families.GroupBy(g => SortHeader(g.First())).Select(h => new { h.Key, Items = (JToken)new JArray(h.Select(g => FamilyKey(g.Key))) })
