@@ -714,6 +714,7 @@ namespace Suitcase
 				itemNode.IsSelected = true;
 				itemNode.EnsureVisible();
 				Refresh();
+				SendSelectionEvent();
 			}
         }
 
@@ -1546,6 +1547,7 @@ namespace Suitcase
 			if (newSelectedNode != null)
 			{
 				HandleSelectionChange(newSelectedNode);
+				SendSelectionEvent();
 				handled = true;
 
 				Refresh();
