@@ -542,6 +542,8 @@ namespace Suitcase
 				node.EnsureVisible();
 				node.BeginEdit();
 				ignoreSelectionChange = false;
+				// The core selected the new entry itself, so it counts as the selection last sent.
+				lastSelection = new HashSet<Node>(GetSelectedNodes(Nodes, true));
 			}
 		}
 
