@@ -171,6 +171,11 @@ namespace Suitcase
             fontListView.SetFonts(e.Data);
             findPanel.SetSmartSearch(e.Data.SelectedSmartSearch);
             findPanel.SetFindQuery(e.Data.AdvancedFindQuery, e.Data.ShowingFind);
+            // A pane of neither a smart search nor a find query has no find panel.
+            if (e.Data.SelectedSmartSearch == null && !e.Data.ShowingFind)
+            {
+                findPanel.Visible = false;
+            }
         }
 
         private void OnUpdatePreviewMode(object sender, UpdatePreviewModeEventArgs e)
