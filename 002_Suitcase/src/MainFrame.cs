@@ -290,7 +290,7 @@ namespace Suitcase
         private void OnShowRemoveFontsConfirmation(object sender, ShowRemoveFontsConfirmationEventArgs e)
         {
             ShowRemoveFontsConfirmationDO data = e.Data;
-            bool confirmed = (data.DeleteFromLibrary && data.LibraryIDs.Count == 0)
+            bool confirmed = (data.DeleteFromLibrary && data.LibraryIDs.Count == 0 && data.SetIDs.Count == 0)
                 ? SuppressibleConfirmationDialog.ConfirmDeleteFontsFromAllLibraries()
                 : SuppressibleConfirmationDialog.ConfirmDeleteLibrary(data.Title, data.ShowVaultFontDeleteWarning);
             if (confirmed)
