@@ -532,13 +532,17 @@ namespace Suitcase
         }
 
         /// <summary>
-        /// The library pane selects all here; the font pane does it on its own Ctrl+A.
+        /// Selects all in the focused pane, the library pane or the font pane.
         /// </summary>
         private void selectAllMenuItem_Click(object sender, EventArgs e)
         {
             if (libraryTreeView.ContainsFocus)
             {
                 libraryTreeView.SelectAll();
+            }
+            else if (SelectionManager.Instance.FocusedControl == FocusedControlEnum.FontPane)
+            {
+                tileView.SelectAll();
             }
         }
 

@@ -277,6 +277,12 @@ namespace Suitcase.FontPane.TileView
       refreshController.Execute();
     }
 
+    // Edit > Select All, as Ctrl+A in the pane
+    public void SelectAll()
+    {
+      SelectAll(SetSelectionTo.Selected, EventBehavior.Fire);
+    }
+
     // files can be copied onto the pane when adding them is enabled
     public DragDropEffects GetDropEffect(Point pt, IDataObject draggedItems)
     {
