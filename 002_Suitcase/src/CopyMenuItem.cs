@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Windows.Forms;
 
 using Quavavan.CoreServices;
 
@@ -20,6 +21,13 @@ namespace Suitcase
 
 		public override void OnClick(InvokedBy method)
 		{
+			// A focused text box copies its own selected text, as Paste pastes into it.
+			TextBoxBase textbox = Control.FromHandle(Win32.PInvoke.GetFocus()) as TextBoxBase;
+			if (textbox != null)
+			{
+				textbox.Copy();
+				return;
+			}
 			CommandExectedEventArgs args = new CommandExectedEventArgs(Commands.Copy);
 			Init();
 			Event.OnEvent(this, args);

@@ -121,12 +121,8 @@ namespace Suitcase
 
         public bool IsFocusedControlTextBox()
         {
-            Control control = Form.ActiveForm;
-            while (control is ContainerControl && ((ContainerControl)control).ActiveControl != null)
-            {
-                control = ((ContainerControl)control).ActiveControl;
-            }
-            return control is TextBoxBase;
+            // The control with the keyboard focus, found as Paste finds it.
+            return Control.FromHandle(Win32.PInvoke.GetFocus()) is TextBoxBase;
         }
 
         /// <summary>
