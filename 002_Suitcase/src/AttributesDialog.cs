@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Suitcase.BaseControls;
 using Suitcase.DataObjects;
@@ -33,6 +34,17 @@ namespace Suitcase
 		/// selection survives the rebuild of every list.
 		/// </summary>
 		private List<int> selectedAttributes = new List<int>();
+
+		/// <summary>
+		/// The fonts and containers the dialog is opened for, read as AsyncGetAttributes reads them
+		/// while the main window still has the focus; a reload asks about these again.
+		/// </summary>
+		private List<int> fontIDs = SelectionManager.Instance.PotentiallyUnFocusedSelectedFonts.Count > 0
+			? SelectionManager.Instance.PotentiallyUnFocusedSelectedFonts.Select (f => f.ID).ToList ()
+			: null;
+		private List<int> libraryIDs = SelectionManager.Instance.SelectedLibraries.Select (l => l.ID).ToList ();
+		private List<int> setIDs = SelectionManager.Instance.SelectedSets.Select (s => s.ID).ToList ();
+		private List<int> smartSearchIDs = SelectionManager.Instance.SelectedSmartSearches.Select (s => s.ID).ToList ();
 
 		// used to ignore checkbox change events while checkboxes are in a transition state (unchecked -> indeterminate, indeterminate -> unchecked)
 		private bool ignoreCheckStateChanged = false;
@@ -446,9 +458,9 @@ namespace Suitcase
 		private void OnRenameAttributeFailedEvent (object sender, RenameAttributeFailedEventArgs eventArgs)
 		{
 			MessageBox.Show (this, SuitcaseResources.Error_DuplicateAttributeName, SuitcaseResources.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Error);
-			// Reloads the attributes, which refreshes the lists through SetData and drops the
-			// rejected name.
-			MenuAndToolbarUtils.AsyncGetAttributes ();
+			// Reloads the attributes of the same fonts, which refreshes the lists through SetData
+			// and drops the rejected name.
+			UICoreManager.Instance.GetAttributes (fontIDs, libraryIDs, setIDs, smartSearchIDs);
 		}
 		
 		/// <summary>
