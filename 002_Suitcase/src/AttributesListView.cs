@@ -248,6 +248,9 @@ namespace Suitcase
 			editBox.Text = item.SubItems[col].Text;
 			editBox.Bounds = GetCellBounds(item, col);
 			editBox.BringToFront();
+			// Laying the list out again draws the box, as the column change after Add does.
+			BeginUpdate();
+			EndUpdate();
 			editBox.Focus();
 			editBox.SelectAll();
 		}
