@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using Suitcase.DataObjects;
 using Suitcase.LibraryPane.TreeView;
 using Suitcase.Utils;
 using Xunit;
@@ -13,6 +14,8 @@ namespace Suitcase.Tests
     /// </summary>
     public class SelectionTests
     {
+        private const string DejaVu = "/usr/share/fonts/truetype/dejavu/";
+
         private static string Enablement()
         {
             EnablementManager enablement = EnablementManager.Instance;
@@ -36,6 +39,53 @@ namespace Suitcase.Tests
 
                 program.OnUi(() => { MenuAndToolbarUtils.ActivateFonts(false); return null; });
                 RunningProgram.Until(() => program.OnUi(Enablement), state => state == "Delete=True,ActivateFonts=False,DeactivateFonts=True");
+            }
+        }
+
+        private static ISet<FontDO> PaneFonts()
+        {
+            GetFontPaneFontsEventArgs args = new GetFontPaneFontsEventArgs();
+            new GetFontPaneFontsEvent().OnEvent(null, args);
+            return args.Fonts;
+        }
+
+        /// <summary>
+        /// The fonts the font pane shows, by PostScript name.
+        /// </summary>
+        private static string ShownFonts()
+        {
+            return string.Join(",", PaneFonts().Select(f => f.PostscriptName).OrderBy(n => n));
+        }
+
+        [Fact]
+        public void AKeyInTheLibraryPaneSendsTheSelectionItMovesTo()
+        {
+            using (RunningProgram program = RunningProgram.Start())
+            {
+                program.ToMainWindow();
+                program.OnUi(() => { UICoreManager.Instance.AddFontsToDefaultLibrary(new List<string> { DejaVu + "DejaVuSans.ttf", DejaVu + "DejaVuSerif.ttf" }); return null; });
+                RunningProgram.Until(() => program.OnUi(ShownFonts), fonts => fonts == "DejaVuSans,DejaVuSerif");
+
+                // A set of the serif face, which the core selects and opens for renaming; the rename
+                // is cancelled.
+                program.OnUi(() =>
+                {
+                    Node library = RunningProgram.LibraryPane().Nodes[0].Nodes.Cast<Node>().First();
+                    UICoreManager.Instance.CreateSet(library.DataObject.ID, PaneFonts().Where(f => f.PostscriptName == "DejaVuSerif").Select(f => f.ID).ToList());
+                    return null;
+                });
+                RunningProgram.Until(() => program.OnUi(() => ShownFonts() + " " + RunningProgram.LibraryPane().IsEditControlActive), shown => shown == "DejaVuSerif True");
+                program.OnUi(() => { RunningProgram.LibraryPane().Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.IsEditing).EndEdit(true); return null; });
+                RunningProgram.Until(() => program.OnUi(() => RunningProgram.LibraryPane().IsEditControlActive.ToString()), active => active == "False");
+
+                // Home moves the highlight to the library, and the font pane follows.
+                program.OnUi(() =>
+                {
+                    Message home = Message.Create(RunningProgram.LibraryPane().Handle, 0x0100, (IntPtr)Keys.Home, IntPtr.Zero);
+                    RunningProgram.LibraryPane().PreProcessMessage(ref home);
+                    return null;
+                });
+                RunningProgram.Until(() => program.OnUi(ShownFonts), fonts => fonts == "DejaVuSans,DejaVuSerif");
             }
         }
     }
