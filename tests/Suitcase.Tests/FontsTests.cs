@@ -457,6 +457,46 @@ namespace Suitcase.Tests
             }
         }
 
+        /// <summary>
+        /// The texts of the windows open over the main window.
+        /// </summary>
+        private static string Asked()
+        {
+            return string.Join(" ", Application.OpenForms.Cast<Form>().Where(f => f.Visible && f != Program.TheMainFrame)
+                .SelectMany(f => RunningProgram.Descendants(f)).Select(c => c.Text));
+        }
+
+        [Fact]
+        public void RemovingTheFontsOfASetFromTheLibraryAsksAboutItsLibrary()
+        {
+            using (RunningProgram program = RunningProgram.Start())
+            {
+                program.ToMainWindow();
+                program.OnUi(() => { AddToDefaultLibrary("DejaVuSans.ttf", "DejaVuSerif.ttf"); return null; });
+                RunningProgram.Until(() => program.OnUi(LibraryFontCount), count => count == "2");
+                program.OnUi(() =>
+                {
+                    UICoreManager.Instance.CreateSet(Library, Layout().GetAllItemsByType<FontTileViewItem>(false).Where(t => t.Font.PostscriptName == "DejaVuSerif").Select(t => t.Font.ID).ToList());
+                    return null;
+                });
+                RunningProgram.Until(() => program.OnUi(ShownGroups), shown => shown == "DejaVuSerif");
+
+                // Shift+Delete of the set's font sends the set with deleteFromLibrary.
+                program.OnUi(() =>
+                {
+                    int set = RunningProgram.LibraryPane().Nodes[0].Nodes[0].Nodes.Cast<Node>().Single().DataObject.ID;
+                    int serif = Layout().GetAllItemsByType<FontTileViewItem>(false).Single().Font.ID;
+                    UICoreManager.Instance.RemoveFonts(None, new List<int> { set }, None, new List<int> { serif }, true, false, false);
+                    return null;
+                });
+                string asked = RunningProgram.Until(() => program.OnUi(Asked), text => text.Contains(SuitcaseResources.Cancel));
+                Assert.DoesNotContain(SuitcaseResources.RemoveFontsFromAllLibrariesConfirmation, asked);
+                Assert.Contains(SuitcaseResources.DeleteLibraryPaneRemoveFontsExplaination, asked);
+                RunningProgram.Until(() => program.Click(SuitcaseResources.OK), clicked => clicked);
+                RunningProgram.Until(() => program.OnUi(LibraryFontCount), count => count == "1");
+            }
+        }
+
         #endregion
 
         #region Find
