@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Suitcase.DataObjects;
+using Suitcase.FontPane.TileView;
 using Xunit;
 
 namespace Suitcase.Tests
@@ -131,6 +133,87 @@ namespace Suitcase.Tests
                 Ui.Run(() => UICoreManager.Instance.RenameAttribute(other, "tags", "Body"));
                 failed.Next();
                 Assert.Equal(new[] { "Body", "Display" }, Attributes(answers, font).Tags.Select(t => t.name));
+            }
+        }
+
+        /// <summary>
+        /// The open attributes dialog's font count and the tags it lists with their states:
+        /// "1 untitled=all".
+        /// </summary>
+        private static string DialogTags()
+        {
+            AttributesDialog dialog = Application.OpenForms.OfType<AttributesDialog>().FirstOrDefault(f => f.Visible);
+            if (dialog == null)
+            {
+                return string.Empty;
+            }
+            int fonts = (int)typeof(AttributesDialog).GetField("numFonts", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+            return fonts + " " + string.Join(",", List(dialog, "tags").Items.Cast<ListViewItem>()
+                .Select(i => i.Text + "=" + ((GetAttributesResponseDO.Attribute)i.Tag).state + (i == marked ? " (before)" : string.Empty)));
+        }
+
+        /// <summary>
+        /// A row as it was before a request, until the core's answer rebuilds the list.
+        /// </summary>
+        private static ListViewItem marked;
+
+        [Fact]
+        public void ARefusedRenameLeavesTheDialogOnTheFontsItWasOpenedFor()
+        {
+            using (RunningProgram program = RunningProgram.Start())
+            {
+                program.ToMainWindow();
+                program.OnUi(() =>
+                {
+                    UICoreManager.Instance.AddFontsToDefaultLibrary(new List<string> { "/usr/share/fonts/truetype/dejavu/DejaVuSans.ttf", "/usr/share/fonts/truetype/dejavu/DejaVuSerif.ttf" });
+                    return null;
+                });
+                // A click on the first of the library's two tiles, then Edit > Edit Attributes.
+                RunningProgram.Until(() => program.OnUi(() =>
+                {
+                    TileView tiles = RunningProgram.Descendants(Program.TheMainFrame).OfType<TileView>().Single();
+                    tiles.Focus();
+                    foreach (string handler in new[] { "OnMouseDown", "OnMouseClick", "OnMouseUp" })
+                    {
+                        typeof(Control).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
+                            .Invoke(tiles, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 60, 60, 0) });
+                    }
+                    return SelectionManager.Instance.SelectedFonts.Count.ToString();
+                }), selected => selected == "1");
+                program.OnUi(() =>
+                {
+                    Program.TheMainFrame.MainMenuStrip.Items.OfType<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.OfType<EditAttributesMenuItem>()).Single().PerformClick();
+                    return null;
+                });
+                RunningProgram.Until(() => program.OnUi(DialogTags), tags => tags == "1 ");
+
+                // A new tag on the Tags tab, whose rename to an empty name the core refuses.
+                program.OnUi(() =>
+                {
+                    AttributesListView tags = List(Application.OpenForms.OfType<AttributesDialog>().Single(), "tags");
+                    ((TabControl)tags.Parent.Parent).SelectedTab = (TabPage)tags.Parent;
+                    UICoreManager.Instance.AddAttribute("tags");
+                    return null;
+                });
+                RunningProgram.Until(() => program.OnUi(DialogTags), tags => tags == "1 untitled=none");
+                program.OnUi(() =>
+                {
+                    marked = List(Application.OpenForms.OfType<AttributesDialog>().Single(), "tags").Items[0];
+                    UICoreManager.Instance.RenameAttribute(((GetAttributesResponseDO.Attribute)marked.Tag).id, "tags", string.Empty);
+                    return null;
+                });
+                RunningProgram.Until(() => program.Click("OK"), clicked => clicked);
+                Assert.Equal("1 untitled=none", RunningProgram.Until(() => program.OnUi(DialogTags), tags => !tags.Contains("(before)")));
+
+                // The next tick goes to that font only.
+                program.OnUi(() =>
+                {
+                    AttributesListView tags = List(Application.OpenForms.OfType<AttributesDialog>().Single(), "tags");
+                    marked = tags.Items[0];
+                    ((CheckBox)tags.GetEmbeddedControl(1, 0)).CheckState = CheckState.Checked;
+                    return null;
+                });
+                Assert.Equal("1 untitled=all", RunningProgram.Until(() => program.OnUi(DialogTags), tags => !tags.Contains("(before)")));
             }
         }
 
