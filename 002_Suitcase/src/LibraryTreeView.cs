@@ -985,6 +985,9 @@ namespace Suitcase
 
 				categoryNode.Nodes.Add(node);
 				node.IsSelected = search.Selected;
+
+				if (node.IsSelected)
+					lastNodeSelected = node;
 			}
 
 			foreach (FontContainerDO search in docTrackingSets)
@@ -993,6 +996,9 @@ namespace Suitcase
 
 				categoryNode.Nodes.Add(node);
 				node.IsSelected = search.Selected;
+
+				if (node.IsSelected)
+					lastNodeSelected = node;
 			}
 		}
 
@@ -1017,6 +1023,9 @@ namespace Suitcase
 					// so nothing hidden under a collapsed parent comes back selected.
 					if (parentNode.IsExpanded)
 						node.IsSelected = set.Selected;
+
+					if (node.IsSelected)
+						lastNodeSelected = node;
 				}
 			}
 		}

@@ -78,11 +78,11 @@ namespace Suitcase.Tests
                 program.OnUi(() => { RunningProgram.LibraryPane().Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.IsEditing).EndEdit(true); return null; });
                 RunningProgram.Until(() => program.OnUi(() => RunningProgram.LibraryPane().IsEditControlActive.ToString()), active => active == "False");
 
-                // Home moves the highlight to the library, and the font pane follows.
+                // Up moves the highlight from the set the core selected to the library, and the font pane follows.
                 program.OnUi(() =>
                 {
-                    Message home = Message.Create(RunningProgram.LibraryPane().Handle, 0x0100, (IntPtr)Keys.Home, IntPtr.Zero);
-                    RunningProgram.LibraryPane().PreProcessMessage(ref home);
+                    Message up = Message.Create(RunningProgram.LibraryPane().Handle, 0x0100, (IntPtr)Keys.Up, IntPtr.Zero);
+                    RunningProgram.LibraryPane().PreProcessMessage(ref up);
                     return null;
                 });
                 RunningProgram.Until(() => program.OnUi(ShownFonts), fonts => fonts == "DejaVuSans,DejaVuSerif");
