@@ -1184,6 +1184,8 @@ namespace Suitcase
 				}
 				cachedDataDuringEdit = null;
 				EndUpdate(false);
+				// The selection in the core's data is the one it holds, as if sent from here.
+				lastSelection = new HashSet<Node>(GetSelectedNodes(Nodes, true));
 			}
 			else
 				cachedDataDuringEdit = paneData;
