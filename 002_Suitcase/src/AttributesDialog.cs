@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
-using System.Linq;
 using System.Windows.Forms;
 using Suitcase.BaseControls;
 using Suitcase.DataObjects;
@@ -36,15 +35,10 @@ namespace Suitcase
 		private List<int> selectedAttributes = new List<int>();
 
 		/// <summary>
-		/// The fonts and containers the dialog is opened for, read as AsyncGetAttributes reads them
-		/// while the main window still has the focus; a reload asks about these again.
+		/// The request for the fonts and containers the dialog is opened for, read while the main
+		/// window still has the focus; a reload sends it again.
 		/// </summary>
-		private List<int> fontIDs = SelectionManager.Instance.PotentiallyUnFocusedSelectedFonts.Count > 0
-			? SelectionManager.Instance.PotentiallyUnFocusedSelectedFonts.Select (f => f.ID).ToList ()
-			: null;
-		private List<int> libraryIDs = SelectionManager.Instance.SelectedLibraries.Select (l => l.ID).ToList ();
-		private List<int> setIDs = SelectionManager.Instance.SelectedSets.Select (s => s.ID).ToList ();
-		private List<int> smartSearchIDs = SelectionManager.Instance.SelectedSmartSearches.Select (s => s.ID).ToList ();
+		private Action getAttributes = MenuAndToolbarUtils.GetAttributesOfSelection ();
 
 		// used to ignore checkbox change events while checkboxes are in a transition state (unchecked -> indeterminate, indeterminate -> unchecked)
 		private bool ignoreCheckStateChanged = false;
@@ -460,7 +454,7 @@ namespace Suitcase
 			MessageBox.Show (this, SuitcaseResources.Error_DuplicateAttributeName, SuitcaseResources.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			// Reloads the attributes of the same fonts, which refreshes the lists through SetData
 			// and drops the rejected name.
-			UICoreManager.Instance.GetAttributes (fontIDs, libraryIDs, setIDs, smartSearchIDs);
+			getAttributes ();
 		}
 		
 		/// <summary>

@@ -141,6 +141,14 @@ namespace Suitcase.Utils
 
 		public static void AsyncGetAttributes()
 		{
+			GetAttributesOfSelection()();
+		}	// AsyncGetAttributes
+
+		/// <summary>
+		/// The attributes request for the selection as it is now, to send now or again later.
+		/// </summary>
+		public static Action GetAttributesOfSelection()
+		{
 			// Null, not an empty list, is passed when no fonts are selected.
 			var selectedFontIDs = SelectionManager.Instance.PotentiallyUnFocusedSelectedFonts.Count > 0
 													? SelectionManager.Instance.PotentiallyUnFocusedSelectedFonts.Select(l => l.ID).ToList()
@@ -148,7 +156,7 @@ namespace Suitcase.Utils
 			var selectedLibraryIDs = SelectionManager.Instance.SelectedLibraries.Select(l => l.ID).ToList();
 			var selectedSetIDs = SelectionManager.Instance.SelectedSets.Select(s => s.ID).ToList();
 			var selectedSmartSearchIDs = SelectionManager.Instance.SelectedSmartSearches.Select(s => s.ID).ToList();
-			UICoreManager.Instance.GetAttributes(selectedFontIDs, selectedLibraryIDs, selectedSetIDs, selectedSmartSearchIDs);
-		}	// AsyncGetAttributes
+			return () => UICoreManager.Instance.GetAttributes(selectedFontIDs, selectedLibraryIDs, selectedSetIDs, selectedSmartSearchIDs);
+		}	// GetAttributesOfSelection
 	}	// MenuAndToolbarUtils
 }
