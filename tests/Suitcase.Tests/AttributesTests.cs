@@ -173,11 +173,7 @@ namespace Suitcase.Tests
                 {
                     TileView tiles = RunningProgram.Descendants(Program.TheMainFrame).OfType<TileView>().Single();
                     tiles.Focus();
-                    foreach (string handler in new[] { "OnMouseDown", "OnMouseClick", "OnMouseUp" })
-                    {
-                        typeof(Control).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
-                            .Invoke(tiles, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 60, 60, 0) });
-                    }
+                    RunningProgram.Click(tiles, 60, 60);
                     return SelectionManager.Instance.SelectedFonts.Count.ToString();
                 }), selected => selected == "1");
                 program.OnUi(() =>

@@ -295,11 +295,7 @@ namespace Suitcase.Tests
                 RunningProgram.Until(() => program.OnUi(() =>
                 {
                     var tiles = RunningProgram.Descendants(Program.TheMainFrame).OfType<TileView>().Single();
-                    foreach (string handler in new[] { "OnMouseDown", "OnMouseClick", "OnMouseUp" })
-                    {
-                        typeof(Control).GetMethod(handler, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                            .Invoke(tiles, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 60, 60, 0) });
-                    }
+                    RunningProgram.Click(tiles, 60, 60);
                     Program.TheMainFrame.MainMenuStrip.Items.OfType<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.OfType<ShowFontInfoMenuItem>()).Single().PerformClick();
                     var usage = RunningProgram.Descendants(Program.TheMainFrame).OfType<TrackedDocumentDetailsPanel>().SingleOrDefault();
                     usage?.Controls.Find("buttonToolstrip", true).OfType<ToolStrip>().Single().Items["fontUsageTab"].PerformClick();

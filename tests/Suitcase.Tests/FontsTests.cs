@@ -162,9 +162,7 @@ namespace Suitcase.Tests
         /// </summary>
         private static string Previewed()
         {
-            GetFontPaneFontsEventArgs args = new GetFontPaneFontsEventArgs();
-            new GetFontPaneFontsEvent().OnEvent(null, args);
-            return string.Join(",", args.Fonts.Select(f => f.DisplayName).OrderBy(n => n));
+            return string.Join(",", RunningProgram.PaneFonts().Select(f => f.DisplayName).OrderBy(n => n));
         }
 
         [Fact]

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using Suitcase.DataObjects;
 using Suitcase.LibraryPane.TreeView;
 using Suitcase.Utils;
 using Xunit;
@@ -42,19 +41,12 @@ namespace Suitcase.Tests
             }
         }
 
-        private static ISet<FontDO> PaneFonts()
-        {
-            GetFontPaneFontsEventArgs args = new GetFontPaneFontsEventArgs();
-            new GetFontPaneFontsEvent().OnEvent(null, args);
-            return args.Fonts;
-        }
-
         /// <summary>
         /// The fonts the font pane shows, by PostScript name.
         /// </summary>
         private static string ShownFonts()
         {
-            return string.Join(",", PaneFonts().Select(f => f.PostscriptName).OrderBy(n => n));
+            return string.Join(",", RunningProgram.PaneFonts().Select(f => f.PostscriptName).OrderBy(n => n));
         }
 
         [Fact]
@@ -71,7 +63,7 @@ namespace Suitcase.Tests
                 program.OnUi(() =>
                 {
                     Node library = RunningProgram.LibraryPane().Nodes[0].Nodes.Cast<Node>().First();
-                    UICoreManager.Instance.CreateSet(library.DataObject.ID, PaneFonts().Where(f => f.PostscriptName == "DejaVuSerif").Select(f => f.ID).ToList());
+                    UICoreManager.Instance.CreateSet(library.DataObject.ID, RunningProgram.PaneFonts().Where(f => f.PostscriptName == "DejaVuSerif").Select(f => f.ID).ToList());
                     return null;
                 });
                 RunningProgram.Until(() => program.OnUi(() => ShownFonts() + " " + RunningProgram.LibraryPane().IsEditControlActive), shown => shown == "DejaVuSerif True");

@@ -81,6 +81,28 @@ namespace Suitcase.Tests
             }
         }
 
+        /// <summary>
+        /// A left click at this point of the control, as its mouse handlers get it from the window system.
+        /// </summary>
+        internal static void Click(Control control, int x, int y)
+        {
+            foreach (string handler in new[] { "OnMouseDown", "OnMouseClick", "OnMouseUp" })
+            {
+                typeof(Control).GetMethod(handler, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+            }
+        }
+
+        /// <summary>
+        /// The fonts the font pane holds, as it answers for them.
+        /// </summary>
+        internal static System.Collections.Generic.ISet<Suitcase.DataObjects.FontDO> PaneFonts()
+        {
+            GetFontPaneFontsEventArgs args = new GetFontPaneFontsEventArgs();
+            new GetFontPaneFontsEvent().OnEvent(null, args);
+            return args.Fonts;
+        }
+
         internal static LibraryTreeView LibraryPane()
         {
             return Descendants(Program.TheMainFrame).OfType<LibraryTreeView>().Single();
