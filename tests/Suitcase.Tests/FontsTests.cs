@@ -471,7 +471,7 @@ namespace Suitcase.Tests
             {
                 program.ToMainWindow();
                 program.OnUi(() => { AddToDefaultLibrary("DejaVuSans.ttf", "DejaVuSerif.ttf"); return null; });
-                RunningProgram.Until(() => program.OnUi(LibraryFontCount), count => count == "2");
+                RunningProgram.Until(() => program.OnUi(ShownGroups), shown => shown == "DejaVuSans,DejaVuSerif");
                 program.OnUi(() =>
                 {
                     UICoreManager.Instance.CreateSet(Library, Layout().GetAllItemsByType<FontTileViewItem>(false).Where(t => t.Font.PostscriptName == "DejaVuSerif").Select(t => t.Font.ID).ToList());
