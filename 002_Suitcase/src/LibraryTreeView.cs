@@ -350,6 +350,8 @@ namespace Suitcase
                     lastNodeSelected = node;
                 }
 			}
+
+			Focus();
 		}
 
 		protected override void OnMouseClick(MouseEventArgs e)
