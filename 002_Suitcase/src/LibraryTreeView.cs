@@ -506,6 +506,14 @@ namespace Suitcase
 		{
 			Node node = null;
 
+			// An open rename is ended first and the data kept meanwhile applied, so the new entry
+			// is in the tree.
+			if (IsEditControlActive)
+			{
+				GetFontContainerNodes(Nodes).Find(n => n.IsEditing).EndEdit(false);
+				SetData(cachedDataDuringEdit, true);
+			}
+
 			switch (e.Data.Type)
 			{
 				case SingleEntryValueDO.ContainerType.Library:

@@ -80,5 +80,32 @@ namespace Suitcase.Tests
                 RunningProgram.Until(() => program.OnUi(ShownFonts), fonts => fonts == "DejaVuSans,DejaVuSerif");
             }
         }
+
+        [Fact]
+        public void ANewSetCreatedWhileALibraryRenameIsOpenTakesTheNameTyped()
+        {
+            using (RunningProgram program = RunningProgram.Start())
+            {
+                program.ToMainWindow();
+                program.OnUi(() => { RunningProgram.LibraryPane().Focus(); ((Node)RunningProgram.LibraryPane().Nodes[0].Nodes[0]).BeginEdit(); return null; });
+                RunningProgram.Until(() => program.OnUi(() => RunningProgram.LibraryPane().IsEditControlActive.ToString()), active => active == "True");
+
+                // File > Create Set opens the new set's rename box, and the name typed there is the set's.
+                program.OnUi(() =>
+                {
+                    Program.TheMainFrame.MainMenuStrip.Items.OfType<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.OfType<CreateSetMenuItem>()).Single().PerformClick();
+                    return null;
+                });
+                RunningProgram.Until(() => program.OnUi(() => RunningProgram.LibraryPane().Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().Count(n => n.IsEditing).ToString()), editing => editing == "1");
+                program.OnUi(() =>
+                {
+                    RunningProgram.LibraryPane().Controls.OfType<TextBoxBase>().Single(t => t.Visible).Text = "Alpha";
+                    RunningProgram.LibraryPane().Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.IsEditing).EndEdit(false);
+                    return null;
+                });
+                RunningProgram.Until(() => program.OnUi(() => RunningProgram.LibraryPane().Nodes[0].Nodes[0].Text + ":" + RunningProgram.LibraryPane().Nodes[0].Nodes[0].Nodes[0].Text),
+                    names => names == "My Fonts:Alpha");
+            }
+        }
     }
 }
