@@ -556,6 +556,12 @@ namespace Suitcase
                 }
                 dialog.ShowDialog(this);
                 prefs = dialog.GetData();
+                // OK means the vault changed. The restart runs here, after the dialog's own message
+                // loop has ended, so that the application's loop ends too.
+                if (dialog.DialogResult == DialogResult.OK)
+                {
+                    MainApplication.Restart();
+                }
             }
         }
 

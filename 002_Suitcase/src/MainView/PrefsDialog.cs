@@ -183,13 +183,11 @@ namespace Suitcase.MainView
         private void OnSetVaultLocationCompleted(Object sender, SetVaultLocationCompletedEventArgs e)
         {
             EnableUserInteraction(true);
-            // A result code of 0 means success. The dialog closes as Cancel and the application
-            // restarts to use the new vault.
+            // A result code of 0 means success. The dialog closes as OK, and the code that opened
+            // it restarts the application to use the new vault once the dialog has closed.
             if (e.Data.ResultsErrorCode == 0) // no error
             {
-                // Set before the restart, so the dialog reports Cancel to whatever code opened it.
-                this.DialogResult = DialogResult.Cancel; // cancel out of our dialog
-                MainApplication.Restart();
+                this.DialogResult = DialogResult.OK;
             }
             else
             {
