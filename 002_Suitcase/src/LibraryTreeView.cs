@@ -350,6 +350,8 @@ namespace Suitcase
                     lastNodeSelected = node;
                 }
 			}
+
+			Focus();
 		}
 
 		protected override void OnMouseClick(MouseEventArgs e)
@@ -503,6 +505,14 @@ namespace Suitcase
 		protected void OnEditLibraryPaneEntry(object sender, InitiateInlineEditLibraryPaneEventArgs e)
 		{
 			Node node = null;
+
+			// An open rename is ended first and the data kept meanwhile applied, so the new entry
+			// is in the tree.
+			if (IsEditControlActive)
+			{
+				GetFontContainerNodes(Nodes).Find(n => n.IsEditing).EndEdit(false);
+				SetData(cachedDataDuringEdit, true);
+			}
 
 			switch (e.Data.Type)
 			{
