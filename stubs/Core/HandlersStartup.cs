@@ -40,6 +40,8 @@ namespace Suitcase.UICoreInterface
             {
                 state.PreviewSize = (int?)r["previewSize"] ?? state.PreviewSize;
                 Send("UpdatePreviewSize", new JObject { ["previewSize"] = state.PreviewSize });
+                // The document modes drop their layout on a size change and wait for the documents again.
+                if (DocSetSelected) SendTrackedDocuments();
             });
             On("SetPreviewString", r => state.PreviewString = (string)r["previewString"] ?? string.Empty);
             On("SetIsFamilyView", r => { state.IsFamilyView = (bool?)r["isFamilyView"] ?? false; SendFontPane(); });

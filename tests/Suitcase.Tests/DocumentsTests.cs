@@ -99,6 +99,64 @@ namespace Suitcase.Tests
         }
 
         /// <summary>
+        /// In the running program: tracking on, then the fonts and the document the SUITCASE_TEST_
+        /// variables name are added.
+        /// </summary>
+        private static string TrackTestDocument()
+        {
+            UICoreManager.Instance.SetPrefs(new PrefsDO { EnableDocTracking = true });
+            UICoreManager.Instance.AddFontsToDefaultLibrary(new List<string> { Environment.GetEnvironmentVariable("SUITCASE_TEST_FONTS") });
+            UICoreManager.Instance.AddDocuments(new List<string> { Environment.GetEnvironmentVariable("SUITCASE_TEST_DOCUMENT") });
+            return null;
+        }
+
+        private static string DocumentSets()
+        {
+            return (RunningProgram.LibraryPane().Nodes.Cast<TreeNode>().LastOrDefault()?.Nodes.Count ?? 0).ToString();
+        }
+
+        /// <summary>
+        /// In the running program: the document set is selected in the library pane, as a click there does.
+        /// </summary>
+        private static string SelectDocumentSet()
+        {
+            Node documents = RunningProgram.LibraryPane().Nodes.Cast<TreeNode>().Last().Nodes.Cast<Node>().First();
+            foreach (Node node in RunningProgram.LibraryPane().Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<Node>())) node.IsSelected = node == documents;
+            var args = new LibraryPaneSelectionChangedEventArgs();
+            args.SelectedDocTrackingSets.Add(documents.DataObject);
+            new AutoBroadcaster<LibraryPaneSelectionChangedEventArgs>().OnEvent(null, args);
+            return null;
+        }
+
+        /// <summary>
+        /// In the running program: a click on the first document's tile, then Font > Info and the
+        /// Font Usage tab; "True" once the panel is there.
+        /// </summary>
+        private static string OpenFontUsage()
+        {
+            var tiles = RunningProgram.Descendants(Program.TheMainFrame).OfType<TileView>().Single();
+            RunningProgram.Click(tiles, 60, 60);
+            Program.TheMainFrame.MainMenuStrip.Items.OfType<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.OfType<ShowFontInfoMenuItem>()).Single().PerformClick();
+            var usage = RunningProgram.Descendants(Program.TheMainFrame).OfType<TrackedDocumentDetailsPanel>().SingleOrDefault();
+            usage?.Controls.Find("buttonToolstrip", true).OfType<ToolStrip>().Single().Items["fontUsageTab"].PerformClick();
+            return (usage != null).ToString();
+        }
+
+        private static TrackBar PreviewSizeSlider()
+        {
+            return Program.TheMainFrame.MainToolBar.Items.OfType<ToolStripTrackBarItem>().Single().TrackBar;
+        }
+
+        /// <summary>
+        /// In the running program: the slider's size, then the sizes the shown font usage draws at.
+        /// </summary>
+        private static string PreviewSizes()
+        {
+            return PreviewSizeSlider().Value + " "
+                + string.Join(",", RunningProgram.Descendants(Program.TheMainFrame).OfType<FontPreviewList>().Where(l => l.Visible).Select(l => l.PreviewSize));
+        }
+
+        /// <summary>
         /// The files the desktop's opener was handed, through a stand-in xdg-open first on the PATH.
         /// </summary>
         private static List<string> Opened(Action action)
@@ -251,6 +309,35 @@ namespace Suitcase.Tests
             Assert.Equal(new[] { docs }, Opened(() => UICoreManager.Instance.RevealDocInExplorer(id)));
         }
 
+        [Fact]
+        public void DocumentStaysShownWithItsFontUsageAtTheSizeTheSliderIsMovedTo()
+        {
+            Environment.SetEnvironmentVariable("SUITCASE_TEST_FONTS", Copy(DejaVu + "DejaVuSans.ttf", fonts));
+            Environment.SetEnvironmentVariable("SUITCASE_TEST_DOCUMENT", Document("uses.pdf", "DejaVuSans"));
+            using (RunningProgram program = RunningProgram.Start())
+            {
+                program.ToMainWindow();
+                program.OnUi(TrackTestDocument);
+                RunningProgram.Until(() => program.OnUi(DocumentSets), count => count != "0");
+                program.OnUi(SelectDocumentSet);
+                RunningProgram.Until(() => program.OnUi(OpenFontUsage), shown => shown == "True");
+                // The user moves the slider.
+                program.OnUi(() =>
+                {
+                    PreviewSizeSlider().Value = 72;
+                    typeof(TrackBar).GetMethod("OnScroll", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(PreviewSizeSlider(), new object[] { EventArgs.Empty });
+                    return null;
+                });
+                // The document's tile is laid out again, and its font usage is drawn at the new size.
+                RunningProgram.Until(() => program.OnUi(() =>
+                {
+                    var tiles = RunningProgram.Descendants(Program.TheMainFrame).OfType<TileView>().Single();
+                    var layout = (TileViewLayoutEngine)typeof(TileViewBase).GetField("layoutEngine", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(tiles);
+                    return layout.GetAllSelectableItems(true).Count + " " + PreviewSizes();
+                }), s => s == "1 72 72");
+            }
+        }
+
         #endregion
 
         #region Output and missing fonts
@@ -263,47 +350,20 @@ namespace Suitcase.Tests
             Copy(DejaVu + "DejaVuSans.ttf", fonts);
             Environment.SetEnvironmentVariable("SUITCASE_TEST_FONTS", fonts);
             Environment.SetEnvironmentVariable("SUITCASE_TEST_DOCUMENT", Document("uses.pdf", "DejaVuSans", "DejaVuSerif"));
-            Func<string> documentSets = () => (RunningProgram.LibraryPane().Nodes.Cast<TreeNode>().LastOrDefault()?.Nodes.Count ?? 0).ToString();
             using (RunningProgram program = RunningProgram.Start(vault))
             {
                 program.ToMainWindow();
-                program.OnUi(() =>
-                {
-                    UICoreManager.Instance.SetPrefs(new PrefsDO { EnableDocTracking = true });
-                    UICoreManager.Instance.AddFontsToDefaultLibrary(new List<string> { Environment.GetEnvironmentVariable("SUITCASE_TEST_FONTS") });
-                    UICoreManager.Instance.AddDocuments(new List<string> { Environment.GetEnvironmentVariable("SUITCASE_TEST_DOCUMENT") });
-                    return null;
-                });
-                RunningProgram.Until(() => program.OnUi(documentSets), count => count != "0");
+                program.OnUi(TrackTestDocument);
+                RunningProgram.Until(() => program.OnUi(DocumentSets), count => count != "0");
             }
             File.Delete(serif);
 
             using (RunningProgram program = RunningProgram.Start(vault))
             {
-                RunningProgram.Until(() => program.OnUi(documentSets), count => count != "0");
-                program.OnUi(() =>
-                {
-                    // The document set is selected in the library pane, as a click there does.
-                    Node documents = RunningProgram.LibraryPane().Nodes.Cast<TreeNode>().Last().Nodes.Cast<Node>().First();
-                    foreach (Node node in RunningProgram.LibraryPane().Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<Node>())) node.IsSelected = node == documents;
-                    var args = new LibraryPaneSelectionChangedEventArgs();
-                    args.SelectedDocTrackingSets.Add(documents.DataObject);
-                    new AutoBroadcaster<LibraryPaneSelectionChangedEventArgs>().OnEvent(null, args);
-                    return null;
-                });
-                // A click on the first document's tile, then Font > Info and the Font Usage tab.
-                RunningProgram.Until(() => program.OnUi(() =>
-                {
-                    var tiles = RunningProgram.Descendants(Program.TheMainFrame).OfType<TileView>().Single();
-                    RunningProgram.Click(tiles, 60, 60);
-                    Program.TheMainFrame.MainMenuStrip.Items.OfType<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.OfType<ShowFontInfoMenuItem>()).Single().PerformClick();
-                    var usage = RunningProgram.Descendants(Program.TheMainFrame).OfType<TrackedDocumentDetailsPanel>().SingleOrDefault();
-                    usage?.Controls.Find("buttonToolstrip", true).OfType<ToolStrip>().Single().Items["fontUsageTab"].PerformClick();
-                    return (usage != null).ToString();
-                }), shown => shown == "True");
-                Func<string> sizes = () => Program.TheMainFrame.MainToolBar.Items.OfType<ToolStripTrackBarItem>().Single().TrackBar.Value + " "
-                    + string.Join(",", RunningProgram.Descendants(Program.TheMainFrame).OfType<FontPreviewList>().Where(l => l.Visible).Select(l => l.PreviewSize));
-                string shownSizes = RunningProgram.Until(() => program.OnUi(sizes), s => s.Split(' ')[1] != string.Empty);
+                RunningProgram.Until(() => program.OnUi(DocumentSets), count => count != "0");
+                program.OnUi(SelectDocumentSet);
+                RunningProgram.Until(() => program.OnUi(OpenFontUsage), shown => shown == "True");
+                string shownSizes = RunningProgram.Until(() => program.OnUi(PreviewSizes), s => s.Split(' ')[1] != string.Empty);
                 Assert.Equal(shownSizes.Split(' ')[0], shownSizes.Split(' ')[1]);
             }
         }
