@@ -24,11 +24,13 @@ namespace Suitcase
         private string username;
         private bool previewSizeKnown;
         private bool showIncompatibleFonts;
+        private UpdateDocInfoTabEventArgs docInfoTab;
 
         private PreviewConfigChangedEvent PreviewConfigChangedEvent = new PreviewConfigChangedEvent();
         private ShowFindPanelEvent ShowFindPanelEvent = new ShowFindPanelEvent();
         private ShowInfoPanelEvent ShowInfoPanelEvent = new ShowInfoPanelEvent();
         private FontInfoTabSelectionChangedEvent FontInfoTabSelectionChangedEvent = new FontInfoTabSelectionChangedEvent();
+        private UpdateDocInfoTabEvent UpdateDocInfoTabEvent = new UpdateDocInfoTabEvent();
 
         // Listeners live as long as the window.
         private List<object> listeners = new List<object>();
@@ -65,8 +67,8 @@ namespace Suitcase
             previewSizeTrackBar.TrackBar.TickStyle = TickStyle.None;
             // Mono moves the slider when it makes its handle; only the user's moves after the core's size count.
             previewSizeTrackBar.TrackBar.Scroll += (s, e) => { if (previewSizeKnown) UICoreManager.Instance.SetPreviewSize(previewSizeTrackBar.TrackBar.Value); };
-            // A pane the font pane adds later (a document's font usage) gets the preview config at once.
-            tileView.ControlAdded += (s, e) => RaisePreviewConfigChanged();
+            // A pane the font pane adds later (a document's details) gets the preview config and the kept tab at once.
+            tileView.ControlAdded += (s, e) => { RaisePreviewConfigChanged(); if (docInfoTab != null) UpdateDocInfoTabEvent.OnEvent(this, docInfoTab); };
 
             RegisterEvents();
         }
@@ -119,6 +121,7 @@ namespace Suitcase
             Listen<UpdatePreviewModeEventArgs>(OnUpdatePreviewMode);
             Listen<UpdatePreviewSizeEventArgs>(OnUpdatePreviewSize);
             Listen<UpdatePreviewStringEventArgs>(OnUpdatePreviewString);
+            Listen<UpdateDocInfoTabEventArgs>((s, e) => docInfoTab = e);
             Listen<UpdateFontViewModeEventArgs>((s, e) => { fontListButton.Checked = (e.Data.GetFontViewMode() == FontViewMode.SplitView); fontListSplitter.Panel1Collapsed = !fontListButton.Checked; });
             Listen<ShowFindPanelEventArgs>(OnShowFindPanel);
             Listen<GetPrefsEventArgs>((s, e) => { prefs = e.Data; ConfigManager.Instance.DocTrackingEnabled = prefs.EnableDocTracking; });
