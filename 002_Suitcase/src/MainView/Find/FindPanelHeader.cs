@@ -168,6 +168,12 @@ namespace Suitcase.MainView.Find
                 // Renamed items do not notify the combo box, so it is repainted to show the new
                 // names.
                 libraryDropList.Invalidate();
+
+                // A renamed smart search shows its new name.
+                if (findMode != FindMode.AdvancedFind)
+                {
+                    findHeaderLabel.Text = GetSmartSearchDisplayName();
+                }
             }
         }
 
