@@ -84,6 +84,23 @@ namespace Suitcase.FontPane.SplitView
             SelectionEvent.OnEvent(this, new FontSelectionChangedEventArgs());
         }
 
+        // The list takes the focus on each click, as the tile view does; under Mono a click after a
+        // dialog has closed does not give it.
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+            Focus();
+        }
+
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            base.OnKeyDown(e);
+            if (e.KeyCode == Keys.Delete)
+            {
+                UIEventHandlers.Delete();
+            }
+        }
+
         // The menus and the toolbar follow the focus as it comes to the list and leaves it.
         protected override void OnEnter(EventArgs e)
         {
