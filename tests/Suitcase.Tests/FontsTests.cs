@@ -192,6 +192,23 @@ namespace Suitcase.Tests
         }
 
         [Fact]
+        public void HiddenFontListsChoiceIsNotTheSelection()
+        {
+            using (RunningProgram program = RunningProgram.Start())
+            {
+                program.ToMainWindow();
+                program.OnUi(() => { UICoreManager.Instance.SetFontViewMode(FontViewMode.SplitView); AddToDefaultLibrary("DejaVuSans.ttf", "DejaVuSerif-Bold.ttf"); return null; });
+                RunningProgram.Until(() => program.OnUi(() => FontList().Items.Count.ToString()), count => count == "2");
+                program.OnUi(() => { FontList().Focus(); FontList().Items.Cast<ListViewItem>().Single(i => i.Text == "DejaVu Serif Bold").Selected = true; return null; });
+                RunningProgram.Until(() => program.OnUi(() => SelectionManager.Instance.PotentiallyUnFocusedSelectedFonts.Count.ToString()), count => count == "1");
+
+                program.OnUi(() => { Program.TheMainFrame.MainToolBar.Items["fontListButton"].PerformClick(); return null; });
+                RunningProgram.Until(() => program.OnUi(() => FontList().Visible + " " + SelectionManager.Instance.PotentiallyUnFocusedSelectedFonts.Count
+                    + " " + EnablementManager.Instance.Enable(EnablementManager.Action.ActivateFonts)), state => state == "False 0 False");
+            }
+        }
+
+        [Fact]
         public void PreviewDrawsEachFontInItsOwnFace()
         {
             IList<FontDO> fonts = NewVaultWith("DejaVuSans.ttf", "DejaVuSans-Bold.ttf");

@@ -59,6 +59,12 @@ namespace Suitcase.FontPane.SplitView
             }
             EndUpdate();
             settingFonts = false;
+            // The menus follow the rows replaced under the focus: hidden, the list has none chosen,
+            // and under Mono it keeps the focus.
+            if (ContainsFocus)
+            {
+                SelectionEvent.OnEvent(this, new FontSelectionChangedEventArgs());
+            }
         }
 
         private ISet<FontDO> GetSelectedFonts()
