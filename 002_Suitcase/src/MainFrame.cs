@@ -112,7 +112,7 @@ namespace Suitcase
             Listen<UpdateLibraryPaneEventArgs>((s, e) => libraryTreeView.SetData(e.Data.LibraryPaneData));
             Listen<UpdateLibraryPaneDeltaEventArgs>((s, e) => libraryTreeView.ApplyLibraryDelta(e.Data));
             Listen<UpdateFontPaneEventArgs>(OnUpdateFontPane);
-            Listen<UpdateTrackedDocumentsPaneEventArgs>((s, e) => { tileView.SetDocuments(e.Data); fontListView.SetFonts(new FontPaneDO()); });
+            Listen<UpdateTrackedDocumentsPaneEventArgs>((s, e) => { tileView.SetDocuments(e.Data); fontListView.SetFonts(new FontPaneDO()); fontListSplitter.Panel1Collapsed = true; });
             Listen<UpdateListViewSelectionEventArgs>((s, e) => tileView.SetInViewItems(e.Data));
 
             // view state
@@ -169,6 +169,7 @@ namespace Suitcase
             sortDescendingMenuItem.Checked = !e.Data.IsSortAscending;
             tileView.SetFonts(e.Data);
             fontListView.SetFonts(e.Data);
+            fontListSplitter.Panel1Collapsed = !fontListButton.Checked;
             findPanel.SetSmartSearch(e.Data.SelectedSmartSearch);
             findPanel.SetFindQuery(e.Data.AdvancedFindQuery, e.Data.ShowingFind);
             // A pane of neither a smart search nor a find query has no find panel.
