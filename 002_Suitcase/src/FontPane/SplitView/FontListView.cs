@@ -59,6 +59,12 @@ namespace Suitcase.FontPane.SplitView
             }
             EndUpdate();
             settingFonts = false;
+            // The menus follow the rows replaced under the focus: hidden, the list has none chosen,
+            // and under Mono it keeps the focus.
+            if (ContainsFocus)
+            {
+                SelectionEvent.OnEvent(this, new FontSelectionChangedEventArgs());
+            }
         }
 
         private ISet<FontDO> GetSelectedFonts()
@@ -82,6 +88,23 @@ namespace Suitcase.FontPane.SplitView
             selectionPending = false;
             UICoreManager.Instance.SetListViewSelection(GetSelectedFonts().Select(f => f.ID).ToList(), DateTime.UtcNow.TimeStamp());
             SelectionEvent.OnEvent(this, new FontSelectionChangedEventArgs());
+        }
+
+        // The list takes the focus on each click, as the tile view does; under Mono a click after a
+        // dialog has closed does not give it.
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+            Focus();
+        }
+
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            base.OnKeyDown(e);
+            if (e.KeyCode == Keys.Delete)
+            {
+                UIEventHandlers.Delete();
+            }
         }
 
         // The menus and the toolbar follow the focus as it comes to the list and leaves it.
