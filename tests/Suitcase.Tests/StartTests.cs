@@ -32,6 +32,7 @@ namespace Suitcase.Tests
             ManualResetEvent ready = new ManualResetEvent(false);
             Thread thread = new Thread(() =>
             {
+                OpenDisplay();
                 anchor = new Form();
                 IntPtr anchorHandle = anchor.Handle;
                 Program.TheMainFrame = new MainFrame();
@@ -44,6 +45,17 @@ namespace Suitcase.Tests
             thread.IsBackground = true;
             thread.Start();
             ready.WaitOne();
+        }
+
+        /// <summary>
+        /// Makes Windows Forms' own connection to the X display before anything starts GDI+.
+        /// Mono's GDI+ opens and closes a connection of its own when it starts, and a busy Xvfb
+        /// can drop a connection opened right after one closed, which leaves Windows Forms
+        /// without a display and the thread that waits for the window waiting for ever.
+        /// </summary>
+        internal static void OpenDisplay()
+        {
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUI").TypeHandle);
         }
 
         public string OnUi(Func<string> func)

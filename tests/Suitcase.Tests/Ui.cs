@@ -49,6 +49,7 @@ namespace Suitcase.Tests
             Form form = null;
             Thread thread = new Thread(() =>
             {
+                RunningProgram.OpenDisplay();
                 form = new Form();
                 IntPtr handle = form.Handle;
                 ready.Set();
