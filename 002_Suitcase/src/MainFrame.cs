@@ -41,7 +41,9 @@ namespace Suitcase
             Text = SuitcaseResources.ApplicationName;
             MainMenuStrip = menuStrip;
 
-            // Must run before any selection or update event.
+            // Must run before any selection or update event, after the selection manager's
+            // own listener, so the toolbar reads the choice it keeps.
+            _ = SelectionManager.Instance;
             EnablementManager.Instance.RegisterEvents();
             foreach (ToolStripMenuItem menu in menuStrip.Items)
             {

@@ -641,7 +641,7 @@ namespace Suitcase {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Are you sure you want to replace the vault located at {0}? All items in this vault will be permanently deleted..
+        ///   Looks up a localized string similar to Are you sure you want to replace the vault in this folder? All items in this vault will be permanently deleted..
         /// </summary>
         public static string Confirm_ReplaceVault {
             get {

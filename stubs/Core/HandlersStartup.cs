@@ -43,8 +43,13 @@ namespace Suitcase.UICoreInterface
                 // The document modes drop their layout on a size change and wait for the documents again.
                 if (DocSetSelected) SendTrackedDocuments();
             });
-            On("SetPreviewString", r => state.PreviewString = (string)r["previewString"] ?? string.Empty);
-            On("SetIsFamilyView", r => { state.IsFamilyView = (bool?)r["isFamilyView"] ?? false; SendFontPane(); });
+            On("SetPreviewString", r =>
+            {
+                state.PreviewString = (string)r["previewString"] ?? string.Empty;
+                // As with the size, the document modes wait for the documents again.
+                if (DocSetSelected) SendTrackedDocuments();
+            });
+            On("SetIsFamilyView", r => { state.IsFamilyView = (bool?)r["isFamilyView"] ?? false; SendSelectionContents(); });
             On("SetFontSort", r =>
             {
                 state.SortColumn = (string)r["fontSortColumn"] ?? string.Empty;
@@ -57,7 +62,7 @@ namespace Suitcase.UICoreInterface
                 state.DocSortAscending = (bool?)r["isSortAscending"] ?? true;
                 SendTrackedDocuments();
             });
-            On("SetShowIncompatibleFonts", r => { state.ShowIncompatible = (bool?)r["showIncompatibleFonts"] ?? false; SendFontPane(); });
+            On("SetShowIncompatibleFonts", r => { state.ShowIncompatible = (bool?)r["showIncompatibleFonts"] ?? false; SendSelectionContents(); });
             On("SetListViewSelection", r =>
             {
                 state.ListViewSelection = Ints(r["ids"]);

@@ -329,12 +329,20 @@ namespace Suitcase.Tests
                     return null;
                 });
                 // The document's tile is laid out again, and its font usage is drawn at the new size.
-                RunningProgram.Until(() => program.OnUi(() =>
+                Func<string> shown = () =>
                 {
                     var tiles = RunningProgram.Descendants(Program.TheMainFrame).OfType<TileView>().Single();
                     var layout = (TileViewLayoutEngine)typeof(TileViewBase).GetField("layoutEngine", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(tiles);
                     return layout.GetAllSelectableItems(true).Count + " " + PreviewSizes();
-                }), s => s == "1 72 72");
+                };
+                RunningProgram.Until(() => program.OnUi(shown), s => s == "1 72 72");
+                // The user types a preview text: the document stays shown, with its font usage.
+                program.OnUi(() =>
+                {
+                    RunningProgram.Descendants(Program.TheMainFrame).OfType<PreviewTextBox>().Single().Text = "Hamburg";
+                    return null;
+                });
+                RunningProgram.Until(() => program.OnUi(shown), s => s == "1 72 72");
             }
         }
 

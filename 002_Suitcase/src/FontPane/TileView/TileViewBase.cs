@@ -152,6 +152,7 @@ namespace Suitcase.FontPane.TileView
 
             if (e.Button == MouseButtons.Left)
             {
+                Focus();
                 HandleLeftMouseButtonDown(e);
             }
             else if (e.Button == MouseButtons.Right)
