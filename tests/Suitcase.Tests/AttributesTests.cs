@@ -171,7 +171,7 @@ namespace Suitcase.Tests
                 // A click on the first of the library's two tiles, then Edit > Edit Attributes.
                 RunningProgram.Until(() => program.OnUi(() =>
                 {
-                    TileView tiles = RunningProgram.Descendants(Program.TheMainFrame).OfType<TileView>().Single();
+                    TileView tiles = RunningProgram.FontPane();
                     tiles.Focus();
                     RunningProgram.Click(tiles, 60, 60);
                     return SelectionManager.Instance.SelectedFonts.Count.ToString();

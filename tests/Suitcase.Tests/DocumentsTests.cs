@@ -134,8 +134,7 @@ namespace Suitcase.Tests
         /// </summary>
         private static string OpenFontUsage()
         {
-            var tiles = RunningProgram.Descendants(Program.TheMainFrame).OfType<TileView>().Single();
-            RunningProgram.Click(tiles, 60, 60);
+            RunningProgram.Click(RunningProgram.FontPane(), 60, 60);
             Program.TheMainFrame.MainMenuStrip.Items.OfType<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.OfType<ShowFontInfoMenuItem>()).Single().PerformClick();
             var usage = RunningProgram.Descendants(Program.TheMainFrame).OfType<TrackedDocumentDetailsPanel>().SingleOrDefault();
             usage?.Controls.Find("buttonToolstrip", true).OfType<ToolStrip>().Single().Items["fontUsageTab"].PerformClick();
@@ -329,12 +328,7 @@ namespace Suitcase.Tests
                     return null;
                 });
                 // The document's tile is laid out again, and its font usage is drawn at the new size.
-                Func<string> shown = () =>
-                {
-                    var tiles = RunningProgram.Descendants(Program.TheMainFrame).OfType<TileView>().Single();
-                    var layout = (TileViewLayoutEngine)typeof(TileViewBase).GetField("layoutEngine", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(tiles);
-                    return layout.GetAllSelectableItems(true).Count + " " + PreviewSizes();
-                };
+                Func<string> shown = () => RunningProgram.Layout().GetAllSelectableItems(true).Count + " " + PreviewSizes();
                 RunningProgram.Until(() => program.OnUi(shown), s => s == "1 72 72");
                 // The user types a preview text: the document stays shown, with its font usage.
                 program.OnUi(() =>

@@ -46,24 +46,14 @@ namespace Suitcase.Tests
 
         #region The main window's font pane (run on its UI thread)
 
-        private static TileView FontPane()
-        {
-            return RunningProgram.Descendants(Program.TheMainFrame).OfType<TileView>().Single();
-        }
-
-        private static TileViewLayoutEngine Layout()
-        {
-            return (TileViewLayoutEngine)typeof(TileViewBase).GetField("layoutEngine", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(FontPane());
-        }
-
         /// <summary>
         /// The fonts shown, by PostScript name, under their sort headers: "Header: A,B; Header: C".
         /// </summary>
         private static string ShownGroups()
         {
             IEnumerable<string> fonts(IEnumerable<TileViewItem> items) => items.OfType<FontTileViewItem>().Select(t => t.Font.PostscriptName);
-            IList<SortHeaderTileViewItem> headers = Layout().GetAllItemsByType<SortHeaderTileViewItem>(false);
-            return headers.Count == 0 ? string.Join(",", fonts(Layout().GetAllItemsByType<FontTileViewItem>(false)))
+            IList<SortHeaderTileViewItem> headers = RunningProgram.Layout().GetAllItemsByType<SortHeaderTileViewItem>(false);
+            return headers.Count == 0 ? string.Join(",", fonts(RunningProgram.Layout().GetAllItemsByType<FontTileViewItem>(false)))
                 : string.Join("; ", headers.Select(h => h.DisplayName + ": " + string.Join(",", fonts(h.Children))));
         }
 
@@ -88,10 +78,10 @@ namespace Suitcase.Tests
         /// </summary>
         private static void SelectAllShownFonts()
         {
-            FontPane().Focus();
+            RunningProgram.FontPane().Focus();
             MethodInfo selectAll = typeof(TileViewBase).GetMethod("SelectAll", BindingFlags.NonPublic | BindingFlags.Instance);
             ParameterInfo[] kinds = selectAll.GetParameters();
-            selectAll.Invoke(FontPane(), new[] { Enum.Parse(kinds[0].ParameterType, "Selected"), Enum.Parse(kinds[1].ParameterType, "Fire") });
+            selectAll.Invoke(RunningProgram.FontPane(), new[] { Enum.Parse(kinds[0].ParameterType, "Selected"), Enum.Parse(kinds[1].ParameterType, "Fire") });
         }
 
         #endregion
@@ -335,8 +325,8 @@ namespace Suitcase.Tests
                 // The tile's star.
                 program.OnUi(() =>
                 {
-                    TileViewItem serif = Layout().GetAllItemsByType<FontTileViewItem>(false).Single(t => t.Font.PostscriptName == "DejaVuSerif");
-                    typeof(TileView).GetMethod("HandleFavoriteIconClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(FontPane(), new object[] { serif });
+                    TileViewItem serif = RunningProgram.Layout().GetAllItemsByType<FontTileViewItem>(false).Single(t => t.Font.PostscriptName == "DejaVuSerif");
+                    typeof(TileView).GetMethod("HandleFavoriteIconClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(RunningProgram.FontPane(), new object[] { serif });
                     return null;
                 });
                 RunningProgram.Until(() => program.OnUi(ShownGroups), shown => shown == "Favorites: DejaVuSerif; Not Favorites: DejaVuSans");
@@ -491,7 +481,7 @@ namespace Suitcase.Tests
                 RunningProgram.Until(() => program.OnUi(ShownGroups), shown => shown == "DejaVuSans,DejaVuSerif");
                 program.OnUi(() =>
                 {
-                    UICoreManager.Instance.CreateSet(Library, Layout().GetAllItemsByType<FontTileViewItem>(false).Where(t => t.Font.PostscriptName == "DejaVuSerif").Select(t => t.Font.ID).ToList());
+                    UICoreManager.Instance.CreateSet(Library, RunningProgram.Layout().GetAllItemsByType<FontTileViewItem>(false).Where(t => t.Font.PostscriptName == "DejaVuSerif").Select(t => t.Font.ID).ToList());
                     return null;
                 });
                 RunningProgram.Until(() => program.OnUi(ShownGroups), shown => shown == "DejaVuSerif");
@@ -500,7 +490,7 @@ namespace Suitcase.Tests
                 program.OnUi(() =>
                 {
                     int set = RunningProgram.LibraryPane().Nodes[0].Nodes[0].Nodes.Cast<Node>().Single().DataObject.ID;
-                    int serif = Layout().GetAllItemsByType<FontTileViewItem>(false).Single().Font.ID;
+                    int serif = RunningProgram.Layout().GetAllItemsByType<FontTileViewItem>(false).Single().Font.ID;
                     UICoreManager.Instance.RemoveFonts(None, new List<int> { set }, None, new List<int> { serif }, true, false, false);
                     return null;
                 });

@@ -115,6 +115,20 @@ namespace Suitcase.Tests
             return args.Fonts;
         }
 
+        internal static Suitcase.FontPane.TileView.TileView FontPane()
+        {
+            return Descendants(Program.TheMainFrame).OfType<Suitcase.FontPane.TileView.TileView>().Single();
+        }
+
+        /// <summary>
+        /// The font pane's layout of its tiles.
+        /// </summary>
+        internal static Suitcase.FontPane.TileView.TileViewLayoutEngine Layout()
+        {
+            return (Suitcase.FontPane.TileView.TileViewLayoutEngine)typeof(Suitcase.FontPane.TileView.TileViewBase)
+                .GetField("layoutEngine", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(FontPane());
+        }
+
         internal static LibraryTreeView LibraryPane()
         {
             return Descendants(Program.TheMainFrame).OfType<LibraryTreeView>().Single();
