@@ -41,10 +41,8 @@ namespace Suitcase
             Text = SuitcaseResources.ApplicationName;
             MainMenuStrip = menuStrip;
 
-            // Must run before any selection or update event, after the selection manager's
-            // own listener, so the toolbar reads the choice it keeps.
+            // The selection manager's own listener runs first, so the toolbar reads the choice it keeps.
             _ = SelectionManager.Instance;
-            EnablementManager.Instance.RegisterEvents();
             foreach (ToolStripMenuItem menu in menuStrip.Items)
             {
                 EnablementManager.Instance.RegisterMenuOpenEvent(menu);
@@ -73,6 +71,9 @@ namespace Suitcase
             tileView.ControlAdded += (s, e) => { RaisePreviewConfigChanged(); if (docInfoTab != null) UpdateDocInfoTabEvent.OnEvent(this, docInfoTab); };
 
             RegisterEvents();
+            // Must run before any selection or update event, after the panes' own data listeners,
+            // so the toolbar reads the data they have just taken.
+            EnablementManager.Instance.RegisterEvents();
         }
 
         #region Members the program reads
@@ -608,12 +609,15 @@ namespace Suitcase
 
         private void familyViewMenuItem_Click(object sender, EventArgs e)
         {
-            UICoreManager.Instance.SetFontPaneViewMode(!familyViewMenuItem.Checked);
+            familyViewMenuItem.Checked = !familyViewMenuItem.Checked;
+            UICoreManager.Instance.SetFontPaneViewMode(familyViewMenuItem.Checked);
         }
 
         private void incompatibleFontsMenuItem_Click(object sender, EventArgs e)
         {
-            UICoreManager.Instance.SetShowIncompatibleFonts(!showIncompatibleFonts);
+            showIncompatibleFonts = !showIncompatibleFonts;
+            incompatibleFontsMenuItem.Text = showIncompatibleFonts ? SuitcaseResources.HideIncompatibleFontsMenuTitle : SuitcaseResources.ShowIncompatibleFontsMenuTitle;
+            UICoreManager.Instance.SetShowIncompatibleFonts(showIncompatibleFonts);
         }
 
         private void sortColumnMenuItem_Click(object sender, EventArgs e)

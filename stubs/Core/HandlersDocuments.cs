@@ -29,6 +29,25 @@ namespace Suitcase.UICoreInterface
             { "psb", "psb" }, { "psd", "psd" }, { "afphoto", "ap" }, { "afdesign", "ad" }, { "afpub", "apub" },
         };
 
+        // The document whose fonts were last asked for; an activation sends them again.
+        int? documentFontsId;
+
+        void SendDocumentFonts(int id)
+        {
+            documentFontsId = id;
+            var d = Document(id);
+            var fonts = new JArray();
+            foreach (var f in d != null ? d.Fonts.Select(Font).Where(f => f != null) : Enumerable.Empty<FontRec>())
+            {
+                var o = FontJson(f);
+                o["fontMatchedIcon"] = f.Missing ? "FontMatch_missing" : "FontMatch_perfect";
+                if (f.Missing)
+                    o["possibleReplacements"] = new JArray(state.Fonts.Where(x => !x.Missing && !x.Corrupt && x.Family == f.Family).Select(FontJson));
+                fonts.Add(o);
+            }
+            Send("UpdateDocumentFonts", new JObject { ["id"] = id, ["fonts"] = fonts });
+        }
+
         void RegisterDocumentHandlers()
         {
             On("BulkAddDocuments", r => { AddDocuments(Strings(r["paths"])); SendLibraryPane(); SendSelectionContents(); });
@@ -59,20 +78,7 @@ namespace Suitcase.UICoreInterface
                 state.DocQuickFindFilter = (string)r["filter"] ?? "All";
                 SendTrackedDocuments();
             });
-            On("GetDocumentFonts", r =>
-            {
-                var d = Document((int?)r["id"] ?? 0);
-                var fonts = new JArray();
-                foreach (var f in d != null ? d.Fonts.Select(Font).Where(f => f != null) : Enumerable.Empty<FontRec>())
-                {
-                    var o = FontJson(f);
-                    o["fontMatchedIcon"] = f.Missing ? "FontMatch_missing" : "FontMatch_perfect";
-                    if (f.Missing)
-                        o["possibleReplacements"] = new JArray(state.Fonts.Where(x => !x.Missing && !x.Corrupt && x.Family == f.Family).Select(FontJson));
-                    fonts.Add(o);
-                }
-                Send("UpdateDocumentFonts", new JObject { ["id"] = r["id"], ["fonts"] = fonts });
-            });
+            On("GetDocumentFonts", r => SendDocumentFonts((int?)r["id"] ?? 0));
             On("GetFontDocuments", r =>
             {
                 int id = (int?)r["id"] ?? 0;

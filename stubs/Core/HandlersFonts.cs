@@ -535,6 +535,7 @@ namespace Suitcase.UICoreInterface
             if (changed.Count == 0) return;
             SendDataChanges(changed);
             Send("FontActivationChanged", new JObject { ["ids"] = new JArray(changed.Select(f => f.Id)), ["activationMode"] = mode });
+            if (documentFontsId != null) SendDocumentFonts(documentFontsId.Value);
             SendLibraryPane();
         }
 

@@ -38,6 +38,9 @@ namespace Suitcase.Tests
 
                 program.OnUi(() => { MenuAndToolbarUtils.ActivateFonts(false); return null; });
                 RunningProgram.Until(() => program.OnUi(Enablement), state => state == "Delete=True,ActivateFonts=False,DeactivateFonts=True");
+                // The toolbar's own buttons follow at once, with no new selection.
+                Assert.Equal("False False True", program.OnUi(() => string.Join(" ", new[] { "activateTemporarilyButton", "activatePermanentlyButton", "deactivateButton" }
+                    .Select(name => Program.TheMainFrame.MainToolBar.Items[name].Enabled))));
             }
         }
 

@@ -162,6 +162,14 @@ namespace Suitcase.FontPane.TileView
                 Focus();
                 HandleRightMouseButtonDown(e);
             }
+
+            // A rename box in the library pane that this click ends makes Mono's tree handle the
+            // pending messages, the button's release among them, before the view takes the mouse,
+            // so a capture taken for a button already up is let go.
+            if (MouseButtons == MouseButtons.None)
+            {
+                Capture = false;
+            }
         }
 
         protected override void OnMouseClick(MouseEventArgs e)
