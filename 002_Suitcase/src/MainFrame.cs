@@ -162,8 +162,7 @@ namespace Suitcase
         {
             ConfigManager.Instance.SortColumn = e.Data.GetSortColumn();
             familyViewMenuItem.Checked = e.Data.IsFamilyView;
-            showIncompatibleFonts = e.Data.ShowIncompatibleFonts;
-            incompatibleFontsMenuItem.Text = showIncompatibleFonts ? SuitcaseResources.HideIncompatibleFontsMenuTitle : SuitcaseResources.ShowIncompatibleFontsMenuTitle;
+            SetIncompatibleFontsItem(e.Data.ShowIncompatibleFonts);
             foreach (ToolStripItem item in sortMenu.DropDownItems)
             {
                 if (item.Tag is SortColumn)
@@ -615,9 +614,15 @@ namespace Suitcase
 
         private void incompatibleFontsMenuItem_Click(object sender, EventArgs e)
         {
-            showIncompatibleFonts = !showIncompatibleFonts;
-            incompatibleFontsMenuItem.Text = showIncompatibleFonts ? SuitcaseResources.HideIncompatibleFontsMenuTitle : SuitcaseResources.ShowIncompatibleFontsMenuTitle;
+            SetIncompatibleFontsItem(!showIncompatibleFonts);
             UICoreManager.Instance.SetShowIncompatibleFonts(showIncompatibleFonts);
+        }
+
+        // The menu item offers the opposite of what the font pane shows.
+        private void SetIncompatibleFontsItem(bool show)
+        {
+            showIncompatibleFonts = show;
+            incompatibleFontsMenuItem.Text = show ? SuitcaseResources.HideIncompatibleFontsMenuTitle : SuitcaseResources.ShowIncompatibleFontsMenuTitle;
         }
 
         private void sortColumnMenuItem_Click(object sender, EventArgs e)
