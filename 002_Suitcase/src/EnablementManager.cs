@@ -173,6 +173,7 @@ namespace Suitcase
         private void UpdatePreviewModeEvent( object sender, UpdatePreviewModeEventArgs e )
         {
             previewMode = e.Data.GetPreviewMode();
+            RefreshUIStates( sender, e );
         }
 
         private void UpdateFontViewModeEvent( object sender, UpdateFontViewModeEventArgs e )

@@ -319,6 +319,8 @@ namespace Suitcase.Tests
                 program.OnUi(TrackTestDocument);
                 RunningProgram.Until(() => program.OnUi(DocumentSets), count => count != "0");
                 program.OnUi(SelectDocumentSet);
+                // The toolbar greys its font views, as the View menu does.
+                RunningProgram.Until(() => program.OnUi(() => Program.TheMainFrame.MainToolBar.Items["tileViewButton"].Enabled.ToString()), enabled => enabled == "False");
                 RunningProgram.Until(() => program.OnUi(OpenFontUsage), shown => shown == "True");
                 // The user moves the slider.
                 program.OnUi(() =>
