@@ -1006,14 +1006,18 @@ namespace Suitcase
                             // A null Data marks end of stream. The events let the output be
                             // drained fully after exit.
                             if (e.Data == null)
-                                stdoutDone.Set();
+                            {
+                                try { stdoutDone.Set(); } catch (ObjectDisposedException) { }
+                            }
                             else
                                 stdout.AppendLine(e.Data);
                         };
                         process.ErrorDataReceived += (sender, e) =>
                         {
                             if (e.Data == null)
-                                stderrDone.Set();
+                            {
+                                try { stderrDone.Set(); } catch (ObjectDisposedException) { }
+                            }
                             else
                                 stderr.AppendLine(e.Data);
                         };
