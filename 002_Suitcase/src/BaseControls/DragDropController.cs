@@ -227,7 +227,6 @@ namespace Suitcase.BaseControls
         {
             System.Drawing.Point p = new(e.X, e.Y);
             IDragEnabledControl dragControl = control as IDragEnabledControl;
-            p = control.PointToScreen(p);
             point.X = p.X;
             point.Y = p.Y;
 
