@@ -93,6 +93,10 @@ namespace Suitcase.BaseControls
                     bold = e.Item.Font;
                 }
 				TextRenderer.DrawText(e.Graphics, e.Item.Text, bold, e.Item.ContentRectangle, this.DarkColor);
+				if (bold != e.Item.Font)
+				{
+					bold.Dispose();
+				}
 			}
 			else
 			{
