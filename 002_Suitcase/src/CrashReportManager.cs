@@ -29,13 +29,18 @@ namespace Suitcase
                 this.LogCrashToFile(ex);
                 // The lock plus flag make concurrent fatal crashes show only one dialog; the flag
                 // is never reset, so later fatal crashes in this process show none.
+                bool showDialog = false;
                 lock (Instance)
                 {
                     if ((fatal) && (!CrashReportManager.CrashDialogVisible))
                     {
                         CrashReportManager.CrashDialogVisible = true;
-                        ShowCrashDialog();
+                        showDialog = true;
                     }
+                }
+                if (showDialog)
+                {
+                    ShowCrashDialog();
                 }
             }
             catch (Exception e)
