@@ -54,7 +54,7 @@ namespace Suitcase.DataObjects
 		private void OnDeserialized(System.Runtime.Serialization.StreamingContext context)
 		{
 			// Converts the service's "\n" line breaks to "\r\n" for Windows Forms text boxes.
-			Comment = Comment.Replace("\n", "\r\n");
+			Comment = Comment?.Replace("\n", "\r\n");
 		}
 	}
 }
