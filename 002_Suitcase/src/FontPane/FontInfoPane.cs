@@ -105,6 +105,7 @@ namespace Suitcase.FontPane {
         /// Null data or an empty language list shows a single None node instead of an empty tree.
         /// </summary>
         void OnGetFontSupportedLanguagesResponse(object sender, GetFontSupportedLanguagesResultsEventArgs e) {
+            this.languagesTreeView.Nodes.Clear();
             if ((e.Data != null) && (e.Data.Languages.Count > 0)) {
 
                 foreach (Language language in e.Data.Languages) {
