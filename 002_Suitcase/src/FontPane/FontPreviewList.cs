@@ -699,7 +699,7 @@ namespace Suitcase.FontPane {
                   }
 
                // Select All
-               case Keys.A: {
+               case Keys.A | Keys.Control: {
                      // Requires Control alone; Ctrl+Shift+A is not treated as select all.
                      if (Control.ModifierKeys == Keys.Control) {
                         SelectAll(TileViewBase.SetSelectionTo.Selected, TileViewBase.EventBehavior.Fire);
