@@ -293,7 +293,7 @@ namespace Suitcase.FontPane
 				int mouseWheelChange = -e.Delta / 120;
 				// One wheel notch (120) moves one row; the value is clamped to the scrollbar
 				// range.
-				VScrollbar.Value = Math.Max(0, Math.Min(VScrollbar.Value + mouseWheelChange, VScrollbar.Maximum));
+				VScrollbar.Value = Math.Max(0, Math.Min(VScrollbar.Value + mouseWheelChange, VScrollbar.Maximum - VScrollbar.LargeChange + 1));
 				RecalcScrollbarParams();
 				refreshController.Execute();
 			}
@@ -395,7 +395,7 @@ namespace Suitcase.FontPane
 			int pointColIdx = pt.X / itemWidth;
 
 			int itemIdx = (pointRowIdx * itemsPerRow) + pointColIdx;
-			if (itemIdx < this.glyphViewItems.Count && this.glyphViewItems.Count > 0)
+			if (pt.X >= 0 && pt.Y >= 0 && pointColIdx < itemsPerRow && itemIdx < this.glyphViewItems.Count && this.glyphViewItems.Count > 0)
 
 			{
 				result = glyphViewItems[itemIdx];
@@ -412,7 +412,7 @@ namespace Suitcase.FontPane
 			int realizedRows = (int)Math.Ceiling(glyphViewItems.Count / Math.Max(1, (double)itemsPerRow));
 
 			// horiz or vertical, same-same.
-			if ((realizedRows * kMinItemSize) > Height)
+			if ((realizedRows * CalcItemWidth()) > Height)
 			{
 				VScrollbar.SmallChange = 1;
 				// One page scrolls one row less than is visible, keeping a row of overlap.
@@ -521,7 +521,7 @@ namespace Suitcase.FontPane
 			// Marks the key handled for the base panel before any navigation is attempted.
 			KeyHandled = true;
 
-			return HandleKeyboardNavigation(keyData);
+			return HandleKeyboardNavigation(keyData) || base.ProcessCmdKey(ref m, keyData);
 		}
 
 		bool HandleKeyboardNavigation(Keys key)
