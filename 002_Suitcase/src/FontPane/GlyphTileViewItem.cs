@@ -33,9 +33,9 @@ namespace Suitcase.FontPane
 		/// </summary>
 		public string GlyphString { get { return Char.ConvertFromUtf32(CodepointValue); } }
 		/// <summary>
-		/// Casting to Char keeps only the low 16 bits, so code points above U+FFFF do not survive.
+		/// Code points above U+FFFF are returned as a surrogate pair; others as a single Char.
 		/// </summary>
-		public string ClipboardTextValue { get { return ((Char)CodepointValue).ToString(); } }
+		public string ClipboardTextValue { get { return CodepointValue > 0xFFFF ? Char.ConvertFromUtf32(CodepointValue) : ((Char)CodepointValue).ToString(); } }
 
 		// we need to escape \, { and } for the RTF string or it won't include all the proper chars
 
