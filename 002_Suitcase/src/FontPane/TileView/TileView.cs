@@ -90,7 +90,7 @@ namespace Suitcase.FontPane.TileView
       // Math.Abs stops a negative setting from reaching the throttle, and the interval is capped
       // at 16 ms.
       int timerInterval = Math.Min(Math.Abs(Suitcase.Properties.Settings.Default.TileViewRefreshTimer), 16);
-      int maxRefreshCount = Math.Min(Suitcase.Properties.Settings.Default.TileViewMaxRefreshOps, 0);
+      int maxRefreshCount = Math.Max(Suitcase.Properties.Settings.Default.TileViewMaxRefreshOps, 0);
       
       // This runs before InitializeComponent, so detailsViewItem is never null when later code
       // reads its TargetItem.
