@@ -527,7 +527,7 @@ namespace Suitcase.FontPane.TileView
             // decide whether arrows select or only scroll.
             lastSelectedItem = item;
 
-            if (selectionType != SelectionType.RangeMultiple || selectionType != SelectionType.Range)
+            if (selectionType != SelectionType.RangeMultiple && selectionType != SelectionType.Range)
             {
                 keyboardFocusItem = item;
             }
