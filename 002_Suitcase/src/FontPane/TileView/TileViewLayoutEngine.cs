@@ -180,6 +180,12 @@ namespace Suitcase.FontPane.TileView
 					// Only scrollable rows advance the scroll index; headers share the index of
 					// the next scrollable row. With header, two item rows, header, item row the
 					// ScrollRow values are 0, 0, 1, 2, 2.
+					if ( rowItems.Count == 0 )
+					{
+						itemIdx++;
+						continue;
+					}
+
 					if ( rowItems.FirstOrDefault().IsScrollable )
 					{
 						scrollableRowIndex++;
@@ -187,8 +193,8 @@ namespace Suitcase.FontPane.TileView
 
 					rows.Add( rowItems );
 					// GetRowItems always takes at least the starting item when it has a renderer,
-					// so the loop moves forward; an item with no renderer at a row start yields an
-					// empty row.
+					// so the loop moves forward; an empty row is not added and its starting item is
+					// passed over.
 					itemIdx += rowItems.Count;
 				}
 
