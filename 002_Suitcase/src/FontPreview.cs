@@ -25,6 +25,7 @@ namespace Suitcase
     private Win32.FontWeightEnum fontWeight;
     private bool italic;
     private int currentFontSizeInPoints;
+    private int gdiFontSizeInPoints;
     private bool disposed = false;
 
     private static IEnumerable<string> fallbackStrings = null;
@@ -243,7 +244,7 @@ namespace Suitcase
     /// </summary>
     public GDIFont GetFont(Graphics gdc, int fontSize)
     {
-      if (this.currentFontSizeInPoints != fontSize)
+      if (this.gdiFontSizeInPoints != fontSize)
       {
         FreeResources();
       }
@@ -254,7 +255,7 @@ namespace Suitcase
                               true /*has to be with windows.forms, otherwise no one calls font.dispose*/, 
                               this.fontWeight, this.italic, this.scalingFactor);
         // Recording the size here keeps the next call at the same size on the cached font.
-        this.currentFontSizeInPoints = fontSize;
+        this.gdiFontSizeInPoints = fontSize;
       }
 
       return gdiFont;
@@ -280,7 +281,7 @@ namespace Suitcase
     }
 
     /// <summary>
-    /// Equality uses the activation name and the current size, and the size changes as GetFont is
+    /// Equality uses the activation name and the current size, and the size changes as SetFontSize is
     /// called. Instances held in hashed collections may therefore change their hash.
     /// </summary>
     public override bool Equals(object obj)
