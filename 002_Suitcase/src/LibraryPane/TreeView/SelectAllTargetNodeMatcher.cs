@@ -28,7 +28,7 @@ namespace Suitcase.LibraryPane.TreeView
             bool result = false;
             // Nodes under a collapsed parent are skipped, so select-all covers only what the user
             // can reach.
-            if (node.IsVisible || (node.Parent != null && node.Parent.IsExpanded))
+            if (node.IsVisible || node.Parent == null || node.Parent.IsExpanded)
             {
                 bool isDoc = (node is DocTrackingSetNode);
                 // Unselectable data objects are always excluded.
