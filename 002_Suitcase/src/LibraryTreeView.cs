@@ -634,7 +634,7 @@ namespace Suitcase
 
 					UICoreManager.Instance.DragDropFontsToContainer(fontIDs, targetLibraryID, targetSetID, copy);
 				}
-				else if (dragData.Sets.Count > 0)
+				else if (dragData.Sets.Count > 0 && target != null)
 				{
 					HandleDropSets(dragData, new List<Node>() { target }, copy);
 				}
@@ -1424,13 +1424,13 @@ namespace Suitcase
 			foreach (var set in sets)
 			{
 				// The first set with a parent library sets the library ID to compare against; a
-				// set with no parent library is dereferenced here without a check.
+				// set with no parent library is skipped.
 				if (libraryID == 0 && set.ParentLibrary != null)
 				{
 					libraryID = set.ParentLibrary.ID;
 				}
 
-				if (libraryID != set.ParentLibrary.ID)
+				if (set.ParentLibrary != null && libraryID != set.ParentLibrary.ID)
 				{
 					result = false;
 					break;
@@ -1503,10 +1503,10 @@ namespace Suitcase
 						{
 							if (selectedNodes.Count > 0)
 							{
-								// Up and Down move from lastNodeSelected and assume it is set
-								// whenever anything is selected; unselectable rows such as headers
+								// Up and Down move from lastNodeSelected, or from a selected node
+								// when it is not set; unselectable rows such as headers
 								// are skipped.
-								newSelectedNode = lastNodeSelected.PrevVisibleNode as Node;
+								newSelectedNode = (lastNodeSelected ?? selectedNodes[0]).PrevVisibleNode as Node;
 
 								while (newSelectedNode != null && !newSelectedNode.DataObject.Selectable)
 									newSelectedNode = newSelectedNode.PrevVisibleNode as Node;
@@ -1517,7 +1517,7 @@ namespace Suitcase
 						{
 							if (selectedNodes.Count > 0)
 							{
-								newSelectedNode = lastNodeSelected.NextVisibleNode as Node;
+								newSelectedNode = (lastNodeSelected ?? selectedNodes[selectedNodes.Count - 1]).NextVisibleNode as Node;
 
 								while (newSelectedNode != null && !newSelectedNode.DataObject.Selectable)
 									newSelectedNode = newSelectedNode.NextVisibleNode as Node;
