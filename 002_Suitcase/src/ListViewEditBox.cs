@@ -48,6 +48,7 @@ namespace Suitcase
 
 					// Make sure not to set UPPERCASE if we're setting LowerCase
 					UpperCase = false;
+					styles &= ~PInvoke.ES_UPPERCASE;
 				}
 				else
 				{
@@ -71,6 +72,7 @@ namespace Suitcase
 
 					// Make sure not to set LOWERCASE if we're setting UpperCase
 					LowerCase = false;
+					styles &= ~PInvoke.ES_LOWERCASE;
 				}
 				else
 				{
