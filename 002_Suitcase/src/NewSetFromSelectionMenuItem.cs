@@ -82,7 +82,11 @@ namespace Suitcase
             else if (selectedLibraryIDs.Count == 0)
             {
                 // No library selected: use the parent library of the first modifiable selected set.
-                libraryID = SelectionManager.Instance.SelectedSets.Where(f => f.CanModifySets).ToList().First().ParentLibrary.ID;
+                var firstSet = SelectionManager.Instance.SelectedSets.Where(f => f.CanModifySets).FirstOrDefault();
+                if (firstSet != null)
+                {
+                    libraryID = firstSet.ParentLibrary.ID;
+                }
             }
 
             return libraryID;
