@@ -88,6 +88,7 @@ namespace Suitcase
                         // Cleared before Start so that a throwing Start does not run the loop
                         // again by itself.
                         firstTry = false;
+                        retry = false;
 
                         this.pluginInstallProcess.Start();
 
