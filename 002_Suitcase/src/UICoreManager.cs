@@ -876,10 +876,9 @@ namespace Suitcase
                 data.SetIDs = setIDs;
                 data.SmartSearchIDs = smartSearchIDs;
 
-                // The send happens only if at least one non-empty id list is left. This line reads
-                // Count on LibraryIDs, SetIDs and SmartSearchIDs without null checks, so it relies
-                // on the entry condition above.
-                if (((data.FontIDs != null) && (data.FontIDs.Count > 0)) || (data.LibraryIDs.Count > 0 || data.SetIDs.Count > 0 || data.SmartSearchIDs.Count > 0))
+                // The send happens only if at least one non-empty id list is left. Null lists are
+                // treated as empty.
+                if (((data.FontIDs != null) && (data.FontIDs.Count > 0)) || ((data.LibraryIDs != null && data.LibraryIDs.Count > 0) || (data.SetIDs != null && data.SetIDs.Count > 0) || (data.SmartSearchIDs != null && data.SmartSearchIDs.Count > 0)))
                 {
                     uiCore.SendMessageToUICore("GetAttributes", JsonConvert.SerializeObject(data));
                 }
