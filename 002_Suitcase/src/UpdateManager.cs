@@ -271,6 +271,7 @@ namespace Suitcase
             {
                 //Could not determine new version
                 updateAvailable = false;
+                appcast = null;
             }
 
             return updateAvailable;
@@ -298,8 +299,17 @@ namespace Suitcase
 
             if (userInitiatedUpdateCheck)
             {
+                bool checkFailed = appcast == null;
                 Program.TheMainFrame.BeginInvoke((MethodInvoker)delegate
                 {
+                    if (checkFailed)
+                    {
+                        MessageBox.Show(Program.TheMainFrame,
+                            LocalizationUtils.StripEscapeCharacters(SuitcaseResources.UnknownErrorDownloadingUpdate),
+                            SuitcaseResources.ApplicationName,
+                            MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        return;
+                    }
                     MessageBox.Show(Program.TheMainFrame,
                         String.Format(SuitcaseResources.UpdateUpToDateMessage,
                             System.Windows.Forms.Application.ProductVersion),

@@ -100,8 +100,9 @@ namespace Suitcase.Tests
                 {
                     HttpListenerContext context = listener.GetContext();
                     Interlocked.Increment(ref served);
-                    context.Response.ContentLength64 = appcast.Length;
-                    context.Response.OutputStream.Write(appcast, 0, appcast.Length);
+                    byte[] body = served > 3 ? new byte[0] : appcast;
+                    context.Response.ContentLength64 = body.Length;
+                    context.Response.OutputStream.Write(body, 0, body.Length);
                     context.Response.Close();
                 }
             }) { IsBackground = true }.Start();
@@ -118,6 +119,11 @@ namespace Suitcase.Tests
                     RunningProgram.Until(() => program.Click(SuitcaseResources.OK), clicked => clicked);
                     Assert.True(served > before);
                 }
+
+                // A fourth check gets an empty feed, and the user is told that the check failed, not that the program is up to date.
+                program.OnUi(() => { UpdateManager.Instance.AsyncCheckForUpdates(true); return null; });
+                string caption = RunningProgram.Until(() => program.OnUi(() => string.Join(",", Application.OpenForms.Cast<Form>().Where(f => f.Visible && f != Program.TheMainFrame).Select(f => f.Text))), shown => shown.Length > 0);
+                Assert.Equal(SuitcaseResources.ApplicationName, caption);
             }
         }
 
