@@ -195,6 +195,15 @@ namespace Win32
 			return 0;
 		}
 
+		/// <summary>
+		/// ScriptShape here keeps no cache, so there is nothing to free; the handle is cleared.
+		/// </summary>
+		public static int ScriptFreeCache(ref IntPtr psc)
+		{
+			psc = IntPtr.Zero;
+			return 0;
+		}
+
 		public static bool ExtTextOut(IntPtr hdc, int x, int y, int options, ref RECT clip, string text, uint count, IntPtr dx)
 		{
 			DeviceContext dc = GetState(hdc);

@@ -231,6 +231,8 @@ namespace Suitcase.Utils
 							}
 						}
 					}
+
+					Win32.PInvoke.ScriptFreeCache(ref sc);
 				}
 			} finally {
 				Win32.PInvoke.SelectObject(hDC, hFontSave);
@@ -260,6 +262,7 @@ namespace Suitcase.Utils
 
 				// Surrogate pairs are converted as one code point.
 				uint utf32 = (uint)char.ConvertToUtf32(text, i);
+				if (char.IsSurrogatePair(text, i)) ++i;
 
 				if (Win32.PInvoke.GetCharABCWidthsFloat(hDC, utf32, utf32, abcWidths)) {
 					result = Math.Max(result, (int)Math.Ceiling(abcWidths[0].abcfC));
@@ -297,8 +300,8 @@ namespace Suitcase.Utils
 
 			int oldBkMode = Win32.PInvoke.SetBkMode(hDC, (int)Win32.SetBkMode.TRANSPARENT);
 			
-			// On a printer the clip rectangle is scaled, but the text origin below is computed
-			// from the unscaled bounds.
+			// On a printer the clip rectangle is scaled, and the text origin below is computed
+			// from that rectangle.
 			if (IsPrinter) {
 				rect.Left	= Convert.ToInt32(rect.Left * ScalingFactor);
 				rect.Top	= Convert.ToInt32(rect.Top * ScalingFactor);
@@ -309,8 +312,8 @@ namespace Suitcase.Utils
 			IntPtr nullPointer = IntPtr.Zero;
 			char theChar = (char)glyphID;
 			string drawStr = theChar.ToString();
-			int xOrigin = bounds.X + ((bounds.Width - size.Width) / 2);
-			int yOrigin = bounds.Y + ((bounds.Height - size.Height) / 2);
+			int xOrigin = rect.Left + ((rect.Right - rect.Left - size.Width) / 2);
+			int yOrigin = rect.Top + ((rect.Bottom - rect.Top - size.Height) / 2);
 			Win32.PInvoke.ExtTextOut(hDC, xOrigin, yOrigin, (int)Win32.ExtTextOutOption.ClipOpaque, ref rect, drawStr, (uint)drawStr.Length, nullPointer);
 
 			Win32.PInvoke.SelectObject(hDC, hFontOld);
@@ -381,7 +384,7 @@ namespace Suitcase.Utils
 			if (Win32.PInvoke.GetDeviceCaps(hDC, TECHNOLOGY)== (int)Win32.DeviceCapTechnology.DT_RASPRINTER) {
 				this.isPrinter = true;
 
-				return Win32.PInvoke.GetDeviceCaps(hDC, LOGPIXELSY) * this.size / 64;
+				return Win32.PInvoke.GetDeviceCaps(hDC, LOGPIXELSY) * this.size / 72;
 			} else {
 				this.isPrinter = false;
 
