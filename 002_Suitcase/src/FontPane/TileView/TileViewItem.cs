@@ -56,7 +56,7 @@ namespace Suitcase.FontPane.TileView
         public int ScrollRow { get; set; }
 
         /// <summary>
-        /// Returns true if 'item' is logically before/above this item.  This
+        /// Returns true if this item is logically before/above 'item'.  This
         /// takes into account the way an item is reflowed to maintain the
         /// proper flow of a non-left-aligned group layout.
         /// </summary>
