@@ -52,7 +52,7 @@ namespace Suitcase
 				AutoEnabledContextMenu contextMenu = this.Parent as AutoEnabledContextMenu;
 				
 				List<int> containers = new List<int>();
-				List<int> sets2 = new List<int>();
+				List<int> setIDs = new List<int>();
 				// A context menu's own target takes priority over the global selection. A library
 				// ID comes before a set ID.
 				if (contextMenu != null)
@@ -63,7 +63,7 @@ namespace Suitcase
 					}
 					else if (contextMenu.SetID != 0)
 					{
-						sets2.Add(contextMenu.SetID);
+						setIDs.Add(contextMenu.SetID);
 					}
 					else if (contextMenu.SmartSearchID == 0)
 					{
@@ -74,15 +74,15 @@ namespace Suitcase
 				
 				// The selection fallback also covers a smart search context menu, which names no
 				// library or set. Only items that allow adding fonts are used.
-				if (containers.Count == 0 && sets2.Count == 0)
+				if (containers.Count == 0 && setIDs.Count == 0)
 				{
 					containers = libs.Where(l => l.CanAddFonts).Select(l => l.ID).ToList();
-					sets2 = sets.Where(s => s.CanAddFonts).Select(s => s.ID).ToList();
+					setIDs = sets.Where(s => s.CanAddFonts).Select(s => s.ID).ToList();
 				}
 								
 				UICoreManager.Instance.AddFonts(paths,
 												containers,
-												sets2,
+												setIDs,
 												false);
 			}
 		}

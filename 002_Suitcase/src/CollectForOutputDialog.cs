@@ -38,20 +38,20 @@ namespace Suitcase
         public static System.Windows.Forms.DialogResult ShowDialog(IWin32Window parentWindow, ref string refSelectedPath)
         {
             System.Windows.Forms.DialogResult result = DialogResult.Cancel;
-            FolderBrowserDialog saveFileDialog = new FolderBrowserDialog();
+            FolderBrowserDialog folderDialog = new FolderBrowserDialog();
             Win32.HookProc hookProc = new Win32.HookProc(HandleDialogMessages);
 
             string path = Suitcase.Properties.Settings.Default.CollectForOutputLastPath;
 
             // Customize the FolderBrowserDialog before displaying 
             // Replace the fields with our own string instead
-            saveFileDialog.ShowNewFolderButton = true;
-            saveFileDialog.Description = SuitcaseResources.CollectForOutputDialogDescription;
+            folderDialog.ShowNewFolderButton = true;
+            folderDialog.Description = SuitcaseResources.CollectForOutputDialogDescription;
             // Only preselects the last path when one was saved; an empty setting leaves the
             // dialog's default.
             if (path.Length > 0)
             {
-                saveFileDialog.SelectedPath = path;
+                folderDialog.SelectedPath = path;
             }
 
             Control focused = parentWindow as Control;
@@ -65,7 +65,7 @@ namespace Suitcase
             try
             {
                 // Display the dialog
-                result = saveFileDialog.ShowDialog(parentWindow);
+                result = folderDialog.ShowDialog(parentWindow);
             }
             finally
             {
@@ -88,8 +88,8 @@ namespace Suitcase
             // If the user pressed OK then return and remember the selected path
             if (System.Windows.Forms.DialogResult.OK == result)
             {
-                refSelectedPath = saveFileDialog.SelectedPath;
-                Suitcase.Properties.Settings.Default.CollectForOutputLastPath = saveFileDialog.SelectedPath;
+                refSelectedPath = folderDialog.SelectedPath;
+                Suitcase.Properties.Settings.Default.CollectForOutputLastPath = folderDialog.SelectedPath;
             }
 
             return result;

@@ -16,7 +16,7 @@ namespace Suitcase
     private static Image ActivationIcon_Locked = SuitcaseResources.ActivationIcon_Locked;
     private static Image ActivationIcon_Off = SuitcaseResources.ActivationIcon_Off;
     private static Image ActivationIcon_Perm = SuitcaseResources.ActivationIcon_Perm;
-    private static Image ActivationMode_Mixed = SuitcaseResources.ActivationIcon_Mixed;
+    private static Image ActivationIcon_Mixed = SuitcaseResources.ActivationIcon_Mixed;
     private static Image ActivationIcon_Temp = SuitcaseResources.ActivationIcon_Temp;
     private static Image ActivationIcon_Plugin = SuitcaseResources.ActivationIcon_Plugin;
     private static Image ActivationIcon_Bad = SuitcaseResources.ActivationIcon_Bad;
@@ -89,7 +89,7 @@ namespace Suitcase
             break;
 
           case "activation-mixed":
-            imageResource = ActivationMode_Mixed;
+            imageResource = ActivationIcon_Mixed;
             break;
 
           case "activation-temp":

@@ -189,9 +189,9 @@ namespace Suitcase
 				// This flag is true when the drag carries no fonts, so the branch below handles
 				// set and smart search drags; a drag that does carry fonts falls to the
 				// CanAddFonts checks.
-				bool isFontDrag = df.Fonts.Count == 0;
+				bool isContainerDrag = df.Fonts.Count == 0;
 
-				if (isFontDrag)
+				if (isContainerDrag)
 				{
 					ISet<BaseDO> sets = df.Sets;
 					effect = GetDragDropEffect(sets, dropTargetNode);
@@ -204,7 +204,7 @@ namespace Suitcase
 						if (effect != DragDropEffects.None && KeyboardUtils.ShouldCopy())
 							effect = DragDropEffects.Copy;
 
-						if (isFontDrag)
+						if (isContainerDrag)
 							foreach (var setDO in sets)
 							{
 								if (effect == DragDropEffects.None)
@@ -1000,12 +1000,12 @@ namespace Suitcase
 					lastNodeSelected = node;
 			}
 
-			foreach (FontContainerDO search in docTrackingSets)
+			foreach (FontContainerDO docTrackingSet in docTrackingSets)
 			{
-				DocTrackingSetNode node = new DocTrackingSetNode(search);
+				DocTrackingSetNode node = new DocTrackingSetNode(docTrackingSet);
 
 				categoryNode.Nodes.Add(node);
-				node.IsSelected = search.Selected;
+				node.IsSelected = docTrackingSet.Selected;
 
 				if (node.IsSelected)
 					lastNodeSelected = node;
@@ -1336,11 +1336,9 @@ namespace Suitcase
             {
                 BaseDO parentLibrary = dropTargetNodeAsLibraryNode?.DataObject;
 
-                SetNode targetLib = dropTargetNodeAsSetNode;
-
                 /* ... and override assumption if the target node is actually a SetNode since it *could* belong to a different library*/
-                if (targetLib != null)
-                    parentLibrary = targetLib.DataObject.ParentLibrary;
+                if (dropTargetNodeAsSetNode != null)
+                    parentLibrary = dropTargetNodeAsSetNode.DataObject.ParentLibrary;
 
                 // A drop is limited only when the target's library is known and differs from the
                 // set's library; a set with no parent library may always be dropped.

@@ -225,8 +225,8 @@ namespace Suitcase
                     // Delete fonts from containers
                     List<BaseDO> canDeleteLibraries = selectedLibraries.Where(l => l.CanDeleteFonts).ToList();
 
-                    List<int> setIds = new List<int>();
-					List<FontContainerDO> containerIdsForFilteredSets = new List<FontContainerDO>();
+                    List<int> parentLibraryIds = new List<int>();
+					List<FontContainerDO> parentLibrariesOfSets = new List<FontContainerDO>();
 
                     List<int> setIdsInDeletedContainer = selectedSets.Select(s => s.ID).ToList();
                     List<int> searchIdsFromDeletedFilter = selectedSearchs.Select(ss => ss.ID).ToList();
@@ -237,26 +237,26 @@ namespace Suitcase
                     if (deleteFromLibrary && selectedSets.Count > 0)
                     {
                         // Make sure the container can die
-                        containerIdsForFilteredSets = selectedSets.Where(f => f.CanDeleteFonts && f.ParentLibrary.CanDeleteFonts).Select(f => f.ParentLibrary).ToList();
+                        parentLibrariesOfSets = selectedSets.Where(f => f.CanDeleteFonts && f.ParentLibrary.CanDeleteFonts).Select(f => f.ParentLibrary).ToList();
                         // These are the parent library IDs, not set IDs, so the union with
                         // libraryIds counts each library once.
-                        setIds = containerIdsForFilteredSets.Select(f => f.ID).ToList();
+                        parentLibraryIds = parentLibrariesOfSets.Select(f => f.ID).ToList();
                     }
 
 					// Go for the delete
 					List<int> libraryIds = canDeleteLibraries.Select(f => f.ID).ToList();
                     // For libraries {1,2} and parents {2,3}, the count is 3. It counts containers,
                     // not fonts.
-                    int totalFontCount = libraryIds.Union(setIds).Count(); // Union removes dups
+                    int containerCount = libraryIds.Union(parentLibraryIds).Count(); // Union removes dups
 
 					// Show a prompt to the user. For smart set delete with no containers and sets delete, show a basic font delete warning. Otherwise, let the lib model decide what message to show.
-					if ((selectedSearchs.Count > 0 && totalFontCount == 0 && selectedSets.Count == 0) || ((totalFontCount > 0 || selectedSets.Count > 0) && selectedSearchs.Count == 0))
+					if ((selectedSearchs.Count > 0 && containerCount == 0 && selectedSets.Count == 0) || ((containerCount > 0 || selectedSets.Count > 0) && selectedSearchs.Count == 0))
 					{
-						bool mainWindowIsShowing = ConfirmFontDelete(selectedLibraries.Union(selectedSets).Union(selectedSearchs).Union(containerIdsForFilteredSets).ToList());
+						bool needsConfirmation = ConfirmFontDelete(selectedLibraries.Union(selectedSets).Union(selectedSearchs).Union(parentLibrariesOfSets).ToList());
 
 						// Removing from the library is asked for only when a library is involved;
 						// with a count of zero it is forced off.
-						UICoreManager.Instance.RemoveFonts(libraryIds, setIdsInDeletedContainer, searchIdsFromDeletedFilter, deletedFontIds, totalFontCount > 0 ? deleteFromLibrary : false, false, !mainWindowIsShowing);
+						UICoreManager.Instance.RemoveFonts(libraryIds, setIdsInDeletedContainer, searchIdsFromDeletedFilter, deletedFontIds, containerCount > 0 ? deleteFromLibrary : false, false, !needsConfirmation);
 					}
 					
                 }
@@ -270,11 +270,11 @@ namespace Suitcase
         /// <param name="fontContainers">List of the font contianers being deleted from</param>
         private static bool ConfirmFontDelete(List<BaseDO> fontContainers)
         {
-            bool mainWindowIsShowing = false;
+            bool needsConfirmation = false;
             // Advanced find being active is enough; the containers are not checked.
             if (Program.TheMainFrame.IsAdvancedFindActive)
             {
-                mainWindowIsShowing = true;
+                needsConfirmation = true;
             }
             else
             {
@@ -284,12 +284,12 @@ namespace Suitcase
                     // first.
                     if (fontContainer.ConfirmFontDelete)
                     {
-                        mainWindowIsShowing = true;
+                        needsConfirmation = true;
                         break;
                     }
                 }
             }
-            return mainWindowIsShowing;
+            return needsConfirmation;
         }
 
         /// <summary>

@@ -217,10 +217,10 @@ namespace Suitcase
                         newAppCast.shortVersionString = versionNode.InnerText;
                     }
 
-                    XmlNode urlNapCastNode = node.Attributes.GetNamedItem("url");
-					if (urlNapCastNode != null)
+                    XmlNode urlAppCastNode = node.Attributes.GetNamedItem("url");
+					if (urlAppCastNode != null)
 					{
-						newAppCast.updateURL = urlNapCastNode.InnerText;
+						newAppCast.updateURL = urlAppCastNode.InnerText;
 					}
 
 					XmlNode lengthNode = node.Attributes.GetNamedItem("length");
