@@ -790,7 +790,7 @@ namespace Suitcase
                     case Win32.WM.WM_NOTIFY:
                         Win32.OfNotify notification =
                             (Win32.OfNotify)
-                            Marshal.PtrToStructure(new IntPtr((int)lParam), typeof(Win32.OfNotify));
+                            Marshal.PtrToStructure(new IntPtr(lParam), typeof(Win32.OfNotify));
                         OnNotify(notification);
                         break;
 

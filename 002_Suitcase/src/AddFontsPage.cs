@@ -20,7 +20,6 @@ namespace Suitcase
         {
             InitializeComponent();
             string FontDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Fonts);
-            ListViewItem itemList = new ListViewItem();
             locationListView.Items.Add(FontDirectory);
 
             locationListView.Items[0].BackColor = Color.LightGray;

@@ -71,7 +71,7 @@ namespace Suitcase
             {
                 // The hook proc may already have removed the hook and zeroed the handle, so only
                 // unhook when it is still set.
-                if ((System.IntPtr)0 != (System.IntPtr)s_hDialogMessageHook)
+                if (s_hDialogMessageHook != 0)
                 {
                     Win32.PInvoke.UnhookWindowsHookEx(s_hDialogMessageHook);
                     s_hDialogMessageHook = 0;

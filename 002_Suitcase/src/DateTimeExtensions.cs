@@ -11,8 +11,7 @@ public static class DateTimeExtensions
 
     public static string DateTimeDisplayString(this DateTime dateTime)
     {
-        String displayString = String.Format("{0} {1}", dateTime.ToShortDateString(), dateTime.ToShortTimeString());
-        return displayString;
+        return String.Format("{0} {1}", dateTime.ToShortDateString(), dateTime.ToShortTimeString());
     }
 
     public static DateTime Parse8601DateTime(string dateTimeString)

@@ -48,7 +48,6 @@ namespace Suitcase
 
 		private void copyLinkLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 		{
-			var baseUrl = Utilities.StripVersion(Application.ProductVersion, 2);
 			Utilities.LaunchBrowser(UICoreManager.Instance.Linkinate("eula"));
 		}
 

@@ -85,8 +85,8 @@ namespace Suitcase
         // Shrink font size if necessary to fit the clipping rectangle
         // (No need to grow past current size; there could be more room in other direction)
         while (currentFontSize > 0 && 
-               ((autoSizeVertical && glyphSize.Height > (long)rect.Height) ||
-                (autoSizeHorizontal && glyphSize.Width > (long)rect.Width)))
+               ((autoSizeVertical && glyphSize.Height > rect.Height) ||
+                (autoSizeHorizontal && glyphSize.Width > rect.Width)))
         {
           // The step is a sixth of the size, kept between 1 and 4 points. For example, 36 drops by
           // 4, 18 by 3 and 5 by 1, so large sizes shrink fast and small sizes shrink finely. The
@@ -174,10 +174,9 @@ namespace Suitcase
         {
           // The result starts as null here, and appending to null in C# acts like appending to an
           // empty string.
-          string temp = originalText;
-          for (int i = 0; i < temp.Length; i++)
+          for (int i = 0; i < originalText.Length; i++)
           {
-            char originalChar = temp[i];
+            char originalChar = originalText[i];
             string charString = originalChar.ToString();
             if (testFont.CanRenderString(gdc, charString))
               preview += originalChar.ToString();

@@ -377,7 +377,7 @@ namespace Suitcase.FontPane
 			int itemsPerRow = CalcItemsPerRow();
 
 			int currentRowIndex = VScrollbar.Value * itemsPerRow;
-			int lastIndex = (int)Math.Min(glyphViewItems.Count - 1, currentRowIndex + (itemsPerRow * visibleRowCount));
+			int lastIndex = Math.Min(glyphViewItems.Count - 1, currentRowIndex + (itemsPerRow * visibleRowCount));
 
 			return glyphViewItems.GetRange(currentRowIndex, lastIndex - currentRowIndex);
 		}

@@ -205,7 +205,7 @@ namespace Suitcase.MainView
                 AgentError error = UICoreManager.Instance.IsValidVault(path, false);
                 // A new vault skips the validity result. An existing one is accepted when it is
                 // valid or when it is an IsStation64VaultDirectory.
-                if (newVault || error == AgentError.kSuccess || (int)error == (int)AgentError.IsStation64VaultDirectory)
+                if (newVault || error == AgentError.kSuccess || error == AgentError.IsStation64VaultDirectory)
                 {
                     vaultPathTextBox.Text = path;
                     UICoreManager.Instance.SetVault(path, newVault, true);

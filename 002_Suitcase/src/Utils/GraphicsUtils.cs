@@ -121,7 +121,7 @@ namespace Suitcase.Utils
                     }
 
                     bgColor = new SolidBrush(Color.White);
-                    g.DrawString(dragImageText.ToString(), font, bgColor, rect, format);
+                    g.DrawString(dragImageText, font, bgColor, rect, format);
                 }
 
                 // The arrow is drawn last so it sits on top of the image, the plus sign and the

@@ -115,7 +115,7 @@ namespace Suitcase.FontPane.TileView
 
 			using (titleFont = GetTitleTextFont())
 			{
-				txtWidth = TextRenderer.MeasureText(((FontGroupTileViewItem)groupItem).DisplayName, titleFont).Width;
+				txtWidth = TextRenderer.MeasureText(groupItem.DisplayName, titleFont).Width;
 			}
 
 			

@@ -1288,19 +1288,19 @@ namespace Suitcase.FontPane.TileView
     {
       bool isHandled = false;
 
-      switch ((Keys)key)
+      switch (key)
       {
         // Left and Right first try to expand or collapse the selected family. They navigate only
         // when that does not apply.
         case Keys.Left:
         case Keys.Right:
-          isHandled = KeyboardToggleSelectedGroupItem((Keys)key);
+          isHandled = KeyboardToggleSelectedGroupItem(key);
           break;
       }
 
       if (!isHandled)
       {
-        switch ((Keys)key)
+        switch (key)
         {
           // nav keys
           case Keys.Home:
@@ -1311,7 +1311,7 @@ namespace Suitcase.FontPane.TileView
           case Keys.Down:
           case Keys.Left:
           case Keys.Right:
-            KeyboardNavigate(lastSelectedItem, (Keys)key);
+            KeyboardNavigate(lastSelectedItem, key);
             isHandled = true;
             break;
 

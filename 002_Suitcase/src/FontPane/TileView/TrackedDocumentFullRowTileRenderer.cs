@@ -134,9 +134,7 @@ namespace Suitcase.FontPane.TileView
 		#region Methods
 		string GetModDateLabelText(DateTime modDate)
 		{
-			string retString = string.Format("{0}: {1}", SuitcaseResources.LastModified, DateTimeExtensions.DateTimeDisplayString(modDate));
-
-			return retString;
+			return string.Format("{0}: {1}", SuitcaseResources.LastModified, DateTimeExtensions.DateTimeDisplayString(modDate));
 		}
 
 		void CalcColumnWidths(Graphics gdc)

@@ -123,8 +123,7 @@ namespace Suitcase.MainView.Find
                 // it directly.
                 if (item == null)
                 {
-                    IList<int> libraryIDs = new List<int>();
-                    return libraryIDs;
+                    return new List<int>();
                 }
 
                 return item.LibraryIDs;
