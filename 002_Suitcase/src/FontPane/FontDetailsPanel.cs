@@ -94,7 +94,7 @@ namespace Suitcase.FontPane
             // True only when the same font (same ID) goes from Missing to any other activation.
             // For example, font 42 Missing then font 42 Active refreshes supported languages; a
             // different ID does not.
-            var fontChanged = (this.font != null && font != null && this.font.ID == font.ID && this.font.Activation == ActivationMode.Missing && font.Activation != ActivationMode.Missing);
+            var missingFontNowAvailable = (this.font != null && font != null && this.font.ID == font.ID && this.font.Activation == ActivationMode.Missing && font.Activation != ActivationMode.Missing);
             this.font = font;
             // A null font leaves the panes showing whatever font they last received.
             if (this.font != null)
@@ -105,7 +105,7 @@ namespace Suitcase.FontPane
                 this.documentsPane.SetFont(this.font);
             }
 
-            if(fontChanged)
+            if(missingFontNowAvailable)
                 this.fontInfoPane.FillSupportedLanguages();
         }
 

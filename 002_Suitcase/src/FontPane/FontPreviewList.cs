@@ -617,18 +617,18 @@ namespace Suitcase.FontPane {
 
       protected override void RecalcScrollbarParams(bool force = false) {
          layoutEngine.UpdateCachedLayout(force, CalcClientWidth());
-         int vh = layoutEngine.GetSumTotalRowItemHeight(null);
+         int totalContentHeight = layoutEngine.GetSumTotalRowItemHeight(null);
 
          // The scrollbar counts rows, not pixels, and shows only when the total row height exceeds
          // the control height.
-         if (vh > Height) {
-            int vc = CalcVisibleScrollableRowCount();
-            int tsc = layoutEngine.GetTotalScrollableRowCount();
+         if (totalContentHeight > Height) {
+            int visibleRowCount = CalcVisibleScrollableRowCount();
+            int totalRowCount = layoutEngine.GetTotalScrollableRowCount();
             VScrollbar.SmallChange = 1;
-            VScrollbar.LargeChange = Math.Max(1, vc - 1);
+            VScrollbar.LargeChange = Math.Max(1, visibleRowCount - 1);
             // Uses the WinForms rule that the reachable value is Maximum minus LargeChange plus 1;
             // e.g. 20 rows with 5 visible gives LargeChange 4, Maximum 22, last value 19.
-            VScrollbar.Maximum = (tsc + VScrollbar.LargeChange - VScrollbar.SmallChange - 1);
+            VScrollbar.Maximum = (totalRowCount + VScrollbar.LargeChange - VScrollbar.SmallChange - 1);
             VScrollbar.Visible = true;
          }
          else {

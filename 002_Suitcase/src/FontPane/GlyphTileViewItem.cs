@@ -44,10 +44,10 @@ namespace Suitcase.FontPane
 			get
 			{
 				//Convert to RTF
-				string text2 = Char.ConvertFromUtf32(CodepointValue);
+				string glyphText = Char.ConvertFromUtf32(CodepointValue);
 
 				StringBuilder stringBuilder = new StringBuilder();
-				foreach (char c in text2)
+				foreach (char c in glyphText)
 				{
 					switch (c)
 					{

@@ -71,7 +71,7 @@ namespace Suitcase.Utils
             Cursor result = null;
             Graphics g = null;
             Bitmap tempBitmap = null;
-            Brush bgColor = null;
+            Brush textBrush = null;
             try
             {
                 // The hotspot is the bottom centre of the source image. For a 32x32 image it is
@@ -120,8 +120,8 @@ namespace Suitcase.Utils
                         g.FillPath(Brushes.Red, path);
                     }
 
-                    bgColor = new SolidBrush(Color.White);
-                    g.DrawString(dragImageText, font, bgColor, rect, format);
+                    textBrush = new SolidBrush(Color.White);
+                    g.DrawString(dragImageText, font, textBrush, rect, format);
                 }
 
                 // The arrow is drawn last so it sits on top of the image, the plus sign and the
@@ -144,9 +144,9 @@ namespace Suitcase.Utils
                 {
                     g.Dispose();
                 }
-                if (bgColor != null)
+                if (textBrush != null)
                 {
-                    bgColor.Dispose();
+                    textBrush.Dispose();
                 }
             }
 

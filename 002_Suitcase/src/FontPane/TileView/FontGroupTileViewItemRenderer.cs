@@ -170,7 +170,7 @@ namespace Suitcase.FontPane.TileView
 
 		void DrawInfoLabels(Graphics gdc)
 		{
-			bool isNameTruncated;
+			bool isFoundryNameTruncated;
 			bool isSenseNameTruncated;
 
 
@@ -191,12 +191,12 @@ namespace Suitcase.FontPane.TileView
 					groupItem.Font.Version,
 					groupItem.Font.FontTypeLongName,
 					SuitcaseColors.TileFontTypeText,
-					out isNameTruncated,
+					out isFoundryNameTruncated,
 					out isSenseNameTruncated
 				);
 
 
-				groupItem.IsFoundryNameTruncated = isNameTruncated;
+				groupItem.IsFoundryNameTruncated = isFoundryNameTruncated;
 				groupItem.IsFontSenseNameTruncated = isSenseNameTruncated;
 			}
 		}

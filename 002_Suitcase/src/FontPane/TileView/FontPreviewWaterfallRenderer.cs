@@ -358,11 +358,11 @@ namespace Suitcase.FontPane.TileView
             // favourites icon.
             Rectangle familyNameRect = new Rectangle ( measuredRect.X, measuredRect.Y, measuredRect.Width + FontInfoLabelsRenderer.InfoLabelSpacing, measuredRect.Height );
 
-            int versionW = FontInfoLabelsRenderer.GetInfoLabelsWidth ();
+            int infoLabelsWidth = FontInfoLabelsRenderer.GetInfoLabelsWidth ();
             Rectangle activationRect = GetActivationIconRect();
             // The width is capped so the name doesn't run into the info labels, but it is never
             // narrower than kMinTitleTextWidth even if that causes overlap.
-            familyNameRect.Width = Math.Min(familyNameRect.Width, rect.Width - versionW - activationRect.Right - kTextOffset );
+            familyNameRect.Width = Math.Min(familyNameRect.Width, rect.Width - infoLabelsWidth - activationRect.Right - kTextOffset );
             familyNameRect.Width = Math.Max(familyNameRect.Width, kMinTitleTextWidth);
 
             // The truncation flag is a side effect of computing the layout, and drawing reads it
@@ -667,10 +667,10 @@ namespace Suitcase.FontPane.TileView
 
                 Rectangle iconRect = GetFontInfoIconRect ();
 
-                int versionW = FontInfoLabelsRenderer.GetInfoLabelsWidth();
+                int infoLabelsWidth = FontInfoLabelsRenderer.GetInfoLabelsWidth();
                 // For example, with a 600 px row, 250 px of labels and the icon ending at 80, the
                 // name is capped at 270 px.
-                fontNameRect.Width = Math.Min(fontNameRect.Width, rect.Width - versionW - iconRect.Right );
+                fontNameRect.Width = Math.Min(fontNameRect.Width, rect.Width - infoLabelsWidth - iconRect.Right );
                 fontNameRect.Width = Math.Max(fontNameRect.Width, kMinTitleTextWidth);
             }
 

@@ -122,7 +122,7 @@ namespace Suitcase.FontPane.TileView
 	  FontTileViewItem item = this.item as FontTileViewItem;
 	  Rectangle previewTextRect = this.GetPreviewTextRect();
 
-	  Rectangle activationIconRect = new Rectangle (0, 0, 0, 0);
+	  Rectangle nameTextRect = new Rectangle (0, 0, 0, 0);
 
 	  using (Font fontNameTextFont =
 		this.GetDetailsTextFont (kFontNameTextSize))
@@ -134,7 +134,7 @@ namespace Suitcase.FontPane.TileView
 		Rectangle clientRect = this.ItemClientRectangle;
 		int lineHeight =
 		  this.GetDetailsTextLineHeight (kFontNameTextSize);
-		activationIconRect
+		nameTextRect
 		  = new Rectangle (clientRect.X,
 		  previewTextRect.Bottom + vPad,
 		  clientRect.Width, lineHeight);
@@ -147,15 +147,15 @@ namespace Suitcase.FontPane.TileView
 			nameText = String.Format ( SuitcaseResources.SubstitutedPreviewFormat, nameText);
 		}
 		int width = TextRenderer.MeasureText (nameText, fontNameTextFont).Width;
-		item.IsFontNameTruncated = (activationIconRect.Width < width);
+		item.IsFontNameTruncated = (nameTextRect.Width < width);
 	  }
-	  return (activationIconRect);
+	  return (nameTextRect);
 	}
 	//-----
 	public virtual Rectangle GetStyleNameTextRect()
 	{
 
-	  Rectangle activationIconRect
+	  Rectangle styleTextRect
 		= this.GetFontNameTextRect ();
 
 	  using (Font styleNameTextFont =
@@ -171,11 +171,11 @@ namespace Suitcase.FontPane.TileView
 
 		FontTileViewItem item = this.item as FontTileViewItem;
 
-		activationIconRect.Offset (0, lineHeight);
-		item.IsStyleNameTruncated = (activationIconRect.Width < width);
+		styleTextRect.Offset (0, lineHeight);
+		item.IsStyleNameTruncated = (styleTextRect.Width < width);
 	  }
 
-	  return activationIconRect;
+	  return styleTextRect;
 	}
 	//-----
 	public virtual Rectangle GetActivationIconRect()

@@ -1541,10 +1541,10 @@ namespace Suitcase.FontPane.TileView
         // stored point is in absolute X,Y coordinates associated w/ items array
         // get height of invisible scrolled rows and substract that from the
         // dragStartingPoint
-        int scrolledRowWidth = CalcRowHeights(0, VScrollbar.Value - 1);
+        int scrolledRowsHeight = CalcRowHeights(0, VScrollbar.Value - 1);
         Point currentPoint = PointToClient(Cursor.Position);
         Point storedPoint = dragSelectionPoint;
-        storedPoint.Offset(0, -scrolledRowWidth);
+        storedPoint.Offset(0, -scrolledRowsHeight);
 
         // The rectangle is normalized, so dragging up or left gives a positive width and height.
         rect = new Rectangle(Math.Min(currentPoint.X, storedPoint.X), Math.Min(currentPoint.Y, storedPoint.Y), Math.Abs(currentPoint.X - storedPoint.X), Math.Abs(currentPoint.Y - storedPoint.Y));
@@ -1954,8 +1954,8 @@ namespace Suitcase.FontPane.TileView
       // When Value is 0, no rows are scrolled off, so the point is already absolute.
       if (VScrollbar.Value > 0)
       {
-        int scrolledRowWidth = CalcRowHeights(0, VScrollbar.Value - 1);
-        absPoint.Offset(0, scrolledRowWidth);
+        int scrolledRowsHeight = CalcRowHeights(0, VScrollbar.Value - 1);
+        absPoint.Offset(0, scrolledRowsHeight);
       }
 
       return absPoint;
@@ -2118,19 +2118,19 @@ namespace Suitcase.FontPane.TileView
     private void HandleFamilyItemClicked(FamilyTileViewItem familyTile, Point mousePt)
     {
       FamilyTileViewItemRenderer renderer = familyTile.Renderer as FamilyTileViewItemRenderer;
-      Rectangle starIconRect = renderer.GetActivationIconRect();
-      Rectangle treeViewRect = renderer.GetDisclosureIconRect();
-      Rectangle infoIconRect = renderer.GetFavoritesIconRect();
+      Rectangle activationIconRect = renderer.GetActivationIconRect();
+      Rectangle disclosureIconRect = renderer.GetDisclosureIconRect();
+      Rectangle favoritesIconRect = renderer.GetFavoritesIconRect();
       
       // give the user a new area that they can hit that goes all the way to the edge of the row
       // on either side and as high as they can hit
-      treeViewRect.Inflate(4, 4); 
+      disclosureIconRect.Inflate(4, 4); 
 
-      if (starIconRect.Contains(mousePt))
+      if (activationIconRect.Contains(mousePt))
       {
         HandleActivationIconClicked(familyTile);
       }
-      else if (treeViewRect.Contains(mousePt))
+      else if (disclosureIconRect.Contains(mousePt))
       {
         ToggleFamilyHeader(familyTile);
 
@@ -2141,7 +2141,7 @@ namespace Suitcase.FontPane.TileView
           SetFontInfoTarget(null, false);
         }
       }
-      else if (infoIconRect.Contains(mousePt))
+      else if (favoritesIconRect.Contains(mousePt))
       {
         HandleFavoriteIconClicked(familyTile);
       }

@@ -187,8 +187,8 @@ namespace Suitcase.MainView.Find
             {
                 foreach (object item in this.criteriaDropList.Items)
                 {
-                    DropListItem teamItem = item as DropListItem;
-                    if (teamItem != null && teamItem.Value == criteria)
+                    DropListItem dropListItem = item as DropListItem;
+                    if (dropListItem != null && dropListItem.Value == criteria)
                     {
                         this.criteriaDropList.SelectedItem = item;
                         break;
