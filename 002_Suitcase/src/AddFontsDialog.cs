@@ -1227,7 +1227,7 @@ namespace Suitcase
             base.WndProc(ref m);
 
             // WM_NOTIFY (78) carrying LVN_GETDISPINFOW (-177).
-            if (m.Msg == 78 &&
+            if (m.Msg == (int)Win32.WM.WM_NOTIFY &&
                 ((Win32.NMHDR)Marshal.PtrToStructure(m.LParam, typeof(Win32.NMHDR))).code == -177)
             {
                 Win32.NMLVDISPINFO dispInfo = (Win32.NMLVDISPINFO)Marshal.PtrToStructure(m.LParam, typeof(Win32.NMLVDISPINFO));

@@ -626,7 +626,7 @@ namespace Suitcase
             switch (code)
             {
                 case 0: return "ok";
-                case -631: return "Creative Cloud user not signed in";
+                case AdobeStatusUserNotSignedIn: return "Creative Cloud user not signed in";
                 case -645: return "failed to launch / talk to CCD";
                 case -641: return "CCD request failed (often elevation / session)";
                 case -626: return "task cancelled";

@@ -81,7 +81,7 @@ namespace Suitcase
 
                 // If we had missing printer files, resize the reason column
                 if (missingPrintCount > 0)
-                    listViewProblemFonts.Columns[1].AutoResize(ColumnHeaderAutoResizeStyle.ColumnContent);
+                    listViewProblemFonts.Columns[kReasonColumn].AutoResize(ColumnHeaderAutoResizeStyle.ColumnContent);
             }
         }
         private string GetReasonName(int errorCode)

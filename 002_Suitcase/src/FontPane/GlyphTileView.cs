@@ -227,7 +227,7 @@ namespace Suitcase.FontPane
 						int renderItemIdx = realizedRowStartIdx + iCurrentCol;
 
 						// now paint the item
-						boundingRect.Inflate(-2, -2);
+						boundingRect.Inflate(-kPreviewMargin, -kPreviewMargin);
 						glyphViewItems[renderItemIdx].Render(boundingRect, e.Graphics, fontPreview, kFontSize);
 					}
 				}
