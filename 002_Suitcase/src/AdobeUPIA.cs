@@ -178,7 +178,7 @@ namespace Suitcase
             {
                 // Once -631 is noted it sticks, and later failures cannot overwrite it until
                 // ResetLastAdobeStatusCode. Other negative statuses overwrite each other, and zero
-                // or positive values are ignored at 136.
+                // or positive values are ignored by the check above.
                 if (kLastAdobeStatusCode != AdobeStatusUserNotSignedIn)
                     kLastAdobeStatusCode = status;
             }
@@ -574,7 +574,7 @@ namespace Suitcase
                     ClearRecordedPackagedVersion(pluginName);
                 }
 
-                // No refresh is needed, because the listing at 486 is already fresh.
+                // No refresh is needed, because the listing just above is already fresh.
                 LogInstalledListSnapshot("after /remove", false);
             }
 

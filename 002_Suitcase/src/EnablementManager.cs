@@ -1227,7 +1227,7 @@ namespace Suitcase
             GetFontPaneFontsEventArgs eventArgs = new GetFontPaneFontsEventArgs();
             GetFontPaneFontsEvent.OnEvent( this, eventArgs );
 
-            // Fonts stays null unless a handler fills it, in which case this throws.
+            // Fonts starts empty, so with no handler the count is zero.
             return eventArgs.Fonts.Count;
         }
 

@@ -1447,7 +1447,7 @@ namespace Suitcase
 				if (node is LibraryNode)
 				{
 					// Dropping on a library moves the sets only when all of them already belong to
-					// it, or when the copy key is not held.
+					// it and the copy key is not held.
 					copy = forceCopy || SetsBelongToLibrary(data.Sets, node.DataObject.ID) == false;
 					UICoreManager.Instance.CopySetsToLibrary(node.DataObject.ID, setIDs, copy);
 				}

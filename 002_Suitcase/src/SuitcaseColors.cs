@@ -65,8 +65,7 @@ namespace Suitcase
     public static Color FamilyBorder { get { return SuitcaseColors.DarkGray; } }
 
     /// <summary>
-    /// The single-argument FromArgb reads the top byte as alpha, so 0xB8B8B8 has alpha 0 and is
-    /// fully transparent.
+    /// The single-argument FromArgb reads the top byte as alpha, so 0xFFB8B8B8 is an opaque grey.
     /// </summary>
     public static Color DarkGrayText { get { return Color.FromArgb(unchecked((int)0xFFB8B8B8)); } }
     public static Color BlackText { get { return Color.Black; } }

@@ -6,7 +6,8 @@ using Suitcase.Utils;
 namespace Suitcase.DataObjects
 {
 	/// <summary>
-	/// Common base for library pane containers; the Type enum values are spaced 200000 apart.
+	/// Common base for library pane containers; the Type enum values are spaced 200000 apart from
+	/// Library_Local's 100000 on.
 	/// </summary>
 	public class BaseDO
 	{

@@ -28,7 +28,7 @@ namespace Suitcase.DataObjects
       {
         string errorMessage = string.Empty;
 
-        // Codes sharing a message are grouped. NO_ERROR gives an empty string.
+        // Codes sharing a message are grouped. kSuccess gives an empty string.
         switch(AgentError)
         {
           case AgentError.DOWNLOAD_LIB_FAILED_BEING_SHARED: 

@@ -430,7 +430,7 @@ namespace Suitcase.MainView
                 {
                     UninstallPlugin(hostApp);
                     // Detach before resetting, or setting Checked would fire this handler again
-                    // and reverse the install just done.
+                    // and reverse the uninstall just done.
                     chkBox.CheckStateChanged -= CheckBox_CheckStateChanged;
                     chkBox.Checked = true;
                     chkBox.CheckStateChanged += CheckBox_CheckStateChanged;

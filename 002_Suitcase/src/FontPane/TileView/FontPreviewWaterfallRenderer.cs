@@ -91,7 +91,7 @@ namespace Suitcase.FontPane.TileView
             Rectangle measuredRect = base.GetPreviewLineTextRect ( row );
 
             // Per-size vertical tweaks so each preview line sits under the taller one above it;
-            // extra large and small only grow, large and medium also shift up by 10 and 5 pixels.
+            // extra large only grows; large, medium and small also shift up by 10, 5 and 5 pixels.
             switch ( GetPreviewLineSizeForRow ( row ) )
             {
                 case PreviewLineSize.ExtraLarge:
@@ -203,7 +203,7 @@ namespace Suitcase.FontPane.TileView
             //reduce the size, most of the time we keep default margins, but in the bottom we give an extra 15px for the arrow to show
             rect.Inflate ( -Padding.Horizontal, -Padding.Vertical );
             // The second inflate trims the sides again and moves top and bottom inward by
-            // kArrowHeight minus the padding. With padding 5 and arrow height 15 that is 10 px
+            // kArrowHeight minus the padding. With padding 5 and arrow height 15 that is 5 px
             // more, which leaves room above the panel for the arrow.
             rect.Inflate ( -Padding.Horizontal,  - ( kArrowHeight - Padding.Vertical ) );
 

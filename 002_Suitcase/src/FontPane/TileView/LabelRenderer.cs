@@ -84,8 +84,8 @@ namespace Suitcase.FontPane.TileView
 										TextFormatFlags.WordEllipsis;
 				flags |= GetHorizontalAlignmentFlag( align );
 
-				// Inflate grows every side by the padding size (2, 2), so the text rectangle is 4
-				// px wider and taller than 'size'.
+				// Inflate grows each side by the padding's size (4, 2), so the text rectangle is 8
+				// px wider and 4 px taller than 'size'.
 				labelRect.Inflate( kPadding.Size );
 				labelRect.Offset( kBorderWidth, 0 );
 

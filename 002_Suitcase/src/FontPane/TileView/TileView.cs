@@ -1636,8 +1636,8 @@ namespace Suitcase.FontPane.TileView
     // get selected docs
     private void OnGetSelectedDocs(object sender, GetSelectedTrackedDocumentsEventArgs e)
     {
-      // This checks Focused rather than ContainsFocus, so no documents are returned while a child
-      // such as the details panel has focus.
+      // Documents are returned only while the pane itself holds the focus, not while a child such
+      // as the details panel has it.
       if (ContainsFocus && !Controls.Cast<Control>().Any(c => c.ContainsFocus))
       {
         e.SelectedDocs = GetSelectedDocs();
