@@ -15,7 +15,7 @@ namespace Suitcase.DataObjects
         /// </summary>
         public static void FastDeserializeBase<T>(JToken json, ref T fontInfo) where T : BaseFontInfoDO
         {
-            DateTime utf8_DateTime = DateTime.MinValue;
+            DateTime parsedDateAdded = DateTime.MinValue;
             // Keeps the raw token so later readers can reach keys that have no typed property
             // here.
             fontInfo.JsonInfo = json;
@@ -28,9 +28,9 @@ namespace Suitcase.DataObjects
 
             // DateAdded is left unchanged when the string does not parse, and unlike the document
             // types it is not converted to local time.
-            if (DateTime.TryParse(JTokenUtils.ToObject<string>(json, "dateAdded"), out utf8_DateTime))
+            if (DateTime.TryParse(JTokenUtils.ToObject<string>(json, "dateAdded"), out parsedDateAdded))
             {
-                fontInfo.DateAdded = utf8_DateTime;
+                fontInfo.DateAdded = parsedDateAdded;
             }
 
             fontInfo.FontSense = JTokenUtils.ToObject<string>(json, "fontSense");

@@ -41,11 +41,11 @@ namespace Suitcase.DataObjects
 
         // Keys with no parsed category are skipped, so a category that failed to deserialize
         // simply does not appear.
-        foreach (string idx in categoryOrder)
+        foreach (string categoryKey in categoryOrder)
         {
-          if (this.categories.ContainsKey(idx))
+          if (this.categories.ContainsKey(categoryKey))
           {
-            sortedCategories.Add(this.categories[idx]);
+            sortedCategories.Add(this.categories[categoryKey]);
           }
         }
 

@@ -17,7 +17,7 @@ namespace Suitcase.DataObjects
         {
             var doc = new TrackedDocumentDO();
 
-            string utf8_imagePath = string.Empty;
+            string imageName = string.Empty;
             var parsedDate = DateTime.MinValue;
 
             doc.ID = JTokenUtils.ToInt(json, "id");
@@ -32,14 +32,14 @@ namespace Suitcase.DataObjects
 
             // One string holds, in turn, the thumbnail, list icon and tile icon names. Each name
             // is turned into an image before the next one overwrites it.
-            utf8_imagePath = JTokenUtils.ToObject<string>(json, "thumbnailPath");
-            doc.ThumbnailImage = IconUtils.GetTrackedDocumentThumbnail(utf8_imagePath);
+            imageName = JTokenUtils.ToObject<string>(json, "thumbnailPath");
+            doc.ThumbnailImage = IconUtils.GetTrackedDocumentThumbnail(imageName);
 
-            utf8_imagePath = JTokenUtils.ToObject<string>(json, "listIcon");
-            doc.ListIcon = IconUtils.GetDocumentIcon(utf8_imagePath);
+            imageName = JTokenUtils.ToObject<string>(json, "listIcon");
+            doc.ListIcon = IconUtils.GetDocumentIcon(imageName);
 
-            utf8_imagePath = JTokenUtils.ToObject<string>(json, "icon");
-            doc.TileIcon = IconUtils.GetDocumentIcon(utf8_imagePath);
+            imageName = JTokenUtils.ToObject<string>(json, "icon");
+            doc.TileIcon = IconUtils.GetDocumentIcon(imageName);
 
             // Both dates are parsed as ISO 8601 and then shifted to local time. Each result is
             // assigned without a success check.

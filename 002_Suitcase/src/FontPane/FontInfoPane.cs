@@ -64,27 +64,27 @@ namespace Suitcase.FontPane {
 
             // Labels switch to singular only for exactly one item; zero items use the plural label
             // with the None value.
-            var label1 = (info.Styles.Count == 1) ? SuitcaseResources.FontInfoStyle : SuitcaseResources.FontInfoStyles;
-            var value1 = (info.Styles.Count == 0) ? SuitcaseResources.None : GetCommafiedList(info.Styles);
+            var stylesLabel = (info.Styles.Count == 1) ? SuitcaseResources.FontInfoStyle : SuitcaseResources.FontInfoStyles;
+            var stylesValue = (info.Styles.Count == 0) ? SuitcaseResources.None : GetCommafiedList(info.Styles);
 
-            var label2 = (info.Libraries.Count == 1) ? SuitcaseResources.FontInfoLibrary : SuitcaseResources.FontInfoLibraries;
-            var value2 = (info.Libraries.Count == 0) ? SuitcaseResources.None : GetCommafiedList(info.Libraries);
+            var librariesLabel = (info.Libraries.Count == 1) ? SuitcaseResources.FontInfoLibrary : SuitcaseResources.FontInfoLibraries;
+            var librariesValue = (info.Libraries.Count == 0) ? SuitcaseResources.None : GetCommafiedList(info.Libraries);
 
-            var label3 = (info.Tags.Count == 1) ? SuitcaseResources.FontInfoTag : SuitcaseResources.FontInfoTags;
-            var value3 = (info.Tags.Count == 0) ? SuitcaseResources.None : GetCommafiedList(info.Tags);
+            var tagsLabel = (info.Tags.Count == 1) ? SuitcaseResources.FontInfoTag : SuitcaseResources.FontInfoTags;
+            var tagsValue = (info.Tags.Count == 0) ? SuitcaseResources.None : GetCommafiedList(info.Tags);
 
             var builder = new StringBuilder();
             builder.AppendLine(SuitcaseResources.FontInfoName + ": " + info.DisplayName);
             builder.AppendLine(SuitcaseResources.FontInfoPostcriptName + ": " + info.PostscriptName);
             builder.AppendLine(SuitcaseResources.FontInfoFamily + ": " + info.Family);
-            builder.AppendLine(label1 + ": " + value1);
+            builder.AppendLine(stylesLabel + ": " + stylesValue);
             builder.AppendLine(SuitcaseResources.FontInfoClassification + ": " + info.Classification);
             builder.AppendLine(SuitcaseResources.FontInfoType + ": " + info.FontType);
             builder.AppendLine(SuitcaseResources.FontInfoVersion + ": " + info.Version);
             builder.AppendLine(SuitcaseResources.FontInfoFontSense + ": " + info.FontSense.ToString());
             builder.AppendLine(SuitcaseResources.FontInfoFoundry + ": " + info.Foundry);
-            builder.AppendLine(label2 + ": " + value2);
-            builder.AppendLine(label3 + ": " + value3);
+            builder.AppendLine(librariesLabel + ": " + librariesValue);
+            builder.AppendLine(tagsLabel + ": " + tagsValue);
             builder.AppendLine(SuitcaseResources.Location + ": " + info.Path);
 
             this.infoTextBox.Text = builder.ToString();

@@ -483,15 +483,15 @@ namespace Suitcase.FontPane
 
 		void ScrollItemIntoView(GlyphTileViewItem item)
 		{
-			int idxIndex = glyphViewItems.IndexOf(item);
-			if (idxIndex != -1)
+			int itemIndex = glyphViewItems.IndexOf(item);
+			if (itemIndex != -1)
 			{
 				// Clamped to 1 so the division below cannot fail on a narrow view.
 				int itemsPerRow = Math.Max(1, CalcItemsPerRow());
 				int visibleRows = CalcVisibleRows() - 1;
 
 				int currentRowIdx = VScrollbar.Value;
-				int selectionRowIdx = idxIndex / itemsPerRow;
+				int selectionRowIdx = itemIndex / itemsPerRow;
 
 				if ((selectionRowIdx < currentRowIdx) || (selectionRowIdx > (currentRowIdx + visibleRows - 1)))
 				{

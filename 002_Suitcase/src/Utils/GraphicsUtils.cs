@@ -204,32 +204,32 @@ namespace Suitcase.Utils
         /// </summary>
         public static Cursor CreateCursor(Bitmap bitmap, int xHotSpot, int yHotSpot)
         {
-            Win32.IconInfo tmp = new();
+            Win32.IconInfo iconInfo = new();
             Cursor cursor = null;
             IntPtr ptr = bitmap.GetHicon();
 
             try
             {
-                _ = Win32.PInvoke.GetIconInfo(ptr, ref tmp);
-                tmp.xHotspot = xHotSpot;
-                tmp.yHotspot = yHotSpot;
+                _ = Win32.PInvoke.GetIconInfo(ptr, ref iconInfo);
+                iconInfo.xHotspot = xHotSpot;
+                iconInfo.yHotspot = yHotSpot;
                 // false marks the result as a cursor, so the hotspot fields set above take effect.
-                tmp.fIcon = false;
+                iconInfo.fIcon = false;
 
-                cursor = new Cursor(Win32.PInvoke.CreateIconIndirect(ref tmp));
+                cursor = new Cursor(Win32.PInvoke.CreateIconIndirect(ref iconInfo));
             }
             finally
             {
                 // The bitmaps and the temporary icon are released even when building the cursor
                 // fails.
-                if (tmp.hbmColor != IntPtr.Zero)
+                if (iconInfo.hbmColor != IntPtr.Zero)
                 {
-                    _ = Win32.PInvoke.DeleteObject(tmp.hbmColor);
+                    _ = Win32.PInvoke.DeleteObject(iconInfo.hbmColor);
                 }
 
-                if (tmp.hbmMask != IntPtr.Zero)
+                if (iconInfo.hbmMask != IntPtr.Zero)
                 {
-                    _ = Win32.PInvoke.DeleteObject(tmp.hbmMask);
+                    _ = Win32.PInvoke.DeleteObject(iconInfo.hbmMask);
                 }
 
                 if (ptr != IntPtr.Zero)

@@ -347,7 +347,7 @@ namespace Suitcase.FontPane.TileView
 	protected virtual void DrawDetailsText(Graphics gdc)
 	{
 	  Color detailsTextColor = SuitcaseColors.BlackText;
-	  int vertPadding = 0;
+	  int nameLineHeight = 0;
 
 	  Rectangle previewTextRect = this.GetPreviewTextRect();
 
@@ -361,9 +361,9 @@ namespace Suitcase.FontPane.TileView
 		// name.
 		int vPad = -5;
 		Rectangle clientRect = this.ItemClientRectangle;
-		vertPadding = this.GetDetailsTextLineHeight (kFontNameTextSize);
+		nameLineHeight = this.GetDetailsTextLineHeight (kFontNameTextSize);
 		detailRect = new Rectangle (clientRect.X, previewTextRect.Bottom + vPad ,
-		  clientRect.Width, vertPadding);
+		  clientRect.Width, nameLineHeight);
 
 		gdc.TextRenderingHint =
 		  System.Drawing.Text.TextRenderingHint.ClearTypeGridFit;
@@ -378,7 +378,7 @@ namespace Suitcase.FontPane.TileView
 		);
 	  }
 
-	  detailRect.Offset(0, vertPadding);
+	  detailRect.Offset(0, nameLineHeight);
 	  using (Font styleFont =
 		this.GetDetailsTextFont(kFontStyleTextSize))
 	  {

@@ -290,14 +290,14 @@ namespace Suitcase.FontPane.TileView
         void ActivateItems(List<int> fontIDs, bool permanent)
         {
             // The same empty list is passed for all three list arguments.
-            var pickFallback = new List<int>();
-            UICoreManager.Instance.ActivateFonts(fontIDs, pickFallback, pickFallback, pickFallback, permanent, false);
+            var noIDs = new List<int>();
+            UICoreManager.Instance.ActivateFonts(fontIDs, noIDs, noIDs, noIDs, permanent, false);
         }
 
         protected void DeactivateItems(List<int> fontIDs)
         {
-            var pickFallback = new List<int>();
-            UICoreManager.Instance.DeactivateFonts(fontIDs, pickFallback, pickFallback, pickFallback);
+            var noIDs = new List<int>();
+            UICoreManager.Instance.DeactivateFonts(fontIDs, noIDs, noIDs, noIDs);
         }
 
         protected void SetFontsFavorite(List<int> fontIDs, bool isFavorite)

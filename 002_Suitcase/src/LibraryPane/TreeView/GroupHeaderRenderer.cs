@@ -21,8 +21,8 @@ namespace Suitcase.LibraryPane.TreeView
 			// the two never overlap.
 			if (NodeRenderer.IsMouseHovered(e.Node))
 			{
-				string activateButtonString = e.Node.IsExpanded ? SuitcaseResources.Hide : SuitcaseResources.Show;
-				Size textSize = TextRenderer.MeasureText(activateButtonString, e.Node.TreeView.Font);
+				string toggleLabelText = e.Node.IsExpanded ? SuitcaseResources.Hide : SuitcaseResources.Show;
+				Size textSize = TextRenderer.MeasureText(toggleLabelText, e.Node.TreeView.Font);
 
 				// Right edge minus text width minus 2 pixels, e.g. a 600 pixel right edge and a 40
 				// pixel label put the label at x 558.
@@ -31,7 +31,7 @@ namespace Suitcase.LibraryPane.TreeView
 
 				TextRenderer.DrawText(
 					e.Graphics, 
-					activateButtonString,
+					toggleLabelText,
 					e.Node.TreeView.Font,
 					textBounds,
 					Color.FromArgb(0x22, 0x22, 0x22),
